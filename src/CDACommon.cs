@@ -48,6 +48,14 @@ namespace CCD
             WP,
             H
         }
+        public enum CCDCDANullFlavor
+        {
+            NI
+        }
+        public enum CCDCDANameUse
+        {
+            IDE
+        }
         public enum CCDCDAClassCode
         {
             ORG,

@@ -1,4 +1,3 @@
-using CCD.CCDStructDoc;
 using System;
 
 namespace CCD

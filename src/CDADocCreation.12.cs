@@ -1,5 +1,4 @@
 using System.Data;
-using CDAValidator;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 namespace CCD

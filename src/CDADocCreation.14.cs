@@ -475,7 +475,7 @@ namespace CCD
         /// all seven inputs are empty or null, so a CD carrying just a translation gets no
         /// nullFlavor.
         /// </summary>
-        public CD CreateCD(string strCode, string strCodeSys, string strDispName, string strCodesysName, ED objOriginalText, CR[] objQualifier, CD[] translation){
+        public CD CreateCD(string strCode, string strCodeSys, string strDispName, string strCodesysName, ED objOriginalText = null, CR[] objQualifier = null, CD[] translation = null){
             CD objCD = new CD();
             if (!string.IsNullOrEmpty(strCode))
                 objCD.code = strCode;
@@ -515,7 +515,7 @@ namespace CCD
         /// Builds a single-element array whose one CD follows the same rules as CreateCD, including
         /// nullFlavor "NA" when every input is empty or null.
         /// </summary>
-        public CD[] CreateCDArr(string strCode, string strCodeSys, string strDispName, string strCodesysName, ED objOriginalText, CR[] objQualifier, CD[] translation){
+        public CD[] CreateCDArr(string strCode, string strCodeSys, string strDispName, string strCodesysName, ED objOriginalText = null, CR[] objQualifier = null, CD[] translation = null){
             CD[] objCDArr = new CD[1];
             objCDArr[0] = new CD();
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using CCD.DAL;
 using System.Data.SqlClient;
-using LDANET;
 using System.Data;
 
 namespace CCD

@@ -468,7 +468,7 @@ namespace CCD
         /// <param name="objQualifier"></param>
         /// <param name="translation"></param>
         /// <returns></returns>
-        public CE CreateCodeCE(string strCode, string strCodeSys, string strDispName, string strCodesysName, ED objOriginalText, CR[] objQualifier, CD[] translation)
+        public CE CreateCodeCE(string strCode, string strCodeSys, string strDispName, string strCodesysName, ED objOriginalText = null, CR[] objQualifier = null, CD[] translation = null)
         {
             CE objCodeCE = new CE();
 

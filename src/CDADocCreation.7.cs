@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Xml.Serialization;
 using CCD.DAL;
-using CDACommon;
+using static CCD.CDACommon;
 using System.Data;
 using System.Web;
 namespace CCD

@@ -19,7 +19,7 @@ namespace CCD
         /// <param name="objTable">StrucDocTable[]</param>
         /// <param name="i">int [current postion]</param>
         /// <returns></returns>
-        public StrucDocTable[] CreateTableofFreeText(CDACommon.SectionName objSectionName, CDAApIMethods objAPI, StrucDocTable[] objTable, int i)
+        public StrucDocTable[] CreateTableofFreeText(CDACommon.SectionName objSectionName, CDAApIMethods objAPI, StrucDocTable[] objTable, int i = 0)
         {
             // Header arrays for the two table shapes. The order of entries is the column order in
             // the output.

@@ -1,6 +1,5 @@
 using System.Web.Hosting;
 
-using belneLorCCD;
 
 using Newtonsoft.Json;
 

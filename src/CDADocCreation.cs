@@ -6,7 +6,7 @@ using System.Net.Http;
 
 namespace CCD
 {
-    public class CDADocCreation
+    public partial class CDADocCreation
     {
         private string ConnString;
         private string Mode;
@@ -364,12 +364,12 @@ namespace CCD
         public ADXP[] CreateCoreAddress(string strAddressLine, string strCity, string strState, string strPostCode, string strCountry)
         {
 
-            CCD.adxpstreetAddressLine obj = new CCD.adxpstreetAddressLine();
-            CCD.adxpcity objcity = new CCD.adxpcity();
-            CCD.adxpstate objstate = new CCD.adxpstate();
-            CCD.adxppostalCode objpost = new CCD.adxppostalCode();
-            CCD.adxpcountry objcoutry = new CCD.adxpcountry();
-            CCD.adxpcounty objcounty = new CCD.adxpcounty();
+            global::CCD.adxpstreetAddressLine obj = new global::CCD.adxpstreetAddressLine();
+            global::CCD.adxpcity objcity = new global::CCD.adxpcity();
+            global::CCD.adxpstate objstate = new global::CCD.adxpstate();
+            global::CCD.adxppostalCode objpost = new global::CCD.adxppostalCode();
+            global::CCD.adxpcountry objcoutry = new global::CCD.adxpcountry();
+            global::CCD.adxpcounty objcounty = new global::CCD.adxpcounty();
             // An empty or null value marks the part with null flavor "UNK" instead of text. Only
             // the street line is trimmed, and only at its end.
             if (!string.IsNullOrEmpty (strAddressLine)){obj.Text = new string[] { strAddressLine.TrimEnd() } ;}else{obj.nullFlavor = "UNK";}
@@ -459,34 +459,34 @@ namespace CCD
             string strBuildingNumberSuffix, string strPostBox, string strPrecinct)
         {
 
-            CCD.adxpstreetAddressLine obj = new CCD.adxpstreetAddressLine();
-            CCD.adxpcity objcity = new CCD.adxpcity();
-            CCD.adxpstate objstate = new CCD.adxpstate();
-            CCD.adxppostalCode objpost = new CCD.adxppostalCode();
-            CCD.adxpcountry objcoutry = new CCD.adxpcountry();
-            CCD.adxpcounty objcounty = new CCD.adxpcounty();
+            global::CCD.adxpstreetAddressLine obj = new global::CCD.adxpstreetAddressLine();
+            global::CCD.adxpcity objcity = new global::CCD.adxpcity();
+            global::CCD.adxpstate objstate = new global::CCD.adxpstate();
+            global::CCD.adxppostalCode objpost = new global::CCD.adxppostalCode();
+            global::CCD.adxpcountry objcoutry = new global::CCD.adxpcountry();
+            global::CCD.adxpcounty objcounty = new global::CCD.adxpcounty();
 
-            CCD.adxpdelimiter objdelimiter = new CCD.adxpdelimiter();
-            CCD.adxphouseNumber objhouseno = new CCD.adxphouseNumber();
-            CCD.adxphouseNumberNumeric objhousenumeric = new CCD.adxphouseNumberNumeric();
-            CCD.adxpdirection objdirection = new CCD.adxpdirection();
-            CCD.adxpstreetName objstreetname = new CCD.adxpstreetName();
-            CCD.adxpstreetNameBase objstreetbase = new CCD.adxpstreetNameBase();
-            CCD.adxpstreetNameType objstreettype = new CCD.adxpstreetNameType();
-            CCD.adxpadditionalLocator objadditionallocator = new CCD.adxpadditionalLocator();
-            CCD.adxpunitID objunitid = new CCD.adxpunitID();
-            CCD.adxpunitType objtype = new CCD.adxpunitType();
-            CCD.adxpcareOf objcareof = new CCD.adxpcareOf();
-            CCD.adxpcensusTract objcensustract = new CCD.adxpcensusTract();
-            CCD.adxpdeliveryAddressLine objdelieveryaddressline = new CCD.adxpdeliveryAddressLine();
-            CCD.adxpdeliveryInstallationType objinsttype = new CCD.adxpdeliveryInstallationType();
-            CCD.adxpdeliveryInstallationArea objinstallarea = new CCD.adxpdeliveryInstallationArea();
-            CCD.adxpdeliveryInstallationQualifier objinstallquali = new CCD.adxpdeliveryInstallationQualifier();
-            CCD.adxpdeliveryMode objdelieverymode = new CCD.adxpdeliveryMode();
-            CCD.adxpdeliveryModeIdentifier objdmoadeidentifier = new CCD.adxpdeliveryModeIdentifier();
-            CCD.adxpbuildingNumberSuffix objbsuffix = new CCD.adxpbuildingNumberSuffix();
-            CCD.adxppostBox objpostbox = new CCD.adxppostBox();
-            CCD.adxpprecinct objprecinct = new CCD.adxpprecinct();
+            global::CCD.adxpdelimiter objdelimiter = new global::CCD.adxpdelimiter();
+            global::CCD.adxphouseNumber objhouseno = new global::CCD.adxphouseNumber();
+            global::CCD.adxphouseNumberNumeric objhousenumeric = new global::CCD.adxphouseNumberNumeric();
+            global::CCD.adxpdirection objdirection = new global::CCD.adxpdirection();
+            global::CCD.adxpstreetName objstreetname = new global::CCD.adxpstreetName();
+            global::CCD.adxpstreetNameBase objstreetbase = new global::CCD.adxpstreetNameBase();
+            global::CCD.adxpstreetNameType objstreettype = new global::CCD.adxpstreetNameType();
+            global::CCD.adxpadditionalLocator objadditionallocator = new global::CCD.adxpadditionalLocator();
+            global::CCD.adxpunitID objunitid = new global::CCD.adxpunitID();
+            global::CCD.adxpunitType objtype = new global::CCD.adxpunitType();
+            global::CCD.adxpcareOf objcareof = new global::CCD.adxpcareOf();
+            global::CCD.adxpcensusTract objcensustract = new global::CCD.adxpcensusTract();
+            global::CCD.adxpdeliveryAddressLine objdelieveryaddressline = new global::CCD.adxpdeliveryAddressLine();
+            global::CCD.adxpdeliveryInstallationType objinsttype = new global::CCD.adxpdeliveryInstallationType();
+            global::CCD.adxpdeliveryInstallationArea objinstallarea = new global::CCD.adxpdeliveryInstallationArea();
+            global::CCD.adxpdeliveryInstallationQualifier objinstallquali = new global::CCD.adxpdeliveryInstallationQualifier();
+            global::CCD.adxpdeliveryMode objdelieverymode = new global::CCD.adxpdeliveryMode();
+            global::CCD.adxpdeliveryModeIdentifier objdmoadeidentifier = new global::CCD.adxpdeliveryModeIdentifier();
+            global::CCD.adxpbuildingNumberSuffix objbsuffix = new global::CCD.adxpbuildingNumberSuffix();
+            global::CCD.adxppostBox objpostbox = new global::CCD.adxppostBox();
+            global::CCD.adxpprecinct objprecinct = new global::CCD.adxpprecinct();
 
             obj.Text = new string[] { strAddressLine };
             objcity.Text = new string[] { strCity };

@@ -1,6 +1,5 @@
 using System.Data.SqlClient;
 using CCD.DAL;
-using LDANET;
 
 namespace CCD
 {

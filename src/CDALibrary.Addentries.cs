@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using CCD.CCD;
 using System.Net.Mail;
 using System.Net.Http;
 using CCD.DAL;
@@ -117,7 +116,7 @@ namespace CCD
                 // An encounter participant is an SDLOC location role. It carries a PLC playing
                 // entity, the hospital address and phone, and an awareness code built from empty
                 // strings.
-                POCD_MT000040PlayingEntity playingEntity = CreatePlayingEntity(CDACommon.CCDCDAEntityClass.PLC.ToString(), null,
+                POCD_MT000040PlayingEntity playingEntity = CreatePlayingEntity(CDACommon.CCDCDAClassCode.PLC.ToString(), null,
                                                              objCode, null, null, null);
                 object objPlayingEntity = playingEntity;
                 CE objAwareCode = CreateCodeCE(String.Empty, String.Empty, String.Empty, String.Empty, null, null, null);
@@ -128,7 +127,7 @@ namespace CCD
             {
                 // Any section other than Encounter gets a CSM participant with a MANU role. Its
                 // MMAT playing entity carries the given code and the phone, but no address.
-                POCD_MT000040PlayingEntity plentity = CreatePlayingEntity(CDACommon.CCDCDAEntityClass.MMAT.ToString(), null, objCode, null, null, null);
+                POCD_MT000040PlayingEntity plentity = CreatePlayingEntity(CDACommon.CCDCDAClassCode.MMAT.ToString(), null, objCode, null, null, null);
                 object objPlayingEntity = plentity;
                 arrFill_Participant = CreateParticipant2("CSM", CreateParticipantRole("MANU", null, null, null, null, objPlayingEntity, null, null, arrObjTelephone, null), null, null, null, null, null, null);
             }
@@ -161,7 +160,7 @@ namespace CCD
                     scopeEntity.id = CreateArrID(CDACommon.FetchTemplateIdentifier(CDACommon.TemplateIdentifier.ScopingEntity), String.Empty);
                     // This playing entity is never used, because the role's Item is set to the
                     // device built above.
-                    POCD_MT000040PlayingEntity PlayingEntity = CreatePlayingEntity(CDACommon.CCDCDAEntityClass.MMAT.ToString(),null, null, null, null, null);
+                    POCD_MT000040PlayingEntity PlayingEntity = CreatePlayingEntity(CDACommon.CCDCDAClassCode.MMAT.ToString(),null, null, null, null, null);
                     object objPlayingEntity = objDevice;
                     Matrialparticipant = CreateParticipant2("DEV", CreateParticipantRole("MANU", productinstance, Id, null, null, objPlayingEntity, null, scopeEntity, null, null), null, null, null, null, null, null);
                 }
@@ -177,7 +176,7 @@ namespace CCD
                 POCD_MT000040Device objDevice = CreatePlayingDevice(objCode);
                 POCD_MT000040Entity scopeEntity = new POCD_MT000040Entity();
                 scopeEntity.id = CreateArrID(CDACommon.FetchTemplateIdentifier(CDACommon.TemplateIdentifier.ScopingEntity), String.Empty);
-                POCD_MT000040PlayingEntity PlayingEntity = CreatePlayingEntity(CDACommon.CCDCDAEntityClass.MMAT.ToString(), null, null, null, null, null);
+                POCD_MT000040PlayingEntity PlayingEntity = CreatePlayingEntity(CDACommon.CCDCDAClassCode.MMAT.ToString(), null, null, null, null, null);
                 object objPlayingEntity = objDevice;
                 Matrialparticipant = CreateParticipant2("DEV", CreateParticipantRole("MANU", productinstance, Id, null, null, objPlayingEntity, null, scopeEntity, null, null), null, null, null, null, null, null);
             }

@@ -66,13 +66,13 @@ namespace CCD
                         if (dtOrganization.Rows[0]["mh_phone3"].ToString().Length == 10)
                             objTel = CDACommon.CreateTelephone(dtOrganization.Rows[0]["mh_phone3"].ToString());
                 if (!String.IsNullOrEmpty(objTel))
-                    arrObjTelephone = CreateTelephone(objTel, CDACommon.CDAAddressType.WP.ToString());
+                    arrObjTelephone = CreateTelephone(objTel, CDACommon.CCDCDAAddressType.WP.ToString());
                 else
                 {
                     objTel = "0000000000";
                     objTel = objTel.Replace(" ", "");
                     objTel = CDACommon.CreateTelephone(objTel);
-                    arrObjTelephone = CreateTelephone(objTel, CDACommon.CDAAddressType.WP.ToString());
+                    arrObjTelephone = CreateTelephone(objTel, CDACommon.CCDCDAAddressType.WP.ToString());
                 }
             }
             ON[] ArrRpOrgName = null;
@@ -128,13 +128,13 @@ namespace CCD
                     objTel = CDACommon.CreateTelephone(strTel);
                
                 if (!String.IsNullOrEmpty(objTel))
-                    arrObjTelephone = CreateTelephone(objTel, CDACommon.CDAAddressType.WP.ToString());
+                    arrObjTelephone = CreateTelephone(objTel, CDACommon.CCDCDAAddressType.WP.ToString());
                 else
                 {
                     objTel = "0000000000";
                     objTel = objTel.Replace(" ", "");
                     objTel = CDACommon.CreateTelephone(objTel);
-                    arrObjTelephone = CreateTelephone(objTel, CDACommon.CDAAddressType.WP.ToString());
+                    arrObjTelephone = CreateTelephone(objTel, CDACommon.CCDCDAAddressType.WP.ToString());
                 }
             }
             ON[] ArrRpOrgName = null;
@@ -196,13 +196,13 @@ namespace CCD
                                 objTel = CDACommon.CreateTelephone(dtOrganization.Rows[0]["mh_phone3"].ToString());
                 }
                 if (!String.IsNullOrEmpty(objTel))
-                    objTelephone = CreateTelephonewithoutArray(objTel, CDACommon.CDAAddressType.WP.ToString());
+                    objTelephone = CreateTelephonewithoutArray(objTel, CDACommon.CCDCDAAddressType.WP.ToString());
                 else
                 {
                     objTel = "0000000000";
                     objTel = objTel.Replace(" ", "");
                     objTel = CDACommon.CreateTelephone(objTel);
-                    objTelephone = CreateTelephonewithoutArray(objTel, CDACommon.CDAAddressType.WP.ToString());
+                    objTelephone = CreateTelephonewithoutArray(objTel, CDACommon.CCDCDAAddressType.WP.ToString());
                 }
             }
             AD objAddress = null;
