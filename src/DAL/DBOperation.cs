@@ -1094,7 +1094,12 @@ namespace CCD.DAL
                 // Rewinds the stream, since ReadXml reads from the current position, which is the
                 // end after Serialize.
                 memStr.Seek(0, SeekOrigin.Begin);
-                dsresult.ReadXml(memStr);
+                // DataSet inference can't hold an sdtc element beside the HL7 element of the same
+                // name (sdtc:raceCode beside raceCode), so sdtc elements get tables of their own name.
+                System.Xml.Linq.XDocument xml = System.Xml.Linq.XDocument.Load(memStr);
+                foreach (System.Xml.Linq.XElement e in System.Linq.Enumerable.ToList(xml.Descendants("{urn:hl7-org:sdtc}" + "raceCode")))
+                    e.Name = "sdtc_raceCode";
+                dsresult.ReadXml(xml.CreateReader());
             }
             catch { }
             return dsresult;
