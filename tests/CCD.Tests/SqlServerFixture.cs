@@ -17,12 +17,17 @@ namespace CCD.Tests
         public string Root { get; }
         public string ConnectionString { get; }
 
-        public SqlServerFixture()
+        public static string RepositoryRoot()
         {
             DirectoryInfo dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
             while (!File.Exists(Path.Combine(dir.FullName, "db", "schema.sql")))
                 dir = dir.Parent;
-            Root = dir.FullName;
+            return dir.FullName;
+        }
+
+        public SqlServerFixture()
+        {
+            Root = RepositoryRoot();
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
