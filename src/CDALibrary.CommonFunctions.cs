@@ -87,6 +87,9 @@ namespace CCD
                 case CDACommon.SectionName.LabTest:
                     ReturnValue = "LabTest";
                     break;  
+                case CDACommon.SectionName.DiagImgReport:
+                    ReturnValue = "DiagImgReport";
+                    break;
 
             }
             return ReturnValue;

@@ -606,6 +606,9 @@ namespace CCD.DAL
                         dtSectionData = FetchPatientDecisionAids(ClientID, HospID, PatientID, ProvID, ToDate);
                         break;
                     #endregion
+                    case CDADocCreation.CCD.MedicationsAdministered:
+                        dtSectionData = FetchMedciationAdministered(ClientID, HospID, ProvID, PatientID, ToDate);
+                        break;
 
                     #region Chief Complaint
 
@@ -2364,6 +2367,7 @@ namespace CCD.DAL
                     dtsymptom_gr.Columns.Add("Sig");
                     dtsymptom_gr.Columns.Add("Date");
                     dtsymptom_gr.Columns.Add("Status");
+                    dtsymptom_gr.Columns.Add("isNKP");
 
                     for (int i = 0; i < dtmedadmin.Rows.Count; i++)
                     {

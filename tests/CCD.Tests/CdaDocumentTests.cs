@@ -23,6 +23,19 @@ namespace CCD.Tests
             return Path.Combine(dir.Parent.FullName, "shared", path);
         }
 
+        // Fails with the schema's messages unless the document validates against the CDA schema.
+        internal static void AssertValid(string xml)
+        {
+            XmlReaderSettings settings = new XmlReaderSettings { ValidationType = ValidationType.Schema };
+            settings.ValidationFlags |= XmlSchemaValidationFlags.ReportValidationWarnings;
+            settings.Schemas.Add(null, Shared("cda-schema/infrastructure/cda/CDA_SDTC.xsd"));
+            List<string> errors = new List<string>();
+            settings.ValidationEventHandler += (s, e) => errors.Add(e.Severity + ": " + e.Message);
+            using (XmlReader reader = XmlReader.Create(new StringReader(xml), settings))
+                while (reader.Read()) { }
+            Assert.True(errors.Count == 0, string.Join("\n", errors));
+        }
+
         static DataTable Rows(string[] columns, params string[][] rows)
         {
             DataTable dt = new DataTable();
@@ -92,14 +105,7 @@ namespace CCD.Tests
             StringWriter xml = new StringWriter();
             new XmlSerializer(typeof(POCD_MT000040ClinicalDocument)).Serialize(xml, doc, ns);
 
-            XmlReaderSettings settings = new XmlReaderSettings { ValidationType = ValidationType.Schema };
-            settings.ValidationFlags |= XmlSchemaValidationFlags.ReportValidationWarnings;
-            settings.Schemas.Add(null, Shared("cda-schema/infrastructure/cda/CDA_SDTC.xsd"));
-            List<string> errors = new List<string>();
-            settings.ValidationEventHandler += (s, e) => errors.Add(e.Severity + ": " + e.Message);
-            using (XmlReader reader = XmlReader.Create(new StringReader(xml.ToString()), settings))
-                while (reader.Read()) { }
-            Assert.True(errors.Count == 0, string.Join("\n", errors));
+            AssertValid(xml.ToString());
             Assert.Contains("<table", xml.ToString());
             Assert.Contains("<entry", xml.ToString());
         }

@@ -1,0 +1,130 @@
+using System.Data;
+using System.Linq;
+using System.Xml.Linq;
+using CCD;
+using CCD.DAL;
+using Xunit;
+
+namespace CCD.Tests
+{
+    // Job 3: each section of a generated document carries the patient's rows from the CCD web
+    // service stand-in (stubs/ccd-api), or the "no information" form when there are none.
+    public class SectionTests : IClassFixture<CcdApiFixture>
+    {
+        static readonly XNamespace V = "urn:hl7-org:v3";
+
+        public SectionTests(CcdApiFixture api)
+        {
+        }
+
+        static DataTable Sections(params string[] names)
+        {
+            DataTable dt = new DataTable();
+            dt.Columns.Add("Section_Name");
+            dt.Columns.Add("IsTrue");
+            foreach (string name in names)
+                dt.Rows.Add(name, "1");
+            return dt;
+        }
+
+        static string Document(string patID, bool freeText, bool referral, DataTable sections)
+        {
+            string xml = new CDACommon(null).GenerateCCD("CLA", "CLA001", "Clinical", "PR01", patID, "Patient " + patID, "001", null, "01/01/2023", "06/30/2024",
+                sections, "Portal", "tester", "C1", "06/30/2024", false, "", referral, freeText)[0];
+            CdaDocumentTests.AssertValid(xml);
+            return xml;
+        }
+
+        static XElement Section(string xml, string title)
+        {
+            return XDocument.Parse(xml).Descendants(V + "section").Single(s => (string)s.Element(V + "title") == title);
+        }
+
+        [Fact]
+        public void EverySectionCarriesThePatientsOwnData()
+        {
+            DataTable all = new CDAApIMethods(null, "Clinical", "Portal", "01/01/2023", "06/30/2024", "C1", "06/30/2024", "tester").GetAllSections("CLA", "CLA001", "Clinical");
+            string xml = Document("P1001", false, false, all);
+            // Section title, a value of P1001's rows in its narrative and one in its coded entries
+            // (null where the section writes no row data into entries).
+            string[][] expected =
+            {
+                new[] { "History of Medication Use", "Zestril", "314076" },
+                new[] { "Problem List", "Essential hypertension", "59621000" },
+                new[] { "Allergies And Adverse Reactions", "Penicillin G", "7980" },
+                new[] { "Relevant Diagnostic Tests/Laboratory Data Narrative", "Glucose, serum", "2345-7" },
+                new[] { "Vital Signs", "69.85", "value=\"69.85\" unit=\"kg\"" },
+                new[] { "History of immunization Narrative", "FLU-QF-2310", "FLU-QF-2310" },
+                new[] { "Social History", "Never smoked tobacco", "266919005" },
+                new[] { "Functional Status", "Walks with a cane", "Walks with a cane" },
+                new[] { "Cognitive Status", "memory lapses", "memory lapses" },
+                new[] { "Chief Complaints", "Increased thirst", null },
+                new[] { "Plan of Treatment", "Diabetes follow-up and HbA1c review", "57698-3" },
+                new[] { "History of Procedures", "Diabetic foot examination", "401191002" },
+                new[] { "Encounter Diagnoses", "Type 2 diabetes mellitus without complication", "313436004" },
+                new[] { "Clinical Instructions", "Check blood glucose", "Check blood glucose" },
+                new[] { "Referral", "Ophthalmology referral", "20240108" },
+                new[] { "Patient Decision Aids", "Medication Choice cards", "Medication Choice cards" },
+                new[] { "Future scheduled tests", "Colonoscopy", "Colonoscopy" },
+                new[] { "Diagnostic Test Pending", "Microalbumin", "Microalbumin" },
+                new[] { "Medications Administered During Visit", "ibuprofen 200 MG Oral Tablet", "310965" },
+                new[] { "Goals", "HbA1c below 7 percent", "HbA1c below 7 percent" },
+                new[] { "Health Concerns Document", "diabetic foot ulcer", null },
+                new[] { "Assessments", "suboptimally controlled", null },
+                new[] { "Medical Equipment", "BLC200461H", "BLC200461H" },
+                new[] { "Lab Test", "Hemoglobin A1c (LOINC 4548-4)", null },
+                new[] { "Diagnostic Imaging Report", "mild cardiomegaly", "20240422" },
+                new[] { "Notes", "more energy since starting metformin", "11506-3" },
+            };
+            foreach (string[] e in expected)
+            {
+                XElement section = Section(xml, e[0]);
+                Assert.Contains(e[1], section.Element(V + "text").Value);
+                if (e[2] != null)
+                    Assert.Contains(e[2], string.Concat(section.Elements(V + "entry")));
+            }
+        }
+
+        [Fact]
+        public void FreeTextIsAddedOnlyWhenAllowed()
+        {
+            DataTable sections = Sections("Allergy", "Procedures", "Diagnostic Imaging Report");
+            string free = Document("P1001", true, false, sections);
+            Assert.Contains("Hives reported after a penicillin course", Section(free, "Allergies And Adverse Reactions").Element(V + "text").Value);
+            Assert.Contains("Callus on the left fifth toe pared", Section(free, "History of Procedures").Element(V + "text").Value);
+            Assert.Contains("Previous chest film from 2019", Section(free, "Diagnostic Imaging Report").Element(V + "text").Value);
+            string plain = Document("P1001", false, false, sections);
+            Assert.Contains("Penicillin G", plain);
+            Assert.DoesNotContain("FreeText", plain);
+        }
+
+        [Fact]
+        public void ReferralSectionsWithoutRowsShowNoInformation()
+        {
+            string xml = Document("P1002", false, true, Sections("Reason for Referral", "UDI", "Diagnostic Imaging Report", "Patient Decision Aids", "Medications Administered"));
+            XElement root = XDocument.Parse(xml).Root;
+            Assert.Equal("57133-1", (string)root.Element(V + "code").Attribute("code"));
+            Assert.Contains(root.Elements(V + "templateId"), t => (string)t.Attribute("root") == "2.16.840.1.113883.10.20.22.1.14");
+            Assert.NotNull(root.Element(V + "informationRecipient"));
+            foreach (string[] e in new[] { new[] { "Referral", "No information", "NI" }, new[] { "Medical Equipment", "No Implanted devices.", "NI" },
+                new[] { "Diagnostic Imaging Report", "No Information", "NI" }, new[] { "Patient Decision Aids", "No Patient Decision Aids", null },
+                new[] { "Medications Administered During Visit", "No Medication Administered", null } })
+            {
+                XElement section = Section(xml, e[0]);
+                Assert.Equal(e[1], section.Element(V + "text").Value);
+                Assert.Equal(e[2], (string)section.Attribute("nullFlavor"));
+            }
+        }
+
+        [Fact]
+        public void VitalsOfAPatientAgedTwentyOrUnderCarryTheBmiPercentileInConvertedUnits()
+        {
+            // P1003 is 14: 160.7 cm, 110 lb, BMI 19.3 (percentile 62), O2 98-99 %, 100.4 F.
+            XElement vitals = Section(Document("P1003", false, false, Sections("Vital Sign")), "Vital Signs");
+            Assert.Contains("BMI Percentile", vitals.Element(V + "text").Value);
+            XElement[] observations = vitals.Descendants(V + "observation").ToArray();
+            string[] values = observations.Select(o => (string)o.Element(V + "code").Attribute("code") + " " + (string)o.Element(V + "value").Attribute("value") + " " + (string)o.Element(V + "value").Attribute("unit")).ToArray();
+            Assert.Equal(new[] { "8302-2 160 cm", "29463-7 49.9 kg", "59576-9 62 %", "8480-6 108 mm[Hg]", "8462-4 68 mm[Hg]", "9279-1 18 /min", "59408-5 98 %", "8310-5 38 Cel", "8867-4 92 /min" }, values);
+        }
+    }
+}
