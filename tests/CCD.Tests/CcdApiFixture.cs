@@ -14,11 +14,8 @@ namespace CCD.Tests
         public CcdApiFixture()
         {
             DirectoryInfo bin = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            DirectoryInfo dir = bin;
-            while (!File.Exists(Path.Combine(dir.FullName, "stubs", "ccd-api", "ccd-api.csproj")))
-                dir = dir.Parent;
             // The stand-in is built in the test assembly's configuration (bin/<configuration>/net48).
-            string exe = Path.Combine(dir.FullName, "stubs", "ccd-api", "bin", bin.Parent.Name, "net48", "ccd-api.exe");
+            string exe = Path.Combine(SqlServerFixture.RepositoryRoot(), "stubs", "ccd-api", "bin", bin.Parent.Name, "net48", "ccd-api.exe");
             server = new Process { StartInfo = new ProcessStartInfo("mono", "\"" + exe + "\" 5081") { UseShellExecute = false, RedirectStandardOutput = true } };
             ManualResetEventSlim ready = new ManualResetEventSlim();
             server.OutputDataReceived += (s, e) => { if (e.Data != null && e.Data.StartsWith("listening on")) ready.Set(); };

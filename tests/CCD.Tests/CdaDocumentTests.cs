@@ -14,13 +14,10 @@ namespace CCD.Tests
     // Jobs 1-3 and 8: a document built by the library is valid CDA; HL7's sample CCD is read back.
     public class CdaDocumentTests
     {
-        // shared/ lies beside the repository root (the folder holding src/CCD.csproj).
+        // shared/ lies beside the repository root.
         static string Shared(string path)
         {
-            DirectoryInfo dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (!File.Exists(Path.Combine(dir.FullName, "src", "CCD.csproj")))
-                dir = dir.Parent;
-            return Path.Combine(dir.Parent.FullName, "shared", path);
+            return Path.Combine(SqlServerFixture.RepositoryRoot(), "..", "shared", path);
         }
 
         // Fails with the schema's messages unless the document validates against the CDA schema.
