@@ -1095,9 +1095,9 @@ namespace CCD.DAL
                 // end after Serialize.
                 memStr.Seek(0, SeekOrigin.Begin);
                 // DataSet inference can't hold an sdtc element beside the HL7 element of the same
-                // name (sdtc:raceCode beside raceCode), so sdtc elements get tables of their own name.
+                // name (sdtc:raceCode beside raceCode), so sdtc:raceCode is read as sdtc_raceCode.
                 System.Xml.Linq.XDocument xml = System.Xml.Linq.XDocument.Load(memStr);
-                foreach (System.Xml.Linq.XElement e in System.Linq.Enumerable.ToList(xml.Descendants("{urn:hl7-org:sdtc}" + "raceCode")))
+                foreach (System.Xml.Linq.XElement e in System.Linq.Enumerable.ToList(xml.Descendants("{urn:hl7-org:sdtc}raceCode")))
                     e.Name = "sdtc_raceCode";
                 dsresult.ReadXml(xml.CreateReader());
             }
