@@ -34,7 +34,7 @@ namespace CCD.Tests
                 "06/30/2024", "Service", "01/01/2023", "06/30/2024", "C1", "tester", false, "")[0];
         }
 
-        static DataTable Sections(params string[] names)
+        internal static DataTable Sections(params string[] names)
         {
             DataTable dt = new DataTable();
             dt.Columns.Add("Section_Name");

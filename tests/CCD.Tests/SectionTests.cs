@@ -17,16 +17,6 @@ namespace CCD.Tests
         {
         }
 
-        static DataTable Sections(params string[] names)
-        {
-            DataTable dt = new DataTable();
-            dt.Columns.Add("Section_Name");
-            dt.Columns.Add("IsTrue");
-            foreach (string name in names)
-                dt.Rows.Add(name, "1");
-            return dt;
-        }
-
         static string Document(string patID, bool freeText, bool referral, DataTable sections)
         {
             string xml = new CDACommon(null).GenerateCCD("CLA", "CLA001", "Clinical", "PR01", patID, "Patient " + patID, "001", null, "01/01/2023", "06/30/2024",
@@ -88,7 +78,7 @@ namespace CCD.Tests
         [Fact]
         public void FreeTextIsAddedOnlyWhenAllowed()
         {
-            DataTable sections = Sections("Allergy", "Procedures", "Diagnostic Imaging Report");
+            DataTable sections = ApiTests.Sections("Allergy", "Procedures", "Diagnostic Imaging Report");
             string free = Document("P1001", true, false, sections);
             Assert.Contains("Hives reported after a penicillin course", Section(free, "Allergies And Adverse Reactions").Element(V + "text").Value);
             Assert.Contains("Callus on the left fifth toe pared", Section(free, "History of Procedures").Element(V + "text").Value);
@@ -101,7 +91,7 @@ namespace CCD.Tests
         [Fact]
         public void ReferralSectionsWithoutRowsShowNoInformation()
         {
-            string xml = Document("P1002", false, true, Sections("Reason for Referral", "UDI", "Diagnostic Imaging Report", "Patient Decision Aids", "Medications Administered"));
+            string xml = Document("P1002", false, true, ApiTests.Sections("Reason for Referral", "UDI", "Diagnostic Imaging Report", "Patient Decision Aids", "Medications Administered"));
             XElement root = XDocument.Parse(xml).Root;
             Assert.Equal("57133-1", (string)root.Element(V + "code").Attribute("code"));
             Assert.Contains(root.Elements(V + "templateId"), t => (string)t.Attribute("root") == "2.16.840.1.113883.10.20.22.1.14");
@@ -120,7 +110,7 @@ namespace CCD.Tests
         public void VitalsOfAPatientAgedTwentyOrUnderCarryTheBmiPercentileInConvertedUnits()
         {
             // P1003 is 14: 160.7 cm, 110 lb, BMI 19.3 (percentile 62), O2 98-99 %, 100.4 F.
-            XElement vitals = Section(Document("P1003", false, false, Sections("Vital Sign")), "Vital Signs");
+            XElement vitals = Section(Document("P1003", false, false, ApiTests.Sections("Vital Sign")), "Vital Signs");
             Assert.Contains("BMI Percentile", vitals.Element(V + "text").Value);
             XElement[] observations = vitals.Descendants(V + "observation").ToArray();
             string[] values = observations.Select(o => (string)o.Element(V + "code").Attribute("code") + " " + (string)o.Element(V + "value").Attribute("value") + " " + (string)o.Element(V + "value").Attribute("unit")).ToArray();
