@@ -2338,9 +2338,7 @@ namespace CCD
                     // The stream must be rewound after Serialize, or ReadToEnd starts at the end
                     // and returns an empty string.
                     stream.Position = 0;
-                    // The text is decoded as ASCII, so any byte above 127 in the serialized output
-                    // comes back as '?'.
-                    System.IO.StreamReader S_Reader = new System.IO.StreamReader(stream, Encoding.ASCII);
+                    System.IO.StreamReader S_Reader = new System.IO.StreamReader(stream, Encoding.UTF8);
                     strCCDStream = S_Reader.ReadToEnd();
                 }
                 catch
@@ -2411,15 +2409,14 @@ namespace CCD
                         System.IO.MemoryStream stream = new System.IO.MemoryStream();
                         lSourceSerializer.Serialize(stream, Tuply.Item1, ns);
                         stream.Position = 0;
-                        System.IO.StreamReader S_Reader = new System.IO.StreamReader(stream, Encoding.ASCII);
+                        System.IO.StreamReader S_Reader = new System.IO.StreamReader(stream, Encoding.UTF8);
                         strCCDStream = S_Reader.ReadToEnd();
                     }
                     catch (Exception)
                     {
                     }
-                    // This variant also adds encoding="UTF-8" to the declaration, although the
-                    // text was decoded as ASCII above. It only matches a bare version-1.0
-                    // declaration.
+                    // This variant also adds encoding="UTF-8" to the declaration. It only matches
+                    // a bare version-1.0 declaration.
                     strCCDStream = strCCDStream.Replace("<?xml version=\"1.0\"?>", "<?xml version=\"1.0\" encoding=\"UTF-8\"?><?xml-stylesheet type=\"text/xsl\" href=\"cda.xsl\"?>");
                 }
                 if (!string.IsNullOrEmpty(strCCDStream))

@@ -953,10 +953,8 @@ namespace CCD
                         }
                         else
                         {
-                            // With no RxNorm code the display name comes from "Brand Name", not
-                            // "Medication", so the row must also carry a "Brand Name" column.
-                            translation = CreateCDArr("NA", CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.RxNorm), Convert.ToString(dr["Brand Name"]), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.RxNorm));
-                            tranCode = CreateCodeCE("NA", CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.RxNorm), Convert.ToString(dr["Brand Name"]), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.RxNorm), originalText, null, translation);
+                            translation = CreateCDArr("NA", CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.RxNorm), Convert.ToString(dr["Medication"]), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.RxNorm));
+                            tranCode = CreateCodeCE("NA", CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.RxNorm), Convert.ToString(dr["Medication"]), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.RxNorm), originalText, null, translation);
                         }
                         // This check runs after the RxNorm or "NA" code has been built, so an
                         // "isNKP" row always ends with a code that holds only nullFlavor "OTH" and

@@ -58,6 +58,7 @@ namespace CCD.Tests
                 new[] { "Future scheduled tests", "Colonoscopy", "Colonoscopy" },
                 new[] { "Diagnostic Test Pending", "Microalbumin", "Microalbumin" },
                 new[] { "Medications Administered During Visit", "ibuprofen 200 MG Oral Tablet", "310965" },
+                new[] { "Medications Administered During Visit", "Clinic-compounded lidocaine foot soak", "displayName=\"Clinic-compounded lidocaine foot soak\"" },
                 new[] { "Goals", "HbA1c below 7 percent", "HbA1c below 7 percent" },
                 new[] { "Health Concerns Document", "diabetic foot ulcer", null },
                 new[] { "Assessments", "suboptimally controlled", null },
