@@ -127,8 +127,19 @@ namespace CCD
         public SC softwareName;
     }
 
-    [XmlType("POCD_MT000040.Authenticator", Namespace = "urn:hl7-org:v3")] public class POCD_MT000040Authenticator { }
-    [XmlType("POCD_MT000040.Authorization", Namespace = "urn:hl7-org:v3")] public class POCD_MT000040Authorization { }
+    [XmlType("POCD_MT000040.Authenticator", Namespace = "urn:hl7-org:v3")]
+    public class POCD_MT000040Authenticator
+    {
+        public TS time;
+        public CS signatureCode;
+        public POCD_MT000040AssignedEntity assignedEntity;
+    }
+
+    [XmlType("POCD_MT000040.Authorization", Namespace = "urn:hl7-org:v3")]
+    public class POCD_MT000040Authorization
+    {
+        public POCD_MT000040Consent consent;
+    }
 
     [XmlType("POCD_MT000040.Component1", Namespace = "urn:hl7-org:v3")]
     public class POCD_MT000040Component1
@@ -282,6 +293,14 @@ namespace CCD
     {
         public POCD_MT000040Person informationRecipient;
         public POCD_MT000040Organization receivedOrganization;
+    }
+
+    [XmlType("POCD_MT000040.Consent", Namespace = "urn:hl7-org:v3")]
+    public class POCD_MT000040Consent
+    {
+        [XmlElement("id")] public II[] id;
+        public CE code;
+        public CS statusCode;
     }
 
     [XmlType("POCD_MT000040.LanguageCommunication", Namespace = "urn:hl7-org:v3")]
@@ -507,6 +526,7 @@ namespace CCD
     }
 
     [XmlType("POCD_MT000040.Section", Namespace = "urn:hl7-org:v3")]
+    [XmlRoot(Namespace = "urn:hl7-org:v3", IsNullable = true)]
     public class POCD_MT000040Section
     {
         [XmlElement("templateId")] public II[] templateId;

@@ -114,6 +114,39 @@ namespace CCD.Tests
             POCD_MT000040ClinicalDocument ccd = import.ImportCCDDoc(Shared("samples/sampleCCD.xml"));
             Assert.Equal("Madison", ccd.recordTarget[0].patientRole.patient.name[0].Items.OfType<enfamily>().Single().Text[0]);
             Assert.Contains("Madison", import.GetPatientFromCCD(ccd).GetXml());
+            Assert.Contains("<given>Albert</given>", import.GetAuthenticatorFromCCD(ccd).GetXml());
+            Assert.Contains("<family>Davis</family>", import.GetAuthenticatorFromCCD(ccd).GetXml());
+            string section = import.GetComponentFromCCD(ccd).GetXml();
+            Assert.Contains("MENTAL STATUS", section);
+            Assert.Contains("48167000", section);
+        }
+
+        [Fact]
+        public void AuthenticatorConsentAndLastSectionAreRead()
+        {
+            string path = Path.GetTempFileName();
+            File.WriteAllText(path, @"<ClinicalDocument xmlns='urn:hl7-org:v3' xmlns:xsi='http://www.w3.org/2001/XMLSchema-instance'>
+  <authenticator><time value='20240630'/><signatureCode code='S'/>
+    <assignedEntity><id root='2.16.840.1.113883.4.6' extension='1234'/><assignedPerson><name><given>Hortensia</given><family>Vandersloot</family></name></assignedPerson></assignedEntity>
+  </authenticator>
+  <authorization><consent><id root='1.2.3'/><code code='64293-4' codeSystem='2.16.840.1.113883.6.1'/><statusCode code='completed'/></consent></authorization>
+  <component><structuredBody>
+    <component><section><title>Allergies</title></section></component>
+    <component><section><templateId root='2.16.840.1.113883.10.20.22.2.14'/><title>Functional Status</title>
+      <entry><observation classCode='OBS' moodCode='EVN'><templateId root='2.16.840.1.113883.10.20.22.4.67'/><code code='54522-8'/><statusCode code='completed'/>
+        <value xsi:type='CD' code='129006008' displayName='Walking'/></observation></entry>
+    </section></component>
+  </structuredBody></component>
+</ClinicalDocument>");
+            CDADocImport import = new CDADocImport("unused");
+            POCD_MT000040ClinicalDocument ccd = import.ImportCCDDoc(path);
+            File.Delete(path);
+            Assert.Contains("Vandersloot", import.GetAuthenticatorFromCCD(ccd).GetXml());
+            Assert.Contains("64293-4", import.GetAuthorizationFromCCD(ccd).GetXml());
+            string section = import.GetComponentFromCCD(ccd).GetXml();
+            Assert.Contains("Functional Status", section);
+            Assert.Contains("129006008", section);
+            Assert.DoesNotContain("Allergies", section);
         }
     }
 }
