@@ -49,7 +49,7 @@ namespace CCD.Tests
         {
             string ottoline = Summary("CLA", "P1001", "Ottoline Quillfeather");
             string barnaby = Summary("CLA", "P1002", "Barnaby Thistlewood");
-            Assert.Equal("ClinicalDocument", XDocument.Parse(ottoline).Root.Name.LocalName);
+            CdaDocumentTests.AssertValid(ottoline);
             foreach (string own in new[] { "Quillfeather", "Zoë", "Penicillin G", "314076", "44054006", "4548-4", "Never smoked tobacco", "Bring HbA1c below 7 percent" })
                 Assert.Contains(own, ottoline);
             foreach (string own in new[] { "Thistlewood", "Amoxicillin", "197361", "195967001", "13457-7", "Smokes tobacco daily", "Stop smoking within six months" })
