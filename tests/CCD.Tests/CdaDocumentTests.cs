@@ -114,8 +114,9 @@ namespace CCD.Tests
             POCD_MT000040ClinicalDocument ccd = import.ImportCCDDoc(Shared("samples/sampleCCD.xml"));
             Assert.Equal("Madison", ccd.recordTarget[0].patientRole.patient.name[0].Items.OfType<enfamily>().Single().Text[0]);
             Assert.Contains("Madison", import.GetPatientFromCCD(ccd).GetXml());
-            Assert.Contains("<given>Albert</given>", import.GetAuthenticatorFromCCD(ccd).GetXml());
-            Assert.Contains("<family>Davis</family>", import.GetAuthenticatorFromCCD(ccd).GetXml());
+            string authenticator = import.GetAuthenticatorFromCCD(ccd).GetXml();
+            Assert.Contains("<given>Albert</given>", authenticator);
+            Assert.Contains("<family>Davis</family>", authenticator);
             string section = import.GetComponentFromCCD(ccd).GetXml();
             Assert.Contains("MENTAL STATUS", section);
             Assert.Contains("48167000", section);
