@@ -69,6 +69,7 @@ namespace CCD.Tests
             string export = common.GenerateCCD("CLA", "CLA001", "Portability", "PR01", "P1001", "Ottoline Quillfeather", "001", null, "01/01/2023", "06/30/2024",
                 Sections("Allergy", "Medication"), "Portal", "tester", "C1", "06/30/2024", false, "", false, true)[0];
             Assert.Contains("Export Summary", export);
+            Assert.Contains("Zoë", export);
             Assert.Contains("Penicillin G", export);
             Assert.Contains("cinnamon supplement", export);
             Assert.DoesNotContain("Type 2 diabetes", export);
