@@ -2201,10 +2201,8 @@ namespace CCD
                 case "TX":
                     StrReType = ResultTypeCode.Toxicology;
                     break;
-                // "VI" is mapped to the vital-sign category, so those results get the vital-sign
-                // code and label downstream.
                 case "VI":
-                    StrReType = ResultTypeCode.VitalSign;
+                    StrReType = ResultTypeCode.Virology;
                     break;
             }
             return StrReType;

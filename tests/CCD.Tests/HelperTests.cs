@@ -83,6 +83,7 @@ namespace CCD.Tests
             Assert.Equal("", CDACommon.FetchProblemStatusCode(CDACommon.FetchProblemStatus("resolved")));
             Assert.Equal("12", CDACommon.FetchDrugPeriodValue("BID"));
             Assert.Equal("ABOVE HIGH NORMAL", CDACommon.FetchLabAbnormalFlags("H"));
+            Assert.Equal("395124008", CDACommon.FetchResultTYpeCode(CDACommon.FetchResultTypeNameOnResultCode("VI")));
 
             CDACommon.Prt_Age = "21";
             Assert.Equal("39156-5", CDACommon.FetchVitalSignCode("BMI"));
