@@ -142,8 +142,7 @@ namespace CCD
             POCD_MT000040Participant2[] Matrialparticipant = null;
             if (dtUDI != null && dtUDI.Rows.Count > 0)
             {
-                // Each pass overwrites Matrialparticipant, so only the last row's participant is
-                // returned. Earlier rows are built and then discarded.
+                Matrialparticipant = new POCD_MT000040Participant2[dtUDI.Rows.Count];
                 for (int UdiCount = 0; UdiCount < dtUDI.Rows.Count; UdiCount++)
                 {
 
@@ -162,7 +161,7 @@ namespace CCD
                     // device built above.
                     POCD_MT000040PlayingEntity PlayingEntity = CreatePlayingEntity(CDACommon.CCDCDAClassCode.MMAT.ToString(),null, null, null, null, null);
                     object objPlayingEntity = objDevice;
-                    Matrialparticipant = CreateParticipant2("DEV", CreateParticipantRole("MANU", productinstance, Id, null, null, objPlayingEntity, null, scopeEntity, null, null), null, null, null, null, null, null);
+                    Matrialparticipant[UdiCount] = CreateParticipant2("DEV", CreateParticipantRole("MANU", productinstance, Id, null, null, objPlayingEntity, null, scopeEntity, null, null), null, null, null, null, null, null)[0];
                 }
             }
             else

@@ -105,6 +105,8 @@ namespace CCD.Tests
             AssertValid(xml.ToString());
             Assert.Contains("<table", xml.ToString());
             Assert.Contains("<entry", xml.ToString());
+            POCD_MT000040Participant2[] devices = c.CreateUDI(Rows(new[] { "UDI", "Device Code", "Device Description" }, new[] { "(21)A1", "14106009", "Pacemaker" }, new[] { "(21)B2", "272265001", "Stent" }));
+            Assert.Equal(new[] { "(21)A1", "(21)B2" }, devices.Select(d => d.participantRole.id[0].extension));
         }
 
         [Fact]
