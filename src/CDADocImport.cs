@@ -94,12 +94,20 @@ namespace CCD
             if (component != null)
             {
                 POCD_MT000040Component3[] component2 = component.component;
-               // Each section overwrites ds, so only the last non-null section's data is returned.
+               // Each section is read on its own, as the shapes of two sections can clash in one
+               // DataSet, and added to ds with its number after its table names (none for the first).
+               int n = 0;
                foreach (POCD_MT000040Component3 item in component2)
                 {
                    POCD_MT000040Section section = item.section;
                    if (section != null)
-                   ds = DBOperation.SerializeToDataSet(section);
+                   {
+                       DataSet one = DBOperation.SerializeToDataSet(section);
+                       foreach (DataTable t in one.Tables)
+                           t.TableName += n == 0 ? "" : n.ToString();
+                       ds.ReadXml(new StringReader(one.GetXml()), XmlReadMode.InferSchema);
+                       n++;
+                   }
                 }
 
             }

@@ -125,7 +125,7 @@ namespace CCD.Tests
         }
 
         [Fact]
-        public void AuthenticatorConsentAndLastSectionAreRead()
+        public void AuthenticatorConsentAndEverySectionAreRead()
         {
             string path = Path.GetTempFileName();
             File.WriteAllText(path, @"<ClinicalDocument xmlns='urn:hl7-org:v3' xmlns:xsi='http://www.w3.org/2001/XMLSchema-instance'>
@@ -149,7 +149,7 @@ namespace CCD.Tests
             string section = import.GetComponentFromCCD(ccd).GetXml();
             Assert.Contains("Functional Status", section);
             Assert.Contains("129006008", section);
-            Assert.DoesNotContain("Allergies", section);
+            Assert.Contains("Allergies", section);
         }
     }
 }
