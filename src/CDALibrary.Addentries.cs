@@ -59,20 +59,14 @@ namespace CCD
             // 10 digits "5551234567".
             strHospTelephone = strHospTelephone.Replace(" ", "");
 
-            // The phones are tried in order, phone1 then phone2 then phone3. Unlike phone1, phone2
-            // and phone3 are length-checked as stored, without removing dashes or spaces.
+            // The phones are tried in order, phone1 then phone2 then phone3, each without its
+            // dashes.
             if (strHospTelephone.Length == 10)
                 objTel = CDACommon.CreateTelephone(strHospTelephone);
-            else if (!String.IsNullOrEmpty(HospitalDT.Rows[0]["mh_phone2"].ToString()))
-            {
-                // Phone3 is only reached when phone2 is empty; a phone2 that is non-empty but not
-                // 10 long leaves the telephone unset.
-                if (HospitalDT.Rows[0]["mh_phone2"].ToString().Length == 10)
-                    objTel = CDACommon.CreateTelephone(HospitalDT.Rows[0]["mh_phone2"].ToString());
-            }
-            else if (!String.IsNullOrEmpty(HospitalDT.Rows[0]["mh_phone3"].ToString()))
-                if (HospitalDT.Rows[0]["mh_phone3"].ToString().Length == 10)
-                    objTel = CDACommon.CreateTelephone(HospitalDT.Rows[0]["mh_phone3"].ToString());
+            else if (HospitalDT.Rows[0]["mh_phone2"].ToString().Replace("-", "").Length == 10)
+                objTel = CDACommon.CreateTelephone(HospitalDT.Rows[0]["mh_phone2"].ToString().Replace("-", ""));
+            else if (HospitalDT.Rows[0]["mh_phone3"].ToString().Replace("-", "").Length == 10)
+                objTel = CDACommon.CreateTelephone(HospitalDT.Rows[0]["mh_phone3"].ToString().Replace("-", ""));
             // A participant always gets a WP telecom; when no usable number is found, an all-zero
             // number is formatted and used instead.
             if (!String.IsNullOrEmpty(objTel))

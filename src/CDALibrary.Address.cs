@@ -52,19 +52,16 @@ namespace CCD
             // the organization carries only its id.
             if (CDACommon.CheckDataTable(dtOrganization))
             {
-                // Phone selection matches CreateParticipant, but here an unusable phone2 moves on
-                // to phone3 instead of stopping.
+                // The first of phone1, phone2 and phone3 that has 10 digits without its dashes is used.
                 if (!String.IsNullOrEmpty(dtOrganization.Rows[0]["mh_phone1"].ToString()))
                     strTel = dtOrganization.Rows[0]["mh_phone1"].ToString().Replace('-', ' ');
                 strTel = strTel.Replace(" ", "");
                 if (strTel.Length == 10)
                     objTel = CDACommon.CreateTelephone(strTel);
-                else if (!String.IsNullOrEmpty(dtOrganization.Rows[0]["mh_phone2"].ToString()))
-                    if (dtOrganization.Rows[0]["mh_phone2"].ToString().Length == 10)
-                        objTel = CDACommon.CreateTelephone(dtOrganization.Rows[0]["mh_phone2"].ToString());
-                    else if (!String.IsNullOrEmpty(dtOrganization.Rows[0]["mh_phone3"].ToString()))
-                        if (dtOrganization.Rows[0]["mh_phone3"].ToString().Length == 10)
-                            objTel = CDACommon.CreateTelephone(dtOrganization.Rows[0]["mh_phone3"].ToString());
+                else if (dtOrganization.Rows[0]["mh_phone2"].ToString().Replace("-", "").Length == 10)
+                    objTel = CDACommon.CreateTelephone(dtOrganization.Rows[0]["mh_phone2"].ToString().Replace("-", ""));
+                else if (dtOrganization.Rows[0]["mh_phone3"].ToString().Replace("-", "").Length == 10)
+                    objTel = CDACommon.CreateTelephone(dtOrganization.Rows[0]["mh_phone3"].ToString().Replace("-", ""));
                 if (!String.IsNullOrEmpty(objTel))
                     arrObjTelephone = CreateTelephone(objTel, CDACommon.CCDCDAAddressType.WP.ToString());
                 else
@@ -178,23 +175,20 @@ namespace CCD
             String strTel = String.Empty;
             String objTel = String.Empty;
             TEL objTelephone = null;
-            // Here the phone2 and phone3 fallbacks are only tried when phone1 is non-empty. An
-            // empty phone1 goes straight to the all-zero number.
+            // The first of phone1, phone2 and phone3 that has 10 digits without its dashes is used.
             if (CDACommon.CheckDataTable(dtOrganization))
             {
                 if (!String.IsNullOrEmpty(dtOrganization.Rows[0]["mh_phone1"].ToString()))
                 {
                     strTel = dtOrganization.Rows[0]["mh_phone1"].ToString().Replace('-', ' ');
                     strTel = strTel.Replace(" ", "");
-                    if (strTel.Length == 10)
-                        objTel = CDACommon.CreateTelephone(strTel);
-                    else if (!String.IsNullOrEmpty(dtOrganization.Rows[0]["mh_phone2"].ToString()))
-                        if (dtOrganization.Rows[0]["mh_phone2"].ToString().Length == 10)
-                            objTel = CDACommon.CreateTelephone(dtOrganization.Rows[0]["mh_phone2"].ToString());
-                        else if (!String.IsNullOrEmpty(dtOrganization.Rows[0]["mh_phone3"].ToString()))
-                            if (dtOrganization.Rows[0]["mh_phone3"].ToString().Length == 10)
-                                objTel = CDACommon.CreateTelephone(dtOrganization.Rows[0]["mh_phone3"].ToString());
                 }
+                if (strTel.Length == 10)
+                    objTel = CDACommon.CreateTelephone(strTel);
+                else if (dtOrganization.Rows[0]["mh_phone2"].ToString().Replace("-", "").Length == 10)
+                    objTel = CDACommon.CreateTelephone(dtOrganization.Rows[0]["mh_phone2"].ToString().Replace("-", ""));
+                else if (dtOrganization.Rows[0]["mh_phone3"].ToString().Replace("-", "").Length == 10)
+                    objTel = CDACommon.CreateTelephone(dtOrganization.Rows[0]["mh_phone3"].ToString().Replace("-", ""));
                 if (!String.IsNullOrEmpty(objTel))
                     objTelephone = CreateTelephonewithoutArray(objTel, CDACommon.CCDCDAAddressType.WP.ToString());
                 else
