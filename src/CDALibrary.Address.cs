@@ -112,7 +112,7 @@ namespace CCD
         {
             // The lab has only one phone column, so any LabPhone that is not 10 digits after
             // cleanup falls back to the all-zero number.
-            II[] arrObjOrgID1 = CreateArrID("2.16.840.1.11.3883.19.5", String.Empty);
+            II[] arrObjOrgID1 = CreateArrID("2.16.840.1.113883.19.5", String.Empty);
             String strTel = String.Empty;
             String objTel = String.Empty;
             TEL[] arrObjTelephone = null;
