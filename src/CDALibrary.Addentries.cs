@@ -252,9 +252,7 @@ namespace CCD
             object objassessEntype = new object();
             POCD_MT000040Procedure objProcedure = new POCD_MT000040Procedure();
             
-            // The procedure is built with the section code where CreateProcedure expects a
-            // procedure code, and with Procedureguid as its id.
-            objProcedure = CreateProcedure(objID, objCode,Status,null,Procedureguid, ProcedureParticipant, Time);//Procedureguid is passing ID
+            objProcedure = CreateProcedure(objID, objCode2,Status,null,Procedureguid, ProcedureParticipant, Time);//Procedureguid is passing ID
             objassessEntype = objProcedure;
 
             // The section is returned with no fields set, so the title, text and procedure built
@@ -452,9 +450,7 @@ namespace CCD
 
             if (!String.IsNullOrEmpty(strBorder))
                 objTable.border = strBorder;
-            // Width is guarded by the border test, so a width is set only when a border is given.
-            // An empty width with a border is still assigned.
-            if (!String.IsNullOrEmpty(strBorder))
+            if (!String.IsNullOrEmpty(strWidth))
                 objTable.width = strWidth;
             if (objHeader != null)
                 objTable.thead = objHeader;
