@@ -3117,9 +3117,9 @@ namespace CCD.DAL
             string[] xmlBase64String = new string[2];
             try
             {
-                // Chart id and date come from the instance properties, not the parameters. All
-                // values go into the query unencoded.
-                jsonstring = GetApiWithModel(ConfigurationManager.AppSettings["ApiCCDUrl"].ToString(), string.Format("/generateccd?clientId={0}&facid={1}&PatID={2}&PatName={3}&ProvID={4}&FromDate={5}&ToDate={6}&type={7}&ClinicalList={8}&ccdGenFrom={9}&createdby={10}&ChartID={11}&ChartDate={12}&notes={13}&MultipleChartID={14}&IsReferralCCD={15}&AllowFreeText={16}", clientID, HospID, PatID, PatName, ProvID, FromDate, ToDate, Mode, ClinicalList, CCDGenerationFrom, createdBy, prt_ChartID, prt_ChartDate, isNotes, MultipleChartID, ISRefCCD, AllowFreeText));
+                // Chart id and date come from the instance properties, not the parameters. The patient
+                // name and the clinical list are escaped, since they may hold '&', '#' or '='.
+                jsonstring = GetApiWithModel(ConfigurationManager.AppSettings["ApiCCDUrl"].ToString(), string.Format("/generateccd?clientId={0}&facid={1}&PatID={2}&PatName={3}&ProvID={4}&FromDate={5}&ToDate={6}&type={7}&ClinicalList={8}&ccdGenFrom={9}&createdby={10}&ChartID={11}&ChartDate={12}&notes={13}&MultipleChartID={14}&IsReferralCCD={15}&AllowFreeText={16}", clientID, HospID, PatID, Uri.EscapeDataString(PatName ?? string.Empty), ProvID, FromDate, ToDate, Mode, Uri.EscapeDataString(ClinicalList ?? string.Empty), CCDGenerationFrom, createdBy, prt_ChartID, prt_ChartDate, isNotes, MultipleChartID, ISRefCCD, AllowFreeText));
 
                 if (!string.IsNullOrEmpty(jsonstring))
                 {

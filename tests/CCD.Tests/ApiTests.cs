@@ -91,6 +91,8 @@ namespace CCD.Tests
             Assert.Contains("Thistlewood", xml);
             Assert.Contains("Hyperlipidemia", xml);
             Assert.Contains("Shellfish", xml);
+            Assert.Contains("EP_CCD_Barnaby &amp; Ann Thistlewood_", Encoding.UTF8.GetString(Convert.FromBase64String(api.GenerateCCD("CLA", "CLA001", "P1002", "001", "PR01",
+                "Barnaby & Ann Thistlewood", "01/01/2023", "06/30/2024", "Clinical", "Allergy", "Service", "tester", false, "", false, false)[0])));
             Assert.Equal(new[] { "Patient P9999 is not held by this service.", "True" }, api.GenerateCCD("CLA", "CLA001", "P9999", "001", "PR01", "Nobody",
                 "01/01/2023", "06/30/2024", "Clinical", "Allergy", "Service", "tester", false, "", false, false));
         }
