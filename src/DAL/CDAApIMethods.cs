@@ -942,11 +942,11 @@ namespace CCD.DAL
                         else
                             dr_Allergy[5] = "N/A";
 
+                        AllergyActiveStatus = string.Empty;
                         if (!string.IsNullOrEmpty(dtAllergy.Rows[i]["cptal_inactive_status"].ToString()))
                         {
-                            // "0" means active and "1" means inactive. Because AllergyActiveStatus
-                            // is declared outside the loop, an empty or unknown value carries over
-                            // the previous row's status.
+                            // "0" means active and "1" means inactive. An empty or unknown value
+                            // leaves the status empty.
                             if (dtAllergy.Rows[i]["cptal_inactive_status"].ToString() == "0")
                                 AllergyActiveStatus = CDACommon.AlertStatusCode.Active.ToString();
                             else if (dtAllergy.Rows[i]["cptal_inactive_status"].ToString() == "1")

@@ -115,6 +115,7 @@ namespace CCD.Tests
             CDAApIMethods api = new CDAApIMethods(cs, "Clinical", "Service", "01/01/2023", "06/30/2024", "C1", "06/30/2024", "tester");
             DateTime from = new DateTime(2023, 1, 1), to = new DateTime(2024, 6, 30);
             Assert.Equal(new[] { "Pneumococcal conjugate PCV 13", "Hep B, adult" }, Column(api.FetchImmunizationData("P1002", "CLA", "001", from, to, "PR01"), "Vaccine"));
+            Assert.Equal(new[] { "Active", "Active", "" }, Column(api.FetchPatAllergyInformation("P1002", "CLA", "001", "", from, to, "PR01"), "Status"));
             Assert.False(api.IsError);
             string race = JObject.Parse(api.GetApiWithModel(url, "/race?RCGCode=2060-2&ClientID=CLA"))["data"].ToString(Formatting.None);
             Assert.Equal(new[] { "African" }, Column(api.JsonStringToDataTable(race), "RCGName"));
