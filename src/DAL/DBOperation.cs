@@ -959,12 +959,11 @@ namespace CCD.DAL
                     sqlcmd.Parameters.AddWithValue("@CCDMode", DBOperation.DataFormat.StringToDBNull(CCDMode));
                     sqlcmd.Parameters.AddWithValue("@SPName", DBOperation.DataFormat.StringToDBNull(SPName));
                     sqlcmd.Parameters.AddWithValue("@CCDGenFrom", DBOperation.DataFormat.StringToDBNull(ccdGenFrom));
-                    // Convert.ToDateTime returns DateTime.MinValue for null, so a null date leaves
-                    // the parameter out; an empty or unparseable string throws FormatException,
-                    // which the inner catch logs.
-                    if (DateTime.MinValue != Convert.ToDateTime(FromDate))
+                    // A null or empty date leaves the parameter out; an unparseable string throws
+                    // FormatException, which the inner catch logs.
+                    if (!string.IsNullOrEmpty(FromDate) && DateTime.MinValue != Convert.ToDateTime(FromDate))
                         sqlcmd.Parameters.AddWithValue("@FromDate", DBOperation.DataFormat.StringToDBNull(FromDate));
-                    if (DateTime.MinValue != Convert.ToDateTime(ToDate))
+                    if (!string.IsNullOrEmpty(ToDate) && DateTime.MinValue != Convert.ToDateTime(ToDate))
                         sqlcmd.Parameters.AddWithValue("@ToDate", DBOperation.DataFormat.StringToDBNull(ToDate));
                     sqlcmd.Parameters.AddWithValue("@ChartID", DBOperation.DataFormat.StringToDBNull(ChartID));
                     if (!string.IsNullOrEmpty(ChartDate))

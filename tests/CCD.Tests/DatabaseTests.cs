@@ -57,6 +57,7 @@ namespace CCD.Tests
             DateTime start = DBOperation.DB_Cur_Date_Fetch(cs).AddSeconds(-1);
             Assert.Equal(1, dbo.GenerateErrorLog(pat, "PR1", "001", "002", "Allergy", "no allergies", "Clinical", "FetchPatAllergyInformation",
                 "Portal", true, "u1", "", "05/01/2024", "05/31/2024", "C1", ""));
+            Assert.Equal(1, dbo.GenerateErrorLog(NewId(), "PR1", "001", "002", "Allergy", "no dates", "Clinical", "FetchPatAllergyInformation", "Portal", true, "u1", "", "", "", "C1", ""));
             Assert.Equal(new[] { "no allergies" }, Column(dbo.GetCCDErrorList(pat, "PR1", "001", "002", "Clinical", "Portal"), "ErrorDesc"));
             Assert.Equal(1, dbo.UpdateStatusinCCDErrorTable(pat, "PR1", "001", "002", "Clinical", "Portal", "C1"));
             Assert.Empty(dbo.GetCCDErrorList(pat, "PR1", "001", "002", "Clinical", "Portal").Rows);
