@@ -1145,9 +1145,11 @@ namespace CCD.DAL
                 }
                 else
                 {
-                    // The '-' branch pads the first two parts as well: "2020-1-5" becomes
-                    // "2020-01-05". Input that fits neither form makes Substring throw.
+                    // fn_Dateformat pads the first two parts only, so "2020-1-5" becomes "2020-01-5"
+                    // and its day is padded here. Input that fits neither form makes Substring throw.
                     value = fn_Dateformat(Date, '-');
+                    if (value.Length == 9)
+                        value = value.Insert(8, "0");
                     day = value.Substring(8, 2);
                     month = value.Substring(5, 2);
                     year = value.Substring(0, 4);

@@ -21,6 +21,7 @@ namespace CCD.Tests
             Assert.Equal("", DBOperation.fn_Dateformat("19810108", '/'));
             Assert.Equal("19810108", DBOperation.EF_Date_Parse_MMDDYYYY_2_CCYYMMDDHHMMSSMMM("1/8/1981"));
             Assert.Equal("20200105", DBOperation.EF_Date_Parse_MMDDYYYY_2_CCYYMMDDHHMMSSMMM("2020-01-05"));
+            Assert.Equal("20200105", DBOperation.EF_Date_Parse_MMDDYYYY_2_CCYYMMDDHHMMSSMMM("2020-1-5"));
             Assert.Equal("", DBOperation.EF_Date_Parse_MMDDYYYY_2_CCYYMMDDHHMMSSMMM(""));
         }
 
