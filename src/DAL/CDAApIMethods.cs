@@ -2924,9 +2924,7 @@ namespace CCD.DAL
             DataTable dt_vitalSign = new DataTable();
             try
             {
-                // The LastOrALL parameter has no '=' in this format string, so its value is glued
-                // to the name.
-                jsonstring = GetApiWithModel(ConfigurationManager.AppSettings["ApiCCDUrl"].ToString(), string.Format("/vitalsign?clientId={0}&facid={1}&PatID={2}&ProvID={3}&FromDate={4}&ToDate={5}&LastOrALL{6}", clientID, HospID, PatID, ProvID, FromDate, ToDate, LastORALL));
+                jsonstring = GetApiWithModel(ConfigurationManager.AppSettings["ApiCCDUrl"].ToString(), string.Format("/vitalsign?clientId={0}&facid={1}&PatID={2}&ProvID={3}&FromDate={4}&ToDate={5}&LastOrALL={6}", clientID, HospID, PatID, ProvID, FromDate, ToDate, LastORALL));
                 dtvitalsign = CommonErrorPart(jsonstring, ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.VitalSign), Enum.GetName(typeof(SPName), SPName.EP_CCD_VitalSign_Dynamically_MU_GeeseAPI), PatID, ProvID, clientID, HospID);
 
                 if (dtvitalsign != null && dtvitalsign.Rows.Count > 0)

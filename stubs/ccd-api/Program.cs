@@ -80,8 +80,8 @@ namespace CcdApi
         }
 
         // The client joins unencoded values into the query, so a value may hold spaces and slashes;
-        // a part without '=' (such as "LastOrALL") is skipped. Id parameters are keyed by their row
-        // field; CPID carries the clinic and the facility.
+        // a part without '=' is skipped. Id parameters are keyed by their row field; CPID carries
+        // the clinic and the facility.
         static Dictionary<string, string> Query(string rawUrl)
         {
             Dictionary<string, string> q = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
