@@ -2866,7 +2866,7 @@ namespace CCD.DAL
             {
                 IsError = true;
                 DBOperation DO = new DBOperation(prt_ConnectionString);
-                int i = DO.GenerateErrorLog(PatID, ProvID, ClientID, HospID, "FetchProcedureFreeTextData", ex.ToString(), prt_CCDMode, Enum.GetName(typeof(SPName), SPName.EP_CCD_Chart_GetAllergy_FreeText), prt_CCDGeneratefrom, IsError,
+                int i = DO.GenerateErrorLog(PatID, ProvID, ClientID, HospID, "FetchProcedureFreeTextData", ex.ToString(), prt_CCDMode, Enum.GetName(typeof(SPName), SPName.EP_CCD_Chart_GetProcedure_FreeText), prt_CCDGeneratefrom, IsError,
                     prt_CreatedBy, string.Empty, prt_FromDate, prt_ToDate, prt_ChartID, prt_ChartDate);
             }
 
