@@ -3081,11 +3081,11 @@ namespace CCD.DAL
                 CCDLog cd = new CCDLog();
                 cd.CPID = CPID;
                 cd.patientId = PatID;
-                // The update is judged only by whether the body is non-empty: any reply, even an
-                // error body, gives 1. The CCDLog object built above is not sent.
+                // A non-empty reply without an error "detail" gives 1. The CCDLog object built
+                // above is not sent.
                 jsonstring = GetApiWithModel(ConfigurationManager.AppSettings["ApiCCDUrl"].ToString(), string.Format("/updatestatuslog?PatID={0}&CPID={1}&XMlFileName={2}&HtmlFileName={3}", PatID, CPID, XMlFileName, HTMlFileName));
 
-                if (!string.IsNullOrEmpty(jsonstring))
+                if (!string.IsNullOrEmpty(jsonstring) && JsonConvert.DeserializeObject<ErrorConfig>(jsonstring)?.detail == null)
                 {
                     Resu = 1;
                 }
