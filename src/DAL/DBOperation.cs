@@ -567,6 +567,9 @@ namespace CCD.DAL
             }
             catch (Exception ex)
             {
+                // No reader took the connection, so it is closed here.
+                if (sqlconn != null && sqlconn.State == ConnectionState.Open)
+                    sqlconn.Close();
                 throw ex;
             }
 
@@ -597,6 +600,9 @@ namespace CCD.DAL
             }
             catch (Exception ex)
             {
+                // No reader took the connection, so it is closed here.
+                if (sqlconn != null && sqlconn.State == ConnectionState.Open)
+                    sqlconn.Close();
                 throw ex;
             }
         }
