@@ -663,8 +663,14 @@ namespace CCD.DAL
             // destination table.
             SqlBulkCopy sqlbulkCopy = new SqlBulkCopy(STRCONN);
             sqlbulkCopy.DestinationTableName = destinationTableName;
-            sqlbulkCopy.WriteToServer(dtSource);
-            sqlbulkCopy.Close();
+            try
+            {
+                sqlbulkCopy.WriteToServer(dtSource);
+            }
+            finally
+            {
+                sqlbulkCopy.Close();
+            }
         }
 
         /// <summary>
