@@ -942,11 +942,11 @@ namespace CCD.DAL
                         else
                             dr_Allergy[5] = "N/A";
 
+                        AllergyActiveStatus = string.Empty;
                         if (!string.IsNullOrEmpty(dtAllergy.Rows[i]["cptal_inactive_status"].ToString()))
                         {
-                            // "0" means active and "1" means inactive. Because AllergyActiveStatus
-                            // is declared outside the loop, an empty or unknown value carries over
-                            // the previous row's status.
+                            // "0" means active and "1" means inactive. An empty or unknown value
+                            // leaves the status empty.
                             if (dtAllergy.Rows[i]["cptal_inactive_status"].ToString() == "0")
                                 AllergyActiveStatus = CDACommon.AlertStatusCode.Active.ToString();
                             else if (dtAllergy.Rows[i]["cptal_inactive_status"].ToString() == "1")
@@ -2866,7 +2866,7 @@ namespace CCD.DAL
             {
                 IsError = true;
                 DBOperation DO = new DBOperation(prt_ConnectionString);
-                int i = DO.GenerateErrorLog(PatID, ProvID, ClientID, HospID, "FetchProcedureFreeTextData", ex.ToString(), prt_CCDMode, Enum.GetName(typeof(SPName), SPName.EP_CCD_Chart_GetAllergy_FreeText), prt_CCDGeneratefrom, IsError,
+                int i = DO.GenerateErrorLog(PatID, ProvID, ClientID, HospID, "FetchProcedureFreeTextData", ex.ToString(), prt_CCDMode, Enum.GetName(typeof(SPName), SPName.EP_CCD_Chart_GetProcedure_FreeText), prt_CCDGeneratefrom, IsError,
                     prt_CreatedBy, string.Empty, prt_FromDate, prt_ToDate, prt_ChartID, prt_ChartDate);
             }
 
@@ -2924,9 +2924,7 @@ namespace CCD.DAL
             DataTable dt_vitalSign = new DataTable();
             try
             {
-                // The LastOrALL parameter has no '=' in this format string, so its value is glued
-                // to the name.
-                jsonstring = GetApiWithModel(ConfigurationManager.AppSettings["ApiCCDUrl"].ToString(), string.Format("/vitalsign?clientId={0}&facid={1}&PatID={2}&ProvID={3}&FromDate={4}&ToDate={5}&LastOrALL{6}", clientID, HospID, PatID, ProvID, FromDate, ToDate, LastORALL));
+                jsonstring = GetApiWithModel(ConfigurationManager.AppSettings["ApiCCDUrl"].ToString(), string.Format("/vitalsign?clientId={0}&facid={1}&PatID={2}&ProvID={3}&FromDate={4}&ToDate={5}&LastOrALL={6}", clientID, HospID, PatID, ProvID, FromDate, ToDate, LastORALL));
                 dtvitalsign = CommonErrorPart(jsonstring, ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.VitalSign), Enum.GetName(typeof(SPName), SPName.EP_CCD_VitalSign_Dynamically_MU_GeeseAPI), PatID, ProvID, clientID, HospID);
 
                 if (dtvitalsign != null && dtvitalsign.Rows.Count > 0)
@@ -3083,11 +3081,11 @@ namespace CCD.DAL
                 CCDLog cd = new CCDLog();
                 cd.CPID = CPID;
                 cd.patientId = PatID;
-                // The update is judged only by whether the body is non-empty: any reply, even an
-                // error body, gives 1. The CCDLog object built above is not sent.
+                // A non-empty reply without an error "detail" gives 1. The CCDLog object built
+                // above is not sent.
                 jsonstring = GetApiWithModel(ConfigurationManager.AppSettings["ApiCCDUrl"].ToString(), string.Format("/updatestatuslog?PatID={0}&CPID={1}&XMlFileName={2}&HtmlFileName={3}", PatID, CPID, XMlFileName, HTMlFileName));
 
-                if (!string.IsNullOrEmpty(jsonstring))
+                if (!string.IsNullOrEmpty(jsonstring) && JsonConvert.DeserializeObject<ErrorConfig>(jsonstring)?.detail == null)
                 {
                     Resu = 1;
                 }
@@ -3117,9 +3115,9 @@ namespace CCD.DAL
             string[] xmlBase64String = new string[2];
             try
             {
-                // Chart id and date come from the instance properties, not the parameters. All
-                // values go into the query unencoded.
-                jsonstring = GetApiWithModel(ConfigurationManager.AppSettings["ApiCCDUrl"].ToString(), string.Format("/generateccd?clientId={0}&facid={1}&PatID={2}&PatName={3}&ProvID={4}&FromDate={5}&ToDate={6}&type={7}&ClinicalList={8}&ccdGenFrom={9}&createdby={10}&ChartID={11}&ChartDate={12}&notes={13}&MultipleChartID={14}&IsReferralCCD={15}&AllowFreeText={16}", clientID, HospID, PatID, PatName, ProvID, FromDate, ToDate, Mode, ClinicalList, CCDGenerationFrom, createdBy, prt_ChartID, prt_ChartDate, isNotes, MultipleChartID, ISRefCCD, AllowFreeText));
+                // Chart id and date come from the instance properties, not the parameters. The patient
+                // name and the clinical list are escaped, since they may hold '&', '#' or '='.
+                jsonstring = GetApiWithModel(ConfigurationManager.AppSettings["ApiCCDUrl"].ToString(), string.Format("/generateccd?clientId={0}&facid={1}&PatID={2}&PatName={3}&ProvID={4}&FromDate={5}&ToDate={6}&type={7}&ClinicalList={8}&ccdGenFrom={9}&createdby={10}&ChartID={11}&ChartDate={12}&notes={13}&MultipleChartID={14}&IsReferralCCD={15}&AllowFreeText={16}", clientID, HospID, PatID, Uri.EscapeDataString(PatName ?? string.Empty), ProvID, FromDate, ToDate, Mode, Uri.EscapeDataString(ClinicalList ?? string.Empty), CCDGenerationFrom, createdBy, prt_ChartID, prt_ChartDate, isNotes, MultipleChartID, ISRefCCD, AllowFreeText));
 
                 if (!string.IsNullOrEmpty(jsonstring))
                 {

@@ -567,6 +567,9 @@ namespace CCD.DAL
             }
             catch (Exception ex)
             {
+                // No reader took the connection, so it is closed here.
+                if (sqlconn != null && sqlconn.State == ConnectionState.Open)
+                    sqlconn.Close();
                 throw ex;
             }
 
@@ -597,6 +600,9 @@ namespace CCD.DAL
             }
             catch (Exception ex)
             {
+                // No reader took the connection, so it is closed here.
+                if (sqlconn != null && sqlconn.State == ConnectionState.Open)
+                    sqlconn.Close();
                 throw ex;
             }
         }
@@ -657,8 +663,14 @@ namespace CCD.DAL
             // destination table.
             SqlBulkCopy sqlbulkCopy = new SqlBulkCopy(STRCONN);
             sqlbulkCopy.DestinationTableName = destinationTableName;
-            sqlbulkCopy.WriteToServer(dtSource);
-            sqlbulkCopy.Close();
+            try
+            {
+                sqlbulkCopy.WriteToServer(dtSource);
+            }
+            finally
+            {
+                sqlbulkCopy.Close();
+            }
         }
 
         /// <summary>
@@ -959,12 +971,11 @@ namespace CCD.DAL
                     sqlcmd.Parameters.AddWithValue("@CCDMode", DBOperation.DataFormat.StringToDBNull(CCDMode));
                     sqlcmd.Parameters.AddWithValue("@SPName", DBOperation.DataFormat.StringToDBNull(SPName));
                     sqlcmd.Parameters.AddWithValue("@CCDGenFrom", DBOperation.DataFormat.StringToDBNull(ccdGenFrom));
-                    // Convert.ToDateTime returns DateTime.MinValue for null, so a null date leaves
-                    // the parameter out; an empty or unparseable string throws FormatException,
-                    // which the inner catch logs.
-                    if (DateTime.MinValue != Convert.ToDateTime(FromDate))
+                    // A null or empty date leaves the parameter out; an unparseable string throws
+                    // FormatException, which the inner catch logs.
+                    if (!string.IsNullOrEmpty(FromDate) && DateTime.MinValue != Convert.ToDateTime(FromDate))
                         sqlcmd.Parameters.AddWithValue("@FromDate", DBOperation.DataFormat.StringToDBNull(FromDate));
-                    if (DateTime.MinValue != Convert.ToDateTime(ToDate))
+                    if (!string.IsNullOrEmpty(ToDate) && DateTime.MinValue != Convert.ToDateTime(ToDate))
                         sqlcmd.Parameters.AddWithValue("@ToDate", DBOperation.DataFormat.StringToDBNull(ToDate));
                     sqlcmd.Parameters.AddWithValue("@ChartID", DBOperation.DataFormat.StringToDBNull(ChartID));
                     if (!string.IsNullOrEmpty(ChartDate))
@@ -1146,9 +1157,11 @@ namespace CCD.DAL
                 }
                 else
                 {
-                    // The '-' branch pads the first two parts as well: "2020-1-5" becomes
-                    // "2020-01-05". Input that fits neither form makes Substring throw.
+                    // fn_Dateformat pads the first two parts only, so "2020-1-5" becomes "2020-01-5"
+                    // and its day is padded here. Input that fits neither form makes Substring throw.
                     value = fn_Dateformat(Date, '-');
+                    if (value.Length == 9)
+                        value = value.Insert(8, "0");
                     day = value.Substring(8, 2);
                     month = value.Substring(5, 2);
                     year = value.Substring(0, 4);
