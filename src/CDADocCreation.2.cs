@@ -55,9 +55,7 @@ namespace CCD
                     // slots whose source is empty stay null inside the array.
                     if (!string.IsNullOrEmpty(dtbl.Rows[0]["mpt_pat_phone2"].ToString()))
                     {
-                        // Dashes become spaces, not removed, so a value such as "555-123-4567" has
-                        // length 12 and skips CreateTelephone, keeping its raw spaced form.
-                        strPhone = dtbl.Rows[0]["mpt_pat_phone2"].ToString().Replace('-', ' ');
+                        strPhone = dtbl.Rows[0]["mpt_pat_phone2"].ToString().Replace('-', ' ').Replace(" ", "");
 
                         if (strPhone.Length == 10)
                             strPhone = CDACommon.CreateTelephone(strPhone);
@@ -79,13 +77,13 @@ namespace CCD
 
                     if (!string.IsNullOrEmpty(dtbl.Rows[0]["mpt_pat_phone1"].ToString()))
                     {
-                        strMpt_Pat_Phone1 = dtbl.Rows[0]["mpt_pat_phone1"].ToString().Replace('-', ' ');
+                        strMpt_Pat_Phone1 = dtbl.Rows[0]["mpt_pat_phone1"].ToString().Replace('-', ' ').Replace(" ", "");
                         strphone1_Type = CDACommon.GetCommunicationTypeCode(dtbl.Rows[0]["mpt_pat_phone1_type"].ToString());
                         strphone1_Type = strphone1_Type.Replace(" ", "");
 
-                        // Phone1 is kept only when its length after replacing dashes is exactly
-                        // 10; any other length leaves slot 1 null, unlike phone2, which is kept at
-                        // any length.
+                        // Phone1 is kept only when its length after removing dashes and spaces is
+                        // exactly 10; any other length leaves slot 1 null, unlike phone2, which is
+                        // kept at any length.
                         if (strMpt_Pat_Phone1.Length == 10)
                         {
                             strPhone = CDACommon.CreateTelephone(strMpt_Pat_Phone1);
@@ -106,7 +104,7 @@ namespace CCD
                     if (!string.IsNullOrEmpty(dtbl.Rows[0]["mpt_pat_phone3"].ToString()))
                     {
                         strphone3_Type = CDACommon.GetCommunicationTypeCode(dtbl.Rows[0]["mpt_pat_phone3_type"].ToString());
-                        strPhone = dtbl.Rows[0]["mpt_pat_phone3"].ToString().Replace('-', ' ');
+                        strPhone = dtbl.Rows[0]["mpt_pat_phone3"].ToString().Replace('-', ' ').Replace(" ", "");
                         strphone3_Type = strphone3_Type.Replace(" ", "");
 
                         if (strPhone.Length == 10)

@@ -57,6 +57,9 @@ namespace CCD.Tests
                 Assert.Contains(own, barnaby);
                 Assert.DoesNotContain(own, ottoline);
             }
+            // Phones stored with dashes: P1001's phone1, P1002's phone3.
+            Assert.Contains("tel:+1(617)-555-0142", ottoline);
+            Assert.Contains("tel:+1(617)-555-0189", barnaby);
             Assert.DoesNotContain("Quillfeather", barnaby);
             Assert.DoesNotContain("Penicillin", barnaby);
             Assert.Equal("NoSection", Summary("CLB", "P2001", "Cornelius Brackenridge"));
