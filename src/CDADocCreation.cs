@@ -646,6 +646,10 @@ namespace CCD
                 ENXPObjArr = new ENXP[] { objxmlgvlst1, objxmlfmlst };
             else if (objxmlsuffix == null && objxmlprx != null && objxmlgvlst1 != null && objxmlfmlst != null)
                 ENXPObjArr = new ENXP[] { objxmlprx, objxmlgvlst1, objxmlfmlst };
+            else if (objxmlsuffix != null && objxmlprx != null && objxmlgvlst1 != null && objxmlfmlst != null && objxmlgvlst2 == null)
+                ENXPObjArr = new ENXP[] { objxmlsuffix, objxmlprx, objxmlgvlst1, objxmlfmlst };
+            else if (objxmlsuffix == null && objxmlprx == null && objxmlgvlst1 != null && objxmlfmlst == null && objxmlgvlst2 == null)
+                ENXPObjArr = new ENXP[] { objxmlgvlst1 };
 
             return ENXPObjArr;
 
@@ -743,6 +747,10 @@ namespace CCD
                 ENXPObjArr = new ENXP[] { objxmlprx, objxmlgvlst1, objxmlfmlst };
             else if (objxmlsuffix != null && objxmlprx == null && objxmlgvlst1 != null && objxmlfmlst != null)
                 ENXPObjArr = new ENXP[] { objxmlsuffix, objxmlgvlst1, objxmlfmlst };
+            else if (objxmlsuffix != null && objxmlprx != null && objxmlgvlst1 != null && objxmlfmlst != null && objxmlgvlst2 == null)
+                ENXPObjArr = new ENXP[] { objxmlsuffix, objxmlprx, objxmlgvlst1, objxmlfmlst };
+            else if (objxmlsuffix == null && objxmlprx == null && objxmlgvlst1 != null && objxmlfmlst == null && objxmlgvlst2 == null)
+                ENXPObjArr = new ENXP[] { objxmlgvlst1 };
             
             
 
@@ -863,8 +871,7 @@ namespace CCD
        
 
         /// <summary>
-        /// Organization names reuse the person name parts; no middle name is passed, so a given
-        /// name alone matches no combination and yields null parts.
+        /// Organization names reuse the person name parts; no middle name is passed.
         /// </summary>
         public ON[] CreateOrganizationName(string scSuffix, string scPrefix, string sSuffix, string sPrefix, string sGiven, string sFamily)
         {

@@ -60,6 +60,10 @@ namespace CCD.Tests
             // Phones stored with dashes: P1001's phone1, P1002's phone3.
             Assert.Contains("tel:+1(617)-555-0142", ottoline);
             Assert.Contains("tel:+1(617)-555-0189", barnaby);
+            // P1004 has a given name alone.
+            string marigold = Summary("CLA", "P1004", "Marigold");
+            foreach (string own in new[] { "<given>Marigold</given>" })
+                Assert.Contains(own, marigold);
             Assert.DoesNotContain("Quillfeather", barnaby);
             Assert.DoesNotContain("Penicillin", barnaby);
             Assert.Equal("NoSection", Summary("CLB", "P2001", "Cornelius Brackenridge"));
