@@ -154,11 +154,9 @@ namespace CCD
                             strMpt_Pat_Phone1 = "0000000000";//The data given as empty for phone numbers; hence updated.
                             strMpt_Pat_Phone1 = strMpt_Pat_Phone1.Replace(" ", "");
                             strPhone = CDACommon.CreateTelephone(strMpt_Pat_Phone1);
-                            // When neither phone1 nor phone2 has a value, the whole telecom array
-                            // is replaced by the result of CreateTelephone, so any phone3 or
-                            // e-mail entries built above are dropped and only the all-zero home
-                            // number remains.
-                            patTel = CreateTelephone(strPhone, "HP");
+                            // When neither phone1 nor phone2 has a value, the all-zero home number
+                            // takes phone1's slot; phone3 and e-mail entries built above stay.
+                            patTel[1] = CreateTelephone(strPhone, "HP")[0];
                         }
                     }
                 }
