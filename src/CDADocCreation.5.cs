@@ -39,10 +39,10 @@ namespace CCD
                 }
             }
 
-            // The array has a fixed size of 50, and any slot that no section fills stays null.
+            // The array starts with 50 slots, and any slot that no section fills stays null.
             // Slot 0 holds the purpose section. The section for row i of dt1 goes to slot i + 1.
-            // Extra note sections use slots from dt1.Rows.Count + 1 upward. All of these indexes
-            // must stay below 50.
+            // Extra note sections use slots from dt1.Rows.Count + 1 upward, growing the array
+            // when they pass its end.
             POCD_MT000040Component3[] o = new POCD_MT000040Component3[50];
             if (dt1 != null && dt1.Rows.Count > 0)
             {
@@ -1193,6 +1193,8 @@ namespace CCD
 									}
 									else
 									{
+										if (count + i1 >= o.Length)
+											Array.Resize(ref o, count + i1 + 1);
 										o[count+i1]=new POCD_MT000040Component3();
 										o[count+i1].section = CreateCommonSection(dtOrganization, dtPrescriber,
 										dtClinicalNotesNew, null, CDACommon.SectionName.Notes, CDACommon.EntryChoiseType.Act,

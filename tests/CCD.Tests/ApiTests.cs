@@ -60,9 +60,9 @@ namespace CCD.Tests
             // Phones stored with dashes: P1001's phone1, P1002's phone3.
             Assert.Contains("tel:+1(617)-555-0142", ottoline);
             Assert.Contains("tel:+1(617)-555-0189", barnaby);
-            // P1004 has a given name alone, and phone3 and e-mail without phone1 and phone2.
+            // P1004 has a given name alone, phone3 and e-mail without phone1 and phone2, and 24 note templates.
             string marigold = Summary("CLA", "P1004", "Marigold");
-            foreach (string own in new[] { "<given>Marigold</given>", "tel:+1(617)-555-0166", "mailto:marigold@example.org" })
+            foreach (string own in new[] { "<given>Marigold</given>", "tel:+1(617)-555-0166", "mailto:marigold@example.org", "Visit note 1<", "Visit note 24" })
                 Assert.Contains(own, marigold);
             Assert.DoesNotContain("Quillfeather", barnaby);
             Assert.DoesNotContain("Penicillin", barnaby);
