@@ -338,8 +338,8 @@ namespace CCD
             prt_ConnectionString = ConnectionString;
             Prt_Mode = Mode;
             prt_CCDGeneratefrom = CCDGenFrom;
-            FromDate = FromDate;
-            ToDate = ToDate;
+            this.FromDate = Convert.ToDateTime(FromDate);
+            this.ToDate = Convert.ToDateTime(ToDate);
             prt_ChartID = ChartID;
             prt_ChartDate = ChartDate;
             
@@ -351,8 +351,8 @@ namespace CCD
             prt_ConnectionString = ConnectionString;
             Prt_Mode = Mode;
             prt_CCDGeneratefrom = CCDGenFrom;
-            FromDate = FromDate;
-            ToDate = ToDate;
+            this.FromDate = Convert.ToDateTime(FromDate);
+            this.ToDate = Convert.ToDateTime(ToDate);
             prt_ChartID = ChartID;
             prt_ChartDate = ChartDate;
  
