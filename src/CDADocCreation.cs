@@ -535,15 +535,12 @@ namespace CCD
         {
             // This 27-slot array is replaced by the result of the call that follows.
             ADXP[] ADXPObj = new ADXP[27];
-            // Only street, city, state and postal code are passed on; country, county and every
-            // other detail argument are replaced by empty strings, so the extra parameters do not
-            // reach the output.
-            ADXPObj = CreateCoreAddress(strAddressLine, strCity, strState, strPostCode, string.Empty,
-            string.Empty, string.Empty, string.Empty, string.Empty, string.Empty,
-             string.Empty, string.Empty, string.Empty, string.Empty, string.Empty,
-            string.Empty, string.Empty, string.Empty, string.Empty, string.Empty,
-            string.Empty, string.Empty, string.Empty, string.Empty, string.Empty,
-            string.Empty, string.Empty);
+            ADXPObj = CreateCoreAddress(strAddressLine, strCity, strState, strPostCode, strCountry,
+            strCounty, strDelimiter, strHouseNumber, strHouseNumberNumeric, strDirection,
+             strStreetName, strStreetNameBase, strStreetNameType, strAdditionalLocator, strUnitID,
+            strUnitType, strCareOf, strCensusTract, strDeliveryAddressLine, strDeliveryInstallationType,
+            strDeliveryInstallationArea, strDeliveryInstallationQualifier, strDeliveryMode, strDeliveryModeIdentifier,
+            strBuildingNumberSuffix, strPostBox, strPrecinct);
             AD[] ADObj = new AD[1];
             ADObj[0] = new AD();
             ADObj[0].use = new string[] { objCCDCDAAddressType.ToString() };
