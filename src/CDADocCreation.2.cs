@@ -1065,8 +1065,8 @@ namespace CCD
         public POCD_MT000040AssociatedEntity CreateParticipantAssignedEntity(DataTable dtNextOFKin)
         {
 
-            // Row 0 is read before the table check below, so an empty or null table throws here.
-            CE objCE_ClinicianCode = CreateCodeCE(dtNextOFKin.Rows[0]["mrel_Abbr_HL7"].ToString(), "2.16.840.1.113883.1.11.19563", dtNextOFKin.Rows[0]["mrel_description"].ToString(), "Personal Relationship Role Type Value Set", null, null, null);
+            // An empty or null table gives no relationship code.
+            CE objCE_ClinicianCode = CDACommon.CheckDataTable(dtNextOFKin) ? CreateCodeCE(dtNextOFKin.Rows[0]["mrel_Abbr_HL7"].ToString(), "2.16.840.1.113883.1.11.19563", dtNextOFKin.Rows[0]["mrel_description"].ToString(), "Personal Relationship Role Type Value Set", null, null, null) : null;
 
             TEL[] objTEL_AssignedEnt = null;
 
