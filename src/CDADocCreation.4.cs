@@ -188,13 +188,14 @@ namespace CCD
                 if (LegalAuthenticator != null)
                     objMergeClinicalDocument.legalAuthenticator = LegalAuthenticator;
             }
-            // Room for at most 10 next-of-kin rows; an 11th row from the query would throw
-            // IndexOutOfRangeException. Slots past the row count stay null and are still assigned
-            // to the document below.
+            // Room for 10 next-of-kin rows, grown when the query returns more. Slots past the row
+            // count stay null and are still assigned to the document below.
             POCD_MT000040Participant1[] participant = new POCD_MT000040Participant1[10];
             DataTable dtBill = objcdaAPI.FetchNextofKinInformation(PATID, string.Empty, Prt_CPID.Substring(0, 3));
             if (dtBill != null && dtBill.Rows.Count > 0)
             {
+                if (dtBill.Rows.Count > participant.Length)
+                    Array.Resize(ref participant, dtBill.Rows.Count);
                 // Each next-of-kin row is wrapped in its own one-row table so
                 // CreateParticipantAssignedEntity always reads row 0 of a single-row table.
                 for (int j = 0; j < dtBill.Rows.Count; j++)
