@@ -108,7 +108,7 @@ namespace CCD
         public POCD_MT000040Author[] CreateLabResultAuthor(DataTable dtPrescriber, DataTable dtOrganization, CDAApIMethods objAPI)
         {
             II[] objTemplateID = CreateArrID("2.16.840.1.113883.10.20.22.4.119", string.Empty);
-            II[] objAuthorId = CreateArrID("2.16.840.1.11.3883.19.5", string.Empty);
+            II[] objAuthorId = CreateArrID("2.16.840.1.113883.19.5", string.Empty);
             TEL[] objPRTele = null;
             if (CDACommon.CheckDataTable(dtPrescriber))
             {
@@ -180,10 +180,10 @@ namespace CCD
 
             if (!string.IsNullOrEmpty(ToDate.ToString()))
             {
-                // ToDate is read back as text and split on '/', so the month, day and year order
-                // of that text decides the result. For "3/7/2024 10:15:00 AM" the parts are "3",
-                // "7" and "2024 10:15:00 AM", giving "20240307".
-                strDateToVal = ToDate.ToString().Split('/');
+                // ToDate is read back as invariant-culture text and split on '/', month, day and
+                // year. For "03/07/2024 10:15:00" the parts are "03", "07" and "2024 10:15:00",
+                // giving "20240307".
+                strDateToVal = ToDate.ToString(System.Globalization.CultureInfo.InvariantCulture).Split('/');
                 for (int i = 0; i < strDateToVal.Length; i++)
                 {
                     if (i == 0)
