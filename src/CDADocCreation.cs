@@ -791,9 +791,7 @@ namespace CCD
                             sFamily = dtPrescriber.Rows[i]["ProviderLastName"].ToString();
                         }
                         PNObj[i].Items = CreateName(scSuffix, scPrefix, sSuffix, sPrefix, sGiven, sFamily, string.Empty);
-                        // The use code is set only on the first entry, even though every row gets
-                        // its own name.
-                        if (List4 != null) PNObj[0].use = List4;
+                        if (List4 != null) PNObj[i].use = List4;
                     }
                 }
             }
