@@ -282,9 +282,8 @@ namespace CCD
                     }
                 }
 
-                // This line reads row 0 without the CheckDataTable guard used everywhere else, so
-                // an empty table throws here and is logged by the catch.
-                CDACommon.Prt_Age = dtbl.Rows[0]["Age"].ToString();
+                if (CDACommon.CheckDataTable(dtbl))
+                    CDACommon.Prt_Age = dtbl.Rows[0]["Age"].ToString();
                 PN[] arrPN_PATName = null;
                 if (CDACommon.CheckDataTable(dtbl))
                 {
@@ -360,7 +359,7 @@ namespace CCD
                     // coded value.
                     if (dtEth.Rows[0]["ECGName"].ToString() != "Unknown")
                     {
-                        ethinicity = CreateCodeCE(dtEth.Rows[0]["ECGCode"].ToString(), "2.16.840.1.113883.6.238", dtEth.Rows[0]["ECGName"].ToString(), "Race &amp; Ethnicity - CDC", null, null, null);
+                        ethinicity = CreateCodeCE(dtEth.Rows[0]["ECGCode"].ToString(), "2.16.840.1.113883.6.238", dtEth.Rows[0]["ECGName"].ToString(), "Race & Ethnicity - CDC", null, null, null);
                     }
                     else
                     {
@@ -587,7 +586,7 @@ namespace CCD
                             {
                                 if (dt.Rows[0]["RCGName"].ToString() != "Unknown")
                                 {
-                                    objCode[i] = CreateCodeCE(arr[1], "2.16.840.1.113883.6.238", dt.Rows[0]["RCGName"].ToString(), "Race &amp; Ethnicity - CDC", null, null, null);
+                                    objCode[i] = CreateCodeCE(arr[1], "2.16.840.1.113883.6.238", dt.Rows[0]["RCGName"].ToString(), "Race & Ethnicity - CDC", null, null, null);
                                 }
                                 else
                                 {
@@ -602,7 +601,7 @@ namespace CCD
                                 {
                                     // The category code comes from RCCode in the lookup row, not
                                     // from the first text part itself.
-                                    objRace = CreateCodeCE(dt.Rows[0]["RCCode"].ToString(), "2.16.840.1.113883.6.238", dt.Rows[0]["RCRaceName"].ToString(), "Race &amp; Ethnicity - CDC", null, null, null);
+                                    objRace = CreateCodeCE(dt.Rows[0]["RCCode"].ToString(), "2.16.840.1.113883.6.238", dt.Rows[0]["RCRaceName"].ToString(), "Race & Ethnicity - CDC", null, null, null);
                                 }
                                 else
                                 {
@@ -623,7 +622,7 @@ namespace CCD
                                     // columns.
                                     objCode = null;
 
-                                    objRace = CreateCodeCE(dt.Rows[0]["RCGCode"].ToString(), "2.16.840.1.113883.6.238", dt.Rows[0]["RCGName"].ToString(), "Race &amp; Ethnicity - CDC", null, null, null);
+                                    objRace = CreateCodeCE(dt.Rows[0]["RCGCode"].ToString(), "2.16.840.1.113883.6.238", dt.Rows[0]["RCGName"].ToString(), "Race & Ethnicity - CDC", null, null, null);
                                 }
                                 else
                                 {
