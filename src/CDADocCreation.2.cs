@@ -55,9 +55,7 @@ namespace CCD
                     // slots whose source is empty stay null inside the array.
                     if (!string.IsNullOrEmpty(dtbl.Rows[0]["mpt_pat_phone2"].ToString()))
                     {
-                        // Dashes become spaces, not removed, so a value such as "555-123-4567" has
-                        // length 12 and skips CreateTelephone, keeping its raw spaced form.
-                        strPhone = dtbl.Rows[0]["mpt_pat_phone2"].ToString().Replace('-', ' ');
+                        strPhone = dtbl.Rows[0]["mpt_pat_phone2"].ToString().Replace('-', ' ').Replace(" ", "");
 
                         if (strPhone.Length == 10)
                             strPhone = CDACommon.CreateTelephone(strPhone);
@@ -79,13 +77,13 @@ namespace CCD
 
                     if (!string.IsNullOrEmpty(dtbl.Rows[0]["mpt_pat_phone1"].ToString()))
                     {
-                        strMpt_Pat_Phone1 = dtbl.Rows[0]["mpt_pat_phone1"].ToString().Replace('-', ' ');
+                        strMpt_Pat_Phone1 = dtbl.Rows[0]["mpt_pat_phone1"].ToString().Replace('-', ' ').Replace(" ", "");
                         strphone1_Type = CDACommon.GetCommunicationTypeCode(dtbl.Rows[0]["mpt_pat_phone1_type"].ToString());
                         strphone1_Type = strphone1_Type.Replace(" ", "");
 
-                        // Phone1 is kept only when its length after replacing dashes is exactly
-                        // 10; any other length leaves slot 1 null, unlike phone2, which is kept at
-                        // any length.
+                        // Phone1 is kept only when its length after removing dashes and spaces is
+                        // exactly 10; any other length leaves slot 1 null, unlike phone2, which is
+                        // kept at any length.
                         if (strMpt_Pat_Phone1.Length == 10)
                         {
                             strPhone = CDACommon.CreateTelephone(strMpt_Pat_Phone1);
@@ -106,7 +104,7 @@ namespace CCD
                     if (!string.IsNullOrEmpty(dtbl.Rows[0]["mpt_pat_phone3"].ToString()))
                     {
                         strphone3_Type = CDACommon.GetCommunicationTypeCode(dtbl.Rows[0]["mpt_pat_phone3_type"].ToString());
-                        strPhone = dtbl.Rows[0]["mpt_pat_phone3"].ToString().Replace('-', ' ');
+                        strPhone = dtbl.Rows[0]["mpt_pat_phone3"].ToString().Replace('-', ' ').Replace(" ", "");
                         strphone3_Type = strphone3_Type.Replace(" ", "");
 
                         if (strPhone.Length == 10)
@@ -156,11 +154,9 @@ namespace CCD
                             strMpt_Pat_Phone1 = "0000000000";//The data given as empty for phone numbers; hence updated.
                             strMpt_Pat_Phone1 = strMpt_Pat_Phone1.Replace(" ", "");
                             strPhone = CDACommon.CreateTelephone(strMpt_Pat_Phone1);
-                            // When neither phone1 nor phone2 has a value, the whole telecom array
-                            // is replaced by the result of CreateTelephone, so any phone3 or
-                            // e-mail entries built above are dropped and only the all-zero home
-                            // number remains.
-                            patTel = CreateTelephone(strPhone, "HP");
+                            // When neither phone1 nor phone2 has a value, the all-zero home number
+                            // takes phone1's slot; phone3 and e-mail entries built above stay.
+                            patTel[1] = CreateTelephone(strPhone, "HP")[0];
                         }
                     }
                 }
@@ -286,9 +282,8 @@ namespace CCD
                     }
                 }
 
-                // This line reads row 0 without the CheckDataTable guard used everywhere else, so
-                // an empty table throws here and is logged by the catch.
-                CDACommon.Prt_Age = dtbl.Rows[0]["Age"].ToString();
+                if (CDACommon.CheckDataTable(dtbl))
+                    CDACommon.Prt_Age = dtbl.Rows[0]["Age"].ToString();
                 PN[] arrPN_PATName = null;
                 if (CDACommon.CheckDataTable(dtbl))
                 {
@@ -364,7 +359,7 @@ namespace CCD
                     // coded value.
                     if (dtEth.Rows[0]["ECGName"].ToString() != "Unknown")
                     {
-                        ethinicity = CreateCodeCE(dtEth.Rows[0]["ECGCode"].ToString(), "2.16.840.1.113883.6.238", dtEth.Rows[0]["ECGName"].ToString(), "Race &amp; Ethnicity - CDC", null, null, null);
+                        ethinicity = CreateCodeCE(dtEth.Rows[0]["ECGCode"].ToString(), "2.16.840.1.113883.6.238", dtEth.Rows[0]["ECGName"].ToString(), "Race & Ethnicity - CDC", null, null, null);
                     }
                     else
                     {
@@ -591,7 +586,7 @@ namespace CCD
                             {
                                 if (dt.Rows[0]["RCGName"].ToString() != "Unknown")
                                 {
-                                    objCode[i] = CreateCodeCE(arr[1], "2.16.840.1.113883.6.238", dt.Rows[0]["RCGName"].ToString(), "Race &amp; Ethnicity - CDC", null, null, null);
+                                    objCode[i] = CreateCodeCE(arr[1], "2.16.840.1.113883.6.238", dt.Rows[0]["RCGName"].ToString(), "Race & Ethnicity - CDC", null, null, null);
                                 }
                                 else
                                 {
@@ -606,7 +601,7 @@ namespace CCD
                                 {
                                     // The category code comes from RCCode in the lookup row, not
                                     // from the first text part itself.
-                                    objRace = CreateCodeCE(dt.Rows[0]["RCCode"].ToString(), "2.16.840.1.113883.6.238", dt.Rows[0]["RCRaceName"].ToString(), "Race &amp; Ethnicity - CDC", null, null, null);
+                                    objRace = CreateCodeCE(dt.Rows[0]["RCCode"].ToString(), "2.16.840.1.113883.6.238", dt.Rows[0]["RCRaceName"].ToString(), "Race & Ethnicity - CDC", null, null, null);
                                 }
                                 else
                                 {
@@ -627,7 +622,7 @@ namespace CCD
                                     // columns.
                                     objCode = null;
 
-                                    objRace = CreateCodeCE(dt.Rows[0]["RCGCode"].ToString(), "2.16.840.1.113883.6.238", dt.Rows[0]["RCGName"].ToString(), "Race &amp; Ethnicity - CDC", null, null, null);
+                                    objRace = CreateCodeCE(dt.Rows[0]["RCGCode"].ToString(), "2.16.840.1.113883.6.238", dt.Rows[0]["RCGName"].ToString(), "Race & Ethnicity - CDC", null, null, null);
                                 }
                                 else
                                 {
@@ -1069,8 +1064,8 @@ namespace CCD
         public POCD_MT000040AssociatedEntity CreateParticipantAssignedEntity(DataTable dtNextOFKin)
         {
 
-            // Row 0 is read before the table check below, so an empty or null table throws here.
-            CE objCE_ClinicianCode = CreateCodeCE(dtNextOFKin.Rows[0]["mrel_Abbr_HL7"].ToString(), "2.16.840.1.113883.1.11.19563", dtNextOFKin.Rows[0]["mrel_description"].ToString(), "Personal Relationship Role Type Value Set", null, null, null);
+            // An empty or null table gives no relationship code.
+            CE objCE_ClinicianCode = CDACommon.CheckDataTable(dtNextOFKin) ? CreateCodeCE(dtNextOFKin.Rows[0]["mrel_Abbr_HL7"].ToString(), "2.16.840.1.113883.1.11.19563", dtNextOFKin.Rows[0]["mrel_description"].ToString(), "Personal Relationship Role Type Value Set", null, null, null) : null;
 
             TEL[] objTEL_AssignedEnt = null;
 

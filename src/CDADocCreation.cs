@@ -338,8 +338,8 @@ namespace CCD
             prt_ConnectionString = ConnectionString;
             Prt_Mode = Mode;
             prt_CCDGeneratefrom = CCDGenFrom;
-            FromDate = FromDate;
-            ToDate = ToDate;
+            this.FromDate = Convert.ToDateTime(FromDate);
+            this.ToDate = Convert.ToDateTime(ToDate);
             prt_ChartID = ChartID;
             prt_ChartDate = ChartDate;
             
@@ -351,8 +351,8 @@ namespace CCD
             prt_ConnectionString = ConnectionString;
             Prt_Mode = Mode;
             prt_CCDGeneratefrom = CCDGenFrom;
-            FromDate = FromDate;
-            ToDate = ToDate;
+            this.FromDate = Convert.ToDateTime(FromDate);
+            this.ToDate = Convert.ToDateTime(ToDate);
             prt_ChartID = ChartID;
             prt_ChartDate = ChartDate;
  
@@ -535,15 +535,12 @@ namespace CCD
         {
             // This 27-slot array is replaced by the result of the call that follows.
             ADXP[] ADXPObj = new ADXP[27];
-            // Only street, city, state and postal code are passed on; country, county and every
-            // other detail argument are replaced by empty strings, so the extra parameters do not
-            // reach the output.
-            ADXPObj = CreateCoreAddress(strAddressLine, strCity, strState, strPostCode, string.Empty,
-            string.Empty, string.Empty, string.Empty, string.Empty, string.Empty,
-             string.Empty, string.Empty, string.Empty, string.Empty, string.Empty,
-            string.Empty, string.Empty, string.Empty, string.Empty, string.Empty,
-            string.Empty, string.Empty, string.Empty, string.Empty, string.Empty,
-            string.Empty, string.Empty);
+            ADXPObj = CreateCoreAddress(strAddressLine, strCity, strState, strPostCode, strCountry,
+            strCounty, strDelimiter, strHouseNumber, strHouseNumberNumeric, strDirection,
+             strStreetName, strStreetNameBase, strStreetNameType, strAdditionalLocator, strUnitID,
+            strUnitType, strCareOf, strCensusTract, strDeliveryAddressLine, strDeliveryInstallationType,
+            strDeliveryInstallationArea, strDeliveryInstallationQualifier, strDeliveryMode, strDeliveryModeIdentifier,
+            strBuildingNumberSuffix, strPostBox, strPrecinct);
             AD[] ADObj = new AD[1];
             ADObj[0] = new AD();
             ADObj[0].use = new string[] { objCCDCDAAddressType.ToString() };
@@ -646,6 +643,10 @@ namespace CCD
                 ENXPObjArr = new ENXP[] { objxmlgvlst1, objxmlfmlst };
             else if (objxmlsuffix == null && objxmlprx != null && objxmlgvlst1 != null && objxmlfmlst != null)
                 ENXPObjArr = new ENXP[] { objxmlprx, objxmlgvlst1, objxmlfmlst };
+            else if (objxmlsuffix != null && objxmlprx != null && objxmlgvlst1 != null && objxmlfmlst != null && objxmlgvlst2 == null)
+                ENXPObjArr = new ENXP[] { objxmlsuffix, objxmlprx, objxmlgvlst1, objxmlfmlst };
+            else if (objxmlsuffix == null && objxmlprx == null && objxmlgvlst1 != null && objxmlfmlst == null && objxmlgvlst2 == null)
+                ENXPObjArr = new ENXP[] { objxmlgvlst1 };
 
             return ENXPObjArr;
 
@@ -743,6 +744,10 @@ namespace CCD
                 ENXPObjArr = new ENXP[] { objxmlprx, objxmlgvlst1, objxmlfmlst };
             else if (objxmlsuffix != null && objxmlprx == null && objxmlgvlst1 != null && objxmlfmlst != null)
                 ENXPObjArr = new ENXP[] { objxmlsuffix, objxmlgvlst1, objxmlfmlst };
+            else if (objxmlsuffix != null && objxmlprx != null && objxmlgvlst1 != null && objxmlfmlst != null && objxmlgvlst2 == null)
+                ENXPObjArr = new ENXP[] { objxmlsuffix, objxmlprx, objxmlgvlst1, objxmlfmlst };
+            else if (objxmlsuffix == null && objxmlprx == null && objxmlgvlst1 != null && objxmlfmlst == null && objxmlgvlst2 == null)
+                ENXPObjArr = new ENXP[] { objxmlgvlst1 };
             
             
 
@@ -786,9 +791,7 @@ namespace CCD
                             sFamily = dtPrescriber.Rows[i]["ProviderLastName"].ToString();
                         }
                         PNObj[i].Items = CreateName(scSuffix, scPrefix, sSuffix, sPrefix, sGiven, sFamily, string.Empty);
-                        // The use code is set only on the first entry, even though every row gets
-                        // its own name.
-                        if (List4 != null) PNObj[0].use = List4;
+                        if (List4 != null) PNObj[i].use = List4;
                     }
                 }
             }
@@ -863,8 +866,7 @@ namespace CCD
        
 
         /// <summary>
-        /// Organization names reuse the person name parts; no middle name is passed, so a given
-        /// name alone matches no combination and yields null parts.
+        /// Organization names reuse the person name parts; no middle name is passed.
         /// </summary>
         public ON[] CreateOrganizationName(string scSuffix, string scPrefix, string sSuffix, string sPrefix, string sGiven, string sFamily)
         {
