@@ -16,32 +16,31 @@ namespace CCD
             StrucDocTr[] objStrucDocTr = null;
             string[] strArrval = new string[1];
 
-            // One row per NoofRows; the tbody is recreated on every pass and receives this same
-            // row array.
-            objStrucDocTr = new StrucDocTr[NoofRows];
+            // NoofRows rows for each data row j, all kept in the one row array of the tbody.
+            objStrucDocTr = new StrucDocTr[NoofRows * (Totalcount - 1)];
 
             int j = 0, k = 0, l = 0;
 
             for (j = 0; j < Totalcount-1; j++)
             {
-                StrucDocTd[] objStrucDocTd = new StrucDocTd[2];
                 StrucDocTr[] objTr1 = new StrucDocTr[NoOfColumns];
 
                 for (k = 0; k < NoofRows; k++)
                 {
+                    StrucDocTd[] objStrucDocTd = new StrucDocTd[2];
                     objStrucDocTbody[0] = new StrucDocTbody();
-                    objStrucDocTr[k] = new StrucDocTr();
+                    objStrucDocTr[j * NoofRows + k] = new StrucDocTr();
 
                     // l runs 1 to 4, so NoOfColumns must be at least 5 or indexing objTr1 throws.
                     for (l = 1; l < 5; l++)
                     {
                         objTr1[l] = new StrucDocTr();
-                        // Both cells are recreated on each l pass in the shared two-cell array, so
-                        // a row keeps the cells from l = 4.
+                        // Both cells are recreated on each l pass, so a row keeps the cells from
+                        // l = 4.
                         objStrucDocTd[0] = new StrucDocTd();
                         objStrucDocTd[1] = new StrucDocTd();
                         {
-                            strArrval[0] = dtData.Rows[j][k].ToString();
+                            strArrval = new string[1] { dtData.Rows[j][k].ToString() };
                             objStrucDocTd[0].Text = new string[1] { dtData.Columns[l].ColumnName };
                             // The ID suffix is l+1, for example IDName "vit" with l = 4 gives
                             // "vit5".
@@ -49,7 +48,7 @@ namespace CCD
                             objStrucDocTd[1].Text = strArrval;
 
                         }
-                        objStrucDocTr[k].Items = objStrucDocTd;
+                        objStrucDocTr[j * NoofRows + k].Items = objStrucDocTd;
                        
                     }
                 }

@@ -33,7 +33,7 @@ namespace CCD.Tests
             Assert.True(errors.Count == 0, string.Join("\n", errors));
         }
 
-        static DataTable Rows(string[] columns, params string[][] rows)
+        internal static DataTable Rows(string[] columns, params string[][] rows)
         {
             DataTable dt = new DataTable();
             foreach (string c in columns)

@@ -117,5 +117,14 @@ namespace CCD.Tests
             string[] values = observations.Select(o => (string)o.Element(V + "code").Attribute("code") + " " + (string)o.Element(V + "value").Attribute("value") + " " + (string)o.Element(V + "value").Attribute("unit")).ToArray();
             Assert.Equal(new[] { "8302-2 160 cm", "29463-7 49.9 kg", "59576-9 62 %", "8480-6 108 mm[Hg]", "8462-4 68 mm[Hg]", "9279-1 18 /min", "59408-5 98 %", "8310-5 38 Cel", "8867-4 92 /min" }, values);
         }
+
+        [Fact]
+        public void EntriesAndTableRowsKeepEachRowsOwnData()
+        {
+            CDADocCreation c = new CDADocCreation("unused");
+            DataTable dt = CdaDocumentTests.Rows(new[] { "A", "B", "C", "D", "E" }, new[] { "a0", "a1", "a2", "a3", "a4" }, new[] { "b0", "b1", "b2", "b3", "b4" }, new[] { "c0", "c1", "c2", "c3", "c4" });
+            // A narrative table of several data rows keeps each row's own value cell.
+            Assert.Equal(new[] { "a0", "a1", "b0", "b1" }, c.CreateStructDocBody_Th(2, 5, dt, "vit", 3)[0].tr.Select(r => ((StrucDocTd)r.Items[1]).Text[0]));
+        }
     }
 }
