@@ -38,8 +38,7 @@ namespace CCD
                     {
                         // SocialHistory gets one slot more than dt has rows. The extra slot takes
                         // the sex-assigned-at-birth observation added after the loop at index
-                        // dtAllInfo.Rows.Count. With dt at 2 rows there are 3 slots, so dtAllInfo
-                        // may hold at most 2 rows for that index to fit.
+                        // dt.Rows.Count.
                         entry = new POCD_MT000040Entry[dt.Rows.Count + 1];
                     }
                     else if (objSectionName == CDACommon.SectionName.Results)
@@ -80,10 +79,9 @@ namespace CCD
                         {
                             entry[i] = new POCD_MT000040Entry();
                         }
-                        // item starts as a plain non-null object. When no case below assigns it,
-                        // this bare object passes the null check and is what gets stored in
-                        // entry[i].Item.
-                        object item = new object();
+                        // item starts as null. When no case below assigns it, the null check
+                        // stores nothing in entry[i].Item.
+                        object item = null;
                         // author is assigned before the loop and is never set to null, so the
                         // author is rebuilt from ProviderDT and HospitalDT on every row.
                         if (author != null)
@@ -303,7 +301,7 @@ namespace CCD
                                         // Lab, Plan and Diagnostic become observations, Medication
                                         // becomes a substance administration, and Appointment
                                         // becomes a planned encounter. Any other title leaves item
-                                        // as the bare placeholder object.
+                                        // null.
                                         if (dt.Rows[i]["Planned Title"].ToString() == "Lab" || dt.Rows[i]["Planned Title"].ToString() == "Plan" || dt.Rows[i]["Planned Title"].ToString() == "Diagnostic")
                                         {
                                             // Plan of care observations use status "active" (the
@@ -442,9 +440,8 @@ namespace CCD
                                 string comments = string.Empty;
 
                                 // When dtAllInfo has rows, organizers are built only on the first
-                                // iteration, from dtAllInfo row 0. Later rows keep the placeholder
-                                // item. Only Results stores nothing for them, because its array
-                                // has one slot.
+                                // iteration, from dtAllInfo row 0. Later rows keep a null item,
+                                // so nothing is stored for them.
                                 if (dtAllInfo != null && dtAllInfo.Rows.Count > 0)
                                 {
                                     if (i == 0)
@@ -490,7 +487,7 @@ namespace CCD
                                 break;
                             case CDACommon.EntryChoiseType.Procedure:
                                 // Only the UDI section builds a procedure here. For other sections
-                                // item stays the placeholder object.
+                                // item stays null.
                                 if (objSectionName == CDACommon.SectionName.UDI)
                                 {
                                     II[] Udiid = null;
@@ -641,11 +638,10 @@ namespace CCD
                             if (transl != null) tValue = new ANY[] { transl };
                             POCD_MT000040Observation hxsocialHistoryObservation = CreateObservation(ApiId, StCode, stcode, cref, seffTime, tValue, null, null, null, null, null, null, null, string.Empty);
                             SItem = hxsocialHistoryObservation;
-                            // The birth sex entry goes at index dtAllInfo.Rows.Count. With
-                            // dtAllInfo at 2 rows it lands in slot 2, the extra slot reserved when
-                            // dt also has 2 rows. This entry gets no typeCode assignment.
-                            entry[dtAllInfo.Rows.Count] = new POCD_MT000040Entry();
-                            entry[dtAllInfo.Rows.Count].Item = SItem;
+                            // The birth sex entry goes in the extra slot reserved after the dt
+                            // rows, at index dt.Rows.Count. This entry gets no typeCode assignment.
+                            entry[dt.Rows.Count] = new POCD_MT000040Entry();
+                            entry[dt.Rows.Count].Item = SItem;
                         }
 
                         if (objSectionName == CDACommon.SectionName.HealthConcerns)

@@ -125,6 +125,19 @@ namespace CCD.Tests
             DataTable dt = CdaDocumentTests.Rows(new[] { "A", "B", "C", "D", "E" }, new[] { "a0", "a1", "a2", "a3", "a4" }, new[] { "b0", "b1", "b2", "b3", "b4" }, new[] { "c0", "c1", "c2", "c3", "c4" });
             // A narrative table of several data rows keeps each row's own value cell.
             Assert.Equal(new[] { "a0", "a1", "b0", "b1" }, c.CreateStructDocBody_Th(2, 5, dt, "vit", 3)[0].tr.Select(r => ((StrucDocTd)r.Items[1]).Text[0]));
+            // Social history with fewer detail rows than rows keeps every smoking entry and adds birth sex last.
+            DataTable smoking = CdaDocumentTests.Rows(new[] { "Date", "SNOMEDCT", "Description", "Birth Sex" }, new[] { "01/08/2024", "266919005", "Never smoked tobacco", "F" }, new[] { "02/08/2024", "8517006", "Ex-smoker", "F" });
+            DataTable first = smoking.Copy();
+            first.Rows.RemoveAt(1);
+            Assert.Equal(new[] { "72166-2", "72166-2", "76689-9" }, c.CreateEntry(smoking, first, null, null, CDACommon.EntryChoiseType.Observation, CDACommon.SectionName.SocialHistory,
+                CDACommon.EntryChoiseType.None, CDACommon.TemplateIdentifier.SocialHistory).Select(e => ((POCD_MT000040Observation)e.Item).code.code));
+            // A plan of care row of a kind no case builds stores no bare object.
+            DataTable plan = CdaDocumentTests.Rows(new[] { "Planned Activity", "Planned Date", "Planned Title", "Planned Type", "Planned Code", "Planned Text" }, new[] { "Dietitian visit", "07/01/2024", "Referral", "", "", "" });
+            Assert.Null(c.CreateEntry(plan, null, null, null, CDACommon.EntryChoiseType.Observation, CDACommon.SectionName.Planofcare, CDACommon.EntryChoiseType.None, CDACommon.TemplateIdentifier.Planofcare)[0].Item);
+            // A functional status row (no Reaction column) keeps its own observation.
+            DataTable func = CdaDocumentTests.Rows(new[] { "ICD9", "Functional Status", "Date", "Status" }, new[] { "", "Walks with a cane", "01/08/2024", "Active" });
+            POCD_MT000040Observation status = (POCD_MT000040Observation)c.CreateEntryRelationSheep(func.Rows[0], null, CDACommon.EntryChoiseType.Observation, x_ActRelationshipEntryRelationship.SUBJ, "#func1", CDACommon.SectionName.Functional, null).Item;
+            Assert.Equal("Walks with a cane", ((CD)status.value[0]).translation[0].displayName);
         }
     }
 }
