@@ -572,8 +572,9 @@ namespace CCD
                 objCode, objStatusCode, objEffectiveTime, objEntryRelation, objConsumable, objDoseQty, objRouteCode,
                 objRate, (POCD_MT000040Performer2[])null, (POCD_MT000040Participant2[])null, (POCD_MT000040Precondition[])null, objStatusOriginalText, objAuthor);
 
-            // Negation is written explicitly only for immunization (false) and medication (true);
-            // negationIndSpecified must be set as well, or the flag is left out of the output.
+            // Negation is written explicitly only for immunization (false) and medication (true only
+            // with no row or for a row flagged "isNKP"); negationIndSpecified must be set as well,
+            // or the flag is left out of the output.
             if (objSectionName == CDACommon.SectionName.Immunization)
             {
                 objSubstanceAdministration.negationInd = false;
@@ -582,7 +583,7 @@ namespace CCD
 
             if (objSectionName == CDACommon.SectionName.MEdication)
             {
-                objSubstanceAdministration.negationInd = true;
+                objSubstanceAdministration.negationInd = dr == null || dr["isNKP"].ToString() == "True";
                 objSubstanceAdministration.negationIndSpecified = true;
             } if (objSectionName == CDACommon.SectionName.PlanMedication)
             {
