@@ -224,8 +224,8 @@ namespace CCD
                 {
 
                     PQ objValueNumberResult = new PQ();
-                    // An empty numeric result is emitted as value "0" with no unit, not as a null
-                    // flavor. The unit is attached only when there is a value.
+                    // An empty numeric result is emitted with null flavor "NI" and no unit. The
+                    // unit is attached only when there is a value.
                     if (!string.IsNullOrEmpty(strValueCode) )
                     {
                         objValueNumberResult.value = strValueCode;
@@ -233,7 +233,7 @@ namespace CCD
                             objValueNumberResult.unit = strReferencerangeUnit;
                     }
                     else
-                        objValueNumberResult.value = "0";
+                        objValueNumberResult.nullFlavor = "NI";
                     objValue = new ANY[] { objValueNumberResult };
                 }
                 else
@@ -412,14 +412,16 @@ namespace CCD
                 {
                     PQ ObjectstrValueCode1 = CreatePQ(strValueCode);
                     // The unit is picked by exact, case-sensitive match on the display name.
-                    // Unlisted names keep whatever unit CreatePQ set. For Body Height the
-                    // feet/inch split is computed but not used, and the raw value is sent in cm.
+                    // Unlisted names keep whatever unit CreatePQ set. A Body Height in feet and
+                    // inches (5'7") is converted to cm; any other height is sent as it is, in cm.
                     if (strDispName == "Body Height")
                     {
                         string[] FeetInchCmvalues = new string[2];
                         FeetInchCmvalues = strValueCode.Split('\'');
                         ObjectstrValueCode1.unit = "cm";
                         ObjectstrValueCode1.value = strValueCode;
+                        if (FeetInchCmvalues.Length > 1)
+                            ObjectstrValueCode1.value = fn_get_Centimeter_from_FootInch(Convert.ToInt32(FeetInchCmvalues[0]), Convert.ToInt32("0" + FeetInchCmvalues[1].Trim('"', ' '))).Replace(" cm", string.Empty);
                     }
 
                     else if (strDispName == "Body Weight")
@@ -656,9 +658,8 @@ namespace CCD
                         #region Results
                         // Results
                         case CDACommon.SectionName.Results:
-                            // A result without an interpretation defaults to "N", while vitals
-                            // default to the literal "NULL". Both are written under the same
-                            // interpretation code system.
+                            // A result without an interpretation defaults to "N", while a vital
+                            // without one gets an interpretation code with null flavor "UNK".
                             InterpretationCode = new CE[1];
 
                             if (!string.IsNullOrEmpty(strInterpretationCode))
@@ -698,7 +699,7 @@ namespace CCD
                                 InterpretationCode[0] = CreateCodeCE(strInterpretationCode, "2.16.840.1.113883.5.83",
                                     string.Empty, string.Empty, null, null, null);
                             else
-                                InterpretationCode[0] = CreateCodeCE("NULL", "2.16.840.1.113883.5.83",
+                                InterpretationCode[0] = CreateCodeCE(string.Empty, string.Empty,
                                     string.Empty, string.Empty, null, null, null);
                             break;
                         #endregion Vitals

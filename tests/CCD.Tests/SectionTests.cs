@@ -112,12 +112,16 @@ namespace CCD.Tests
         [Fact]
         public void VitalsOfAPatientAgedTwentyOrUnderCarryTheBmiPercentileInConvertedUnits()
         {
-            // P1003 is 14: 160.7 cm, 110 lb, BMI 19.3 (percentile 62), O2 98-99 %, 100.4 F.
-            XElement vitals = Section(Document("P1003", false, false, ApiTests.Sections("Vital Sign")), "Vital Signs");
+            // P1003 is 14: 160.7 cm, 110 lb, BMI 19.3 (percentile 62), O2 98-99 %, 100.4 F; the next day 5'3".
+            string xml = Document("P1003", false, false, ApiTests.Sections("Vital Sign", "Results"));
+            XElement vitals = Section(xml, "Vital Signs");
             Assert.Contains("BMI Percentile", vitals.Element(V + "text").Value);
             XElement[] observations = vitals.Descendants(V + "observation").ToArray();
             string[] values = observations.Select(o => (string)o.Element(V + "code").Attribute("code") + " " + (string)o.Element(V + "value").Attribute("value") + " " + (string)o.Element(V + "value").Attribute("unit")).ToArray();
-            Assert.Equal(new[] { "8302-2 160 cm", "29463-7 49.9 kg", "59576-9 62 %", "8480-6 108 mm[Hg]", "8462-4 68 mm[Hg]", "9279-1 18 /min", "59408-5 98 %", "8310-5 38 Cel", "8867-4 92 /min" }, values);
+            Assert.Equal(new[] { "8302-2 160 cm", "29463-7 49.9 kg", "59576-9 62 %", "8480-6 108 mm[Hg]", "8462-4 68 mm[Hg]", "9279-1 18 /min", "59408-5 98 %", "8310-5 38 Cel", "8867-4 92 /min", "8302-2 160.02 cm" }, values);
+            // A numeric result with no value (sodium) is not reported as 0.
+            XElement sodium = Section(xml, "Relevant Diagnostic Tests/Laboratory Data Narrative").Descendants(V + "observation").Single(o => (string)o.Element(V + "code").Attribute("code") == "2951-2");
+            Assert.Equal("NI", (string)sodium.Element(V + "value").Attribute("nullFlavor"));
         }
 
         [Fact]
@@ -140,6 +144,8 @@ namespace CCD.Tests
             DataTable func = CdaDocumentTests.Rows(new[] { "ICD9", "Functional Status", "Date", "Status" }, new[] { "", "Walks with a cane", "01/08/2024", "Active" });
             POCD_MT000040Observation status = (POCD_MT000040Observation)c.CreateEntryRelationSheep(func.Rows[0], null, CDACommon.EntryChoiseType.Observation, x_ActRelationshipEntryRelationship.SUBJ, "#func1", CDACommon.SectionName.Functional, null).Item;
             Assert.Equal("Walks with a cane", ((CD)status.value[0]).translation[0].displayName);
+            // A vital sign without an interpretation gets a null flavor, not the code "NULL".
+            Assert.Equal("UNK", ((POCD_MT000040Observation)c.CreateActVitalEntryRelationshipObservation(null, "#vit0")[0].Item).interpretationCode[0].nullFlavor);
         }
     }
 }
