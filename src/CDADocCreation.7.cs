@@ -174,15 +174,18 @@ namespace CCD
                         object[] objItemList = { con };
                         objDoc.Items = objItemList;
 
-                        // In the null-Dt path, the free-text result is used as returned, with no
-                        // null check. Items can therefore end up with a null first element. The
-                        // message text here also differs from the empty-table path ("No
-                        // Information." instead of "No Implanted devices.").
+                        // In the null-Dt path, the "No Information." message is put back when the
+                        // free-text lookup yields nothing. The message text here differs from the
+                        // empty-table path ("No Information." instead of "No Implanted devices.").
                         if (FreeText.prt_FreeText && ISUDI)
                         {
                             StrucDocTable[] objTable = new StrucDocTable[1];
                             objTable[0] = new StrucDocTable();
                             objDoc.Items = CreateTableofFreeText(objSectionName, objAPI, objTable);
+                            if (objDoc.Items[0] == null)
+                            {
+                                objDoc.Items = objItemList;
+                            }
                         }
                     }
                     break;
@@ -373,14 +376,17 @@ namespace CCD
                             object[] objItemList = { con };
                             objDoc.Items = objItemList;
 
-                            // In the empty-table path for plan of care, the free-text result is
-                            // not null-checked, unlike the null-Dt path below. A null first item
-                            // would be left in Items.
+                            // As in the null-Dt path below, the "No Plan of Care" message is put
+                            // back when the free-text lookup yields nothing.
                             if (FreeText.prt_FreeText && IsPlanofCare)
                             {
                                 StrucDocTable[] objTable = new StrucDocTable[1];
                                 objTable[0] = new StrucDocTable();
                                 objDoc.Items = CreateTableofFreeText(objSectionName, objAPI, objTable);
+                                if (objDoc.Items[0] == null)
+                                {
+                                    objDoc.Items = objItemList;
+                                }
                             }
                         }
 

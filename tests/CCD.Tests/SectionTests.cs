@@ -86,6 +86,12 @@ namespace CCD.Tests
             Assert.Contains("Hives reported after a penicillin course", Section(free, "Allergies And Adverse Reactions").Element(V + "text").Value);
             Assert.Contains("Callus on the left fifth toe pared", Section(free, "History of Procedures").Element(V + "text").Value);
             Assert.Contains("Previous chest film from 2019", Section(free, "Diagnostic Imaging Report").Element(V + "text").Value);
+            // With no free text found (P1002), an empty plan of care and a missing UDI table keep their message.
+            CDADocCreation c = new CDADocCreation("unused") { Prt_CPID = "CLA001", Prt_PatientID = "P1002", Prt_ProviderID = "PR01", IsPlanofCare = true, ISUDI = true };
+            CDAApIMethods api = new CDAApIMethods(null, "Clinical", "Portal", "01/01/2023", "06/30/2024", "C1", "06/30/2024", "tester");
+            FreeText.prt_FreeText = true;
+            Assert.Equal("No Plan of Care", ((StrucDocContent)c.CreateTextOnSectionName(CDACommon.SectionName.Planofcare, new DataTable(), null, "", api).Items[0]).Text[0]);
+            Assert.Equal("No Information.", ((StrucDocContent)c.CreateTextOnSectionName(CDACommon.SectionName.UDI, null, null, "", api).Items[0]).Text[0]);
             string plain = Document("P1001", false, false, sections);
             Assert.Contains("Penicillin G", plain);
             Assert.DoesNotContain("FreeText", plain);
