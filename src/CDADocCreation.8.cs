@@ -110,7 +110,7 @@ namespace CCD
             {
                 case CDACommon.SectionName.Allergies:
                     {
-                        arrID = new II[3];
+                        arrID = new II[2];
                         // The identifier carrying a version comes first, followed by the same
                         // identifier with no version. Most two-entry sections below keep this
                         // order.

@@ -307,7 +307,7 @@ namespace CCD
                         {
                             case CDACommon.EntryChoiseType.Observation:
                                 objArrTemplateID = new II[1];
-                                objArrTemplateID[0] = CreateArrID(CDACommon.FetchTemplateIdentifier(CDACommon.TemplateIdentifier.ImmunizationAct), string.Empty, "");
+                                objArrTemplateID[0] = CreateArrID("2.16.840.1.113883.10.20.22.4.78", June2014, "");
                                 break;
                         }
                     }
@@ -456,7 +456,7 @@ namespace CCD
                     objArrTemplateID[0] = CreateArrID(CDACommon.FetchTemplateIdentifier(CDACommon.TemplateIdentifier.GoalObservation), string.Empty, string.Empty);
                     break;
                 case CDACommon.SectionName.HealthConcerns:
-                    objArrTemplateID = new II[2];
+                    objArrTemplateID = new II[1];
                     objArrTemplateID[0] = CreateArrID(CDACommon.FetchTemplateIdentifier(CDACommon.TemplateIdentifier.HealthAct), Aug2015, string.Empty);
                     break;
                 case CDACommon.SectionName.HealthAct:

@@ -152,6 +152,9 @@ namespace CCD.Tests
             Assert.Equal("Walks with a cane", ((CD)status.value[0]).translation[0].displayName);
             // A vital sign without an interpretation gets a null flavor, not the code "NULL".
             Assert.Equal("UNK", ((POCD_MT000040Observation)c.CreateActVitalEntryRelationshipObservation(null, "#vit0")[0].Item).interpretationCode[0].nullFlavor);
+            // Template ids: social history observations are not marked as immunizations; health concerns carry no null id.
+            Assert.Equal("2.16.840.1.113883.10.20.22.4.78", c.CreateTemplateBasedOnSection(CDACommon.SectionName.SocialHistory, CDACommon.EntryChoiseType.Observation, CDACommon.EntryChoiseType.None, false)[0].root);
+            Assert.DoesNotContain(null, c.CreateTemplateBasedOnSection(CDACommon.SectionName.HealthConcerns, CDACommon.EntryChoiseType.Act, CDACommon.EntryChoiseType.None, false));
         }
     }
 }
