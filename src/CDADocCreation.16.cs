@@ -41,15 +41,15 @@ namespace CCD
 
         public POCD_MT000040EntryRelationship[] CreateActFunctionalStatusEntryRelationshipObservation(DataRow dr, string RowID)
         {
-            // All three slots are filled. Slot 0 and slot 2 both build an AllergyReaction
-            // relationship from the same row.
+            // All three slots are filled: allergy status, severity and reaction, from the same
+            // row.
             POCD_MT000040EntryRelationship[] objActAllergyEntryArr = new POCD_MT000040EntryRelationship[3];
 
             // Allergy Status
             objActAllergyEntryArr[0] = CreateEntryRelationSheep(dr,
             null,
             CDACommon.EntryChoiseType.Observation,
-             x_ActRelationshipEntryRelationship.SUBJ, RowID, CDACommon.SectionName.AllergyReaction, null);
+             x_ActRelationshipEntryRelationship.SUBJ, RowID, CDACommon.SectionName.AllergyStatus, null);
             // Severity
             objActAllergyEntryArr[1] = CreateEntryRelationSheep(dr,
                 null,
@@ -675,18 +675,17 @@ namespace CCD
                                 if (!string.IsNullOrEmpty(strRefrenceRange1))
                                 {
                                     // The reference range is written as "low-high" and split on
-                                    // '-'. Text without a dash leaves the range unset. A leading
-                                    // minus sign would shift the parts, so "-5-10" gives an empty
-                                    // low of "" and a high of "5".
-                                    string[] ReferenceRangevalues = strRefrenceRange1.Split('-');
+                                    // '-'. Text without a dash leaves the range unset. A minus sign
+                                    // that starts a bound is kept, so "-5-10" gives -5 and 10.
+                                    string[] ReferenceRangevalues = System.Text.RegularExpressions.Regex.Split(strRefrenceRange1, "(?<!^|-)-");
                                     if (ReferenceRangevalues.Length > 1)
                                         objreferenceRange = CreateReferenceRange(Text, ReferenceRangevalues[0], ReferenceRangevalues[1], strReferencerangeUnit, strReferencerangeUnit);
                                 }
                                 else
                                 {
                                     // Reached only when range 1 is empty and range 2 is not.
-                                    // CreateReferenceRange then skips the value, because it checks
-                                    // the first bound, so only the text reference is emitted.
+                                    // CreateReferenceRange then writes an "UNK" low and range 2 as
+                                    // the high bound.
                                     objreferenceRange = CreateReferenceRange(Text, strRefrenceRange1, strRefrenceRange2, strReferencerangeUnit, strReferencerangeUnit);
                                 }
                             }
@@ -753,7 +752,7 @@ namespace CCD
             POCD_MT000040ObservationRange ObjREferenceRange = new POCD_MT000040ObservationRange();
             //text
             ObjREferenceRange.text = Text;
-            if (!string.IsNullOrEmpty(strLowValue1))
+            if (!string.IsNullOrEmpty(strLowValue1) || !string.IsNullOrEmpty(strLowValue2))
                 //value
                 ObjREferenceRange.value = CreateObservationRangeValue(strLowValue1,
                                                                         strLowValue2,
