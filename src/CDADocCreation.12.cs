@@ -498,6 +498,9 @@ namespace CCD
                                     Udiid[1] = CreateArrID(CDACommon.FetchTemplateIdentifier(CDACommon.TemplateIdentifier.Procedureactivity), June2014, string.Empty);
 
                                     CD UdiCode = CreateCD(string.Empty, string.Empty, string.Empty, string.Empty, null, null, null);
+                                    // The device's procedure code is unknown, not "NA", which
+                                    // CreateProcedure would write as a negated procedure.
+                                    UdiCode.nullFlavor = "UNK";
                                     CS UdiCS = CreateCodeCS(string.Empty, string.Empty, string.Empty, string.Empty, null, null, null);
                                     IVL_TS EffectiveTime = new IVL_TS();
                                     EffectiveTime = CreateEffectiveTime(string.Empty);

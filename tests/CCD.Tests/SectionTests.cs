@@ -74,8 +74,8 @@ namespace CCD.Tests
                 if (e[2] != null)
                     Assert.Contains(e[2], string.Concat(section.Elements(V + "entry")));
             }
-            // Medications that are taken are not negated.
-            Assert.DoesNotContain("negationInd=\"true\"", string.Concat(Section(xml, "History of Medication Use").Elements(V + "entry")));
+            // Medications that are taken and an implanted device are not negated.
+            Assert.DoesNotContain("negationInd=\"true\"", xml);
         }
 
         [Fact]
