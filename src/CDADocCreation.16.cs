@@ -41,15 +41,15 @@ namespace CCD
 
         public POCD_MT000040EntryRelationship[] CreateActFunctionalStatusEntryRelationshipObservation(DataRow dr, string RowID)
         {
-            // All three slots are filled. Slot 0 and slot 2 both build an AllergyReaction
-            // relationship from the same row.
+            // All three slots are filled: allergy status, severity and reaction, from the same
+            // row.
             POCD_MT000040EntryRelationship[] objActAllergyEntryArr = new POCD_MT000040EntryRelationship[3];
 
             // Allergy Status
             objActAllergyEntryArr[0] = CreateEntryRelationSheep(dr,
             null,
             CDACommon.EntryChoiseType.Observation,
-             x_ActRelationshipEntryRelationship.SUBJ, RowID, CDACommon.SectionName.AllergyReaction, null);
+             x_ActRelationshipEntryRelationship.SUBJ, RowID, CDACommon.SectionName.AllergyStatus, null);
             // Severity
             objActAllergyEntryArr[1] = CreateEntryRelationSheep(dr,
                 null,
@@ -224,8 +224,8 @@ namespace CCD
                 {
 
                     PQ objValueNumberResult = new PQ();
-                    // An empty numeric result is emitted as value "0" with no unit, not as a null
-                    // flavor. The unit is attached only when there is a value.
+                    // An empty numeric result is emitted with null flavor "NI" and no unit. The
+                    // unit is attached only when there is a value.
                     if (!string.IsNullOrEmpty(strValueCode) )
                     {
                         objValueNumberResult.value = strValueCode;
@@ -233,7 +233,7 @@ namespace CCD
                             objValueNumberResult.unit = strReferencerangeUnit;
                     }
                     else
-                        objValueNumberResult.value = "0";
+                        objValueNumberResult.nullFlavor = "NI";
                     objValue = new ANY[] { objValueNumberResult };
                 }
                 else
@@ -412,14 +412,16 @@ namespace CCD
                 {
                     PQ ObjectstrValueCode1 = CreatePQ(strValueCode);
                     // The unit is picked by exact, case-sensitive match on the display name.
-                    // Unlisted names keep whatever unit CreatePQ set. For Body Height the
-                    // feet/inch split is computed but not used, and the raw value is sent in cm.
+                    // Unlisted names keep whatever unit CreatePQ set. A Body Height in feet and
+                    // inches (5'7") is converted to cm; any other height is sent as it is, in cm.
                     if (strDispName == "Body Height")
                     {
                         string[] FeetInchCmvalues = new string[2];
                         FeetInchCmvalues = strValueCode.Split('\'');
                         ObjectstrValueCode1.unit = "cm";
                         ObjectstrValueCode1.value = strValueCode;
+                        if (FeetInchCmvalues.Length > 1)
+                            ObjectstrValueCode1.value = fn_get_Centimeter_from_FootInch(Convert.ToInt32(FeetInchCmvalues[0]), Convert.ToInt32("0" + FeetInchCmvalues[1].Trim('"', ' '))).Replace(" cm", string.Empty);
                     }
 
                     else if (strDispName == "Body Weight")
@@ -656,9 +658,8 @@ namespace CCD
                         #region Results
                         // Results
                         case CDACommon.SectionName.Results:
-                            // A result without an interpretation defaults to "N", while vitals
-                            // default to the literal "NULL". Both are written under the same
-                            // interpretation code system.
+                            // A result without an interpretation defaults to "N", while a vital
+                            // without one gets an interpretation code with null flavor "UNK".
                             InterpretationCode = new CE[1];
 
                             if (!string.IsNullOrEmpty(strInterpretationCode))
@@ -674,18 +675,17 @@ namespace CCD
                                 if (!string.IsNullOrEmpty(strRefrenceRange1))
                                 {
                                     // The reference range is written as "low-high" and split on
-                                    // '-'. Text without a dash leaves the range unset. A leading
-                                    // minus sign would shift the parts, so "-5-10" gives an empty
-                                    // low of "" and a high of "5".
-                                    string[] ReferenceRangevalues = strRefrenceRange1.Split('-');
+                                    // '-'. Text without a dash leaves the range unset. A minus sign
+                                    // that starts a bound is kept, so "-5-10" gives -5 and 10.
+                                    string[] ReferenceRangevalues = System.Text.RegularExpressions.Regex.Split(strRefrenceRange1, "(?<!^|-)-");
                                     if (ReferenceRangevalues.Length > 1)
                                         objreferenceRange = CreateReferenceRange(Text, ReferenceRangevalues[0], ReferenceRangevalues[1], strReferencerangeUnit, strReferencerangeUnit);
                                 }
                                 else
                                 {
                                     // Reached only when range 1 is empty and range 2 is not.
-                                    // CreateReferenceRange then skips the value, because it checks
-                                    // the first bound, so only the text reference is emitted.
+                                    // CreateReferenceRange then writes an "UNK" low and range 2 as
+                                    // the high bound.
                                     objreferenceRange = CreateReferenceRange(Text, strRefrenceRange1, strRefrenceRange2, strReferencerangeUnit, strReferencerangeUnit);
                                 }
                             }
@@ -698,7 +698,7 @@ namespace CCD
                                 InterpretationCode[0] = CreateCodeCE(strInterpretationCode, "2.16.840.1.113883.5.83",
                                     string.Empty, string.Empty, null, null, null);
                             else
-                                InterpretationCode[0] = CreateCodeCE("NULL", "2.16.840.1.113883.5.83",
+                                InterpretationCode[0] = CreateCodeCE(string.Empty, string.Empty,
                                     string.Empty, string.Empty, null, null, null);
                             break;
                         #endregion Vitals
@@ -752,7 +752,7 @@ namespace CCD
             POCD_MT000040ObservationRange ObjREferenceRange = new POCD_MT000040ObservationRange();
             //text
             ObjREferenceRange.text = Text;
-            if (!string.IsNullOrEmpty(strLowValue1))
+            if (!string.IsNullOrEmpty(strLowValue1) || !string.IsNullOrEmpty(strLowValue2))
                 //value
                 ObjREferenceRange.value = CreateObservationRangeValue(strLowValue1,
                                                                         strLowValue2,

@@ -74,6 +74,8 @@ namespace CCD.Tests
                 if (e[2] != null)
                     Assert.Contains(e[2], string.Concat(section.Elements(V + "entry")));
             }
+            // Medications that are taken and an implanted device are not negated.
+            Assert.DoesNotContain("negationInd=\"true\"", xml);
         }
 
         [Fact]
@@ -84,6 +86,12 @@ namespace CCD.Tests
             Assert.Contains("Hives reported after a penicillin course", Section(free, "Allergies And Adverse Reactions").Element(V + "text").Value);
             Assert.Contains("Callus on the left fifth toe pared", Section(free, "History of Procedures").Element(V + "text").Value);
             Assert.Contains("Previous chest film from 2019", Section(free, "Diagnostic Imaging Report").Element(V + "text").Value);
+            // With no free text found (P1002), an empty plan of care and a missing UDI table keep their message.
+            CDADocCreation c = new CDADocCreation("unused") { Prt_CPID = "CLA001", Prt_PatientID = "P1002", Prt_ProviderID = "PR01", IsPlanofCare = true, ISUDI = true };
+            CDAApIMethods api = new CDAApIMethods(null, "Clinical", "Portal", "01/01/2023", "06/30/2024", "C1", "06/30/2024", "tester");
+            FreeText.prt_FreeText = true;
+            Assert.Equal("No Plan of Care", ((StrucDocContent)c.CreateTextOnSectionName(CDACommon.SectionName.Planofcare, new DataTable(), null, "", api).Items[0]).Text[0]);
+            Assert.Equal("No Information.", ((StrucDocContent)c.CreateTextOnSectionName(CDACommon.SectionName.UDI, null, null, "", api).Items[0]).Text[0]);
             string plain = Document("P1001", false, false, sections);
             Assert.Contains("Penicillin G", plain);
             Assert.DoesNotContain("FreeText", plain);
@@ -110,12 +118,43 @@ namespace CCD.Tests
         [Fact]
         public void VitalsOfAPatientAgedTwentyOrUnderCarryTheBmiPercentileInConvertedUnits()
         {
-            // P1003 is 14: 160.7 cm, 110 lb, BMI 19.3 (percentile 62), O2 98-99 %, 100.4 F.
-            XElement vitals = Section(Document("P1003", false, false, ApiTests.Sections("Vital Sign")), "Vital Signs");
+            // P1003 is 14: 160.7 cm, 110 lb, BMI 19.3 (percentile 62), O2 98-99 %, 100.4 F; the next day 5'3".
+            string xml = Document("P1003", false, false, ApiTests.Sections("Vital Sign", "Results"));
+            XElement vitals = Section(xml, "Vital Signs");
             Assert.Contains("BMI Percentile", vitals.Element(V + "text").Value);
             XElement[] observations = vitals.Descendants(V + "observation").ToArray();
             string[] values = observations.Select(o => (string)o.Element(V + "code").Attribute("code") + " " + (string)o.Element(V + "value").Attribute("value") + " " + (string)o.Element(V + "value").Attribute("unit")).ToArray();
-            Assert.Equal(new[] { "8302-2 160 cm", "29463-7 49.9 kg", "59576-9 62 %", "8480-6 108 mm[Hg]", "8462-4 68 mm[Hg]", "9279-1 18 /min", "59408-5 98 %", "8310-5 38 Cel", "8867-4 92 /min" }, values);
+            Assert.Equal(new[] { "8302-2 160 cm", "29463-7 49.9 kg", "59576-9 62 %", "8480-6 108 mm[Hg]", "8462-4 68 mm[Hg]", "9279-1 18 /min", "59408-5 98 %", "8310-5 38 Cel", "8867-4 92 /min", "8302-2 160.02 cm" }, values);
+            // A numeric result with no value (sodium) is not reported as 0.
+            XElement sodium = Section(xml, "Relevant Diagnostic Tests/Laboratory Data Narrative").Descendants(V + "observation").Single(o => (string)o.Element(V + "code").Attribute("code") == "2951-2");
+            Assert.Equal("NI", (string)sodium.Element(V + "value").Attribute("nullFlavor"));
+        }
+
+        [Fact]
+        public void EntriesAndTableRowsKeepEachRowsOwnData()
+        {
+            CDADocCreation c = new CDADocCreation("unused");
+            DataTable dt = CdaDocumentTests.Rows(new[] { "A", "B", "C", "D", "E" }, new[] { "a0", "a1", "a2", "a3", "a4" }, new[] { "b0", "b1", "b2", "b3", "b4" }, new[] { "c0", "c1", "c2", "c3", "c4" });
+            // A narrative table of several data rows keeps each row's own value cell.
+            Assert.Equal(new[] { "a0", "a1", "b0", "b1" }, c.CreateStructDocBody_Th(2, 5, dt, "vit", 3)[0].tr.Select(r => ((StrucDocTd)r.Items[1]).Text[0]));
+            // Social history with fewer detail rows than rows keeps every smoking entry and adds birth sex last.
+            DataTable smoking = CdaDocumentTests.Rows(new[] { "Date", "SNOMEDCT", "Description", "Birth Sex" }, new[] { "01/08/2024", "266919005", "Never smoked tobacco", "F" }, new[] { "02/08/2024", "8517006", "Ex-smoker", "F" });
+            DataTable first = smoking.Copy();
+            first.Rows.RemoveAt(1);
+            Assert.Equal(new[] { "72166-2", "72166-2", "76689-9" }, c.CreateEntry(smoking, first, null, null, CDACommon.EntryChoiseType.Observation, CDACommon.SectionName.SocialHistory,
+                CDACommon.EntryChoiseType.None, CDACommon.TemplateIdentifier.SocialHistory).Select(e => ((POCD_MT000040Observation)e.Item).code.code));
+            // A plan of care row of a kind no case builds stores no bare object.
+            DataTable plan = CdaDocumentTests.Rows(new[] { "Planned Activity", "Planned Date", "Planned Title", "Planned Type", "Planned Code", "Planned Text" }, new[] { "Dietitian visit", "07/01/2024", "Referral", "", "", "" });
+            Assert.Null(c.CreateEntry(plan, null, null, null, CDACommon.EntryChoiseType.Observation, CDACommon.SectionName.Planofcare, CDACommon.EntryChoiseType.None, CDACommon.TemplateIdentifier.Planofcare)[0].Item);
+            // A functional status row (no Reaction column) keeps its own observation.
+            DataTable func = CdaDocumentTests.Rows(new[] { "ICD9", "Functional Status", "Date", "Status" }, new[] { "", "Walks with a cane", "01/08/2024", "Active" });
+            POCD_MT000040Observation status = (POCD_MT000040Observation)c.CreateEntryRelationSheep(func.Rows[0], null, CDACommon.EntryChoiseType.Observation, x_ActRelationshipEntryRelationship.SUBJ, "#func1", CDACommon.SectionName.Functional, null).Item;
+            Assert.Equal("Walks with a cane", ((CD)status.value[0]).translation[0].displayName);
+            // A vital sign without an interpretation gets a null flavor, not the code "NULL".
+            Assert.Equal("UNK", ((POCD_MT000040Observation)c.CreateActVitalEntryRelationshipObservation(null, "#vit0")[0].Item).interpretationCode[0].nullFlavor);
+            // Template ids: social history observations are not marked as immunizations; health concerns carry no null id.
+            Assert.Equal("2.16.840.1.113883.10.20.22.4.78", c.CreateTemplateBasedOnSection(CDACommon.SectionName.SocialHistory, CDACommon.EntryChoiseType.Observation, CDACommon.EntryChoiseType.None, false)[0].root);
+            Assert.DoesNotContain(null, c.CreateTemplateBasedOnSection(CDACommon.SectionName.HealthConcerns, CDACommon.EntryChoiseType.Act, CDACommon.EntryChoiseType.None, false));
         }
     }
 }
