@@ -27,10 +27,10 @@ namespace CCD
                     {
                         // HealthConcerns sizes the array to the larger of dt and dtAllInfo. For
                         // example, dt with 3 rows and dtAllInfo with 5 gives 5 slots. The loop
-                        // still runs over dt rows but reads dtAllInfo.Rows[i], so dtAllInfo must
-                        // hold at least dt.Rows.Count rows. Slots past dt.Rows.Count stay null,
-                        // except slot 0, which is replaced after the loop.
-                        if (dt.Rows.Count > dtAllInfo.Rows.Count) entry = new POCD_MT000040Entry[dt.Rows.Count];
+                        // still runs over dt rows and reads dtAllInfo.Rows[i] where dtAllInfo has
+                        // it. Slots past dt.Rows.Count stay null, except slot 0, which is replaced
+                        // after the loop.
+                        if (dtAllInfo == null || dt.Rows.Count > dtAllInfo.Rows.Count) entry = new POCD_MT000040Entry[dt.Rows.Count];
                         else if (dtAllInfo.Rows.Count > dt.Rows.Count) entry = new POCD_MT000040Entry[dtAllInfo.Rows.Count];
                         else entry = new POCD_MT000040Entry[dt.Rows.Count];
                     }
@@ -121,8 +121,10 @@ namespace CCD
                                     case CDACommon.SectionName.HealthConcerns:
                                         // HealthConcerns acts take their concern text and date
                                         // from dtAllInfo rather than dt, using the same row index
-                                        // i.
-                                        POCD_MT000040Act healConcern = CreateActOnType(dtAllInfo.Rows[i], string.Empty, objSectionName, objEntryChoiseType, objsubEntryChoiseType, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, CDACommon.TemplateIdentifier.HealthAct, CDACommon.FetchCommonNameCode(CDACommon.CommonNameCode.HealthConcerns), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.LOINC), dtAllInfo.Rows[i]["Concern"].ToString(), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.LOINC), null, null, null, x_ActRelationshipEntryRelationship.SUBJ, false, dtAllInfo.Rows[i]["Date"].ToString(), string.Empty, null, null, author);
+                                        // i. A row that dtAllInfo lacks is read from dt, which has
+                                        // the same columns.
+                                        DataRow drConcern = dtAllInfo != null && i < dtAllInfo.Rows.Count ? dtAllInfo.Rows[i] : dt.Rows[i];
+                                        POCD_MT000040Act healConcern = CreateActOnType(drConcern, string.Empty, objSectionName, objEntryChoiseType, objsubEntryChoiseType, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, CDACommon.TemplateIdentifier.HealthAct, CDACommon.FetchCommonNameCode(CDACommon.CommonNameCode.HealthConcerns), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.LOINC), drConcern["Concern"].ToString(), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.LOINC), null, null, null, x_ActRelationshipEntryRelationship.SUBJ, false, drConcern["Date"].ToString(), string.Empty, null, null, author);
                                         item = healConcern;
                                         break;
 
@@ -165,7 +167,7 @@ namespace CCD
                                         {
                                             // Problem acts carry both Start Date and End Date from
                                             // the row. Both columns must exist in dt.
-                                            POCD_MT000040Act problem = CreateActOnType(dt.Rows[i], "#" + ReferenceidName + System.Convert.ToString(i + 1), objSectionName, objEntryChoiseType, objsubEntryChoiseType, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, CDACommon.FetchCommonName(CDACommon.CommonNameCode.CONC), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.CONC), "Concern", CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.CONC), null, null, null, x_ActRelationshipEntryRelationship.SUBJ, false, dt.Rows[i]["Start Date"].ToString(), dt.Rows[i]["End Date"].ToString(), null, null, author);
+                                            POCD_MT000040Act problem = CreateActOnType(dt.Rows[i], "#" + ReferenceidName + System.Convert.ToString(i + 1), objSectionName, objEntryChoiseType, objsubEntryChoiseType, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, CDACommon.FetchCommonNameCode(CDACommon.CommonNameCode.CONC), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.CONC), "Concern", CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.CONC), null, null, null, x_ActRelationshipEntryRelationship.SUBJ, false, dt.Rows[i]["Start Date"].ToString(), dt.Rows[i]["End Date"].ToString(), null, null, author);
                                             item = problem;
                                         }
 

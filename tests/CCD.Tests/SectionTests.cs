@@ -146,6 +146,10 @@ namespace CCD.Tests
             // A plan of care row of a kind no case builds stores no bare object.
             DataTable plan = CdaDocumentTests.Rows(new[] { "Planned Activity", "Planned Date", "Planned Title", "Planned Type", "Planned Code", "Planned Text" }, new[] { "Dietitian visit", "07/01/2024", "Referral", "", "", "" });
             Assert.Null(c.CreateEntry(plan, null, null, null, CDACommon.EntryChoiseType.Observation, CDACommon.SectionName.Planofcare, CDACommon.EntryChoiseType.None, CDACommon.TemplateIdentifier.Planofcare)[0].Item);
+            // Health concerns without a detail table still get an act for each row.
+            DataTable concerns = CdaDocumentTests.Rows(new[] { "Observation", "Concern", "Status", "Date" }, new[] { "", "Risk of falls", "Active", "01/08/2024" }, new[] { "", "Poor sleep", "Active", "02/08/2024" });
+            Assert.Equal("Poor sleep", ((POCD_MT000040Act)c.CreateEntry(concerns, null, null, null, CDACommon.EntryChoiseType.Act, CDACommon.SectionName.HealthConcerns,
+                CDACommon.EntryChoiseType.Act, CDACommon.TemplateIdentifier.HealthConcerns)[1].Item).code.displayName);
             // A functional status row (no Reaction column) keeps its own observation.
             DataTable func = CdaDocumentTests.Rows(new[] { "ICD9", "Functional Status", "Date", "Status" }, new[] { "", "Walks with a cane", "01/08/2024", "Active" });
             POCD_MT000040Observation status = (POCD_MT000040Observation)c.CreateEntryRelationSheep(func.Rows[0], null, CDACommon.EntryChoiseType.Observation, x_ActRelationshipEntryRelationship.SUBJ, "#func1", CDACommon.SectionName.Functional, null).Item;
