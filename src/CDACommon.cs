@@ -2313,7 +2313,8 @@ namespace CCD
                 objCDA.Prt_Mode = XMLType.Clinical.ToString();
                 System.Tuple<object, bool> Tuply = null;
                 // Tuply is assigned only when the section table has rows. Otherwise it stays null,
-                // serialization fails inside the try, and the result stays empty.
+                // serialization fails inside the try, the failure is logged, and the result stays
+                // empty.
                 if (dtres != null && dtres.Rows.Count > 0)
                 {
                     // default(DateTime) is passed as the start of the range, so only the chart
@@ -2339,8 +2340,9 @@ namespace CCD
                     System.IO.StreamReader S_Reader = new System.IO.StreamReader(stream, Encoding.UTF8);
                     strCCDStream = S_Reader.ReadToEnd();
                 }
-                catch
+                catch (Exception ex)
                 {
+                    new CCD.DAL.DBOperation(prt_ConnectionString).GenerateErrorLog(patID, provID, cpID.Substring(0, 3), cpID.Substring(3, 3), "CreateCDADoc", ex.ToString(), objCDA.Prt_Mode, "CreateCDADoc", ccdGenFrom, true, CreatedBY, "", null, null, null, chartDATE);
                 }
                 // The stylesheet instruction is inserted only when the declaration matches this
                 // exact text, with no encoding attribute. If the serializer writes any other form,
@@ -2410,8 +2412,9 @@ namespace CCD
                         System.IO.StreamReader S_Reader = new System.IO.StreamReader(stream, Encoding.UTF8);
                         strCCDStream = S_Reader.ReadToEnd();
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        new CCD.DAL.DBOperation(prt_ConnectionString).GenerateErrorLog(patID, provID, cpID.Substring(0, 3), cpID.Substring(3, 3), "CreateCDADoc", ex.ToString(), Mode, "CreateCDADoc", ccdGenFrom, true, createdBY, "", FromDate, TODATE, ChartID, ChartDate);
                     }
                     // This variant also adds encoding="UTF-8" to the declaration. It only matches
                     // a bare version-1.0 declaration.

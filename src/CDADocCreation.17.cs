@@ -216,8 +216,8 @@ namespace CCD
 
             /// <summary>
             /// Returns the local time as yyyyMMddHHmmss, for example 2:05:09 on 3 July of year Y
-            /// gives "Y0703140509" when the hour is 14. Each part reads DateTime.Now separately, so
-            /// a call made across a second or midnight boundary can mix values.
+            /// gives "Y0703140509" when the hour is 14. Every part comes from one reading of
+            /// DateTime.Now.
             /// </summary>
             public string FetchCurrentDate()
             {
@@ -228,28 +228,29 @@ namespace CCD
                 string strHour = string.Empty;
                 string strMinute = string.Empty;
                 string strSecond = string.Empty;
-                strYear = DateTime.Now.Year.ToString();
+                DateTime dtNow = DateTime.Now;
+                strYear = dtNow.Year.ToString();
                 // Single-digit parts are zero-padded to keep a fixed 14-character layout.
-                if (DateTime.Now.Month.ToString().Length < 2)
-                    strMonth = "0" + DateTime.Now.Month.ToString();
+                if (dtNow.Month.ToString().Length < 2)
+                    strMonth = "0" + dtNow.Month.ToString();
                 else
-                    strMonth = DateTime.Now.Month.ToString();
-                if (DateTime.Now.Day.ToString().Length < 2)
-                    strDay = "0" + DateTime.Now.Day.ToString();
+                    strMonth = dtNow.Month.ToString();
+                if (dtNow.Day.ToString().Length < 2)
+                    strDay = "0" + dtNow.Day.ToString();
                 else
-                    strDay = DateTime.Now.Day.ToString();
-                if (DateTime.Now.Hour.ToString().Length < 2)
-                    strHour = "0" + DateTime.Now.Hour.ToString();
+                    strDay = dtNow.Day.ToString();
+                if (dtNow.Hour.ToString().Length < 2)
+                    strHour = "0" + dtNow.Hour.ToString();
                 else
-                    strHour = DateTime.Now.Hour.ToString();
-                if (DateTime.Now.Minute.ToString().Length < 2)
-                    strMinute = "0" + DateTime.Now.Minute.ToString();
+                    strHour = dtNow.Hour.ToString();
+                if (dtNow.Minute.ToString().Length < 2)
+                    strMinute = "0" + dtNow.Minute.ToString();
                 else
-                    strMinute = DateTime.Now.Minute.ToString();
-                if (DateTime.Now.Second.ToString().Length < 2)
-                    strSecond = "0" + DateTime.Now.Second.ToString();
+                    strMinute = dtNow.Minute.ToString();
+                if (dtNow.Second.ToString().Length < 2)
+                    strSecond = "0" + dtNow.Second.ToString();
                 else
-                    strSecond = DateTime.Now.Second.ToString();
+                    strSecond = dtNow.Second.ToString();
                 strCurrentDate = strYear + strMonth + strDay + strHour + strMinute + strSecond;
                 return strCurrentDate;
             }
@@ -262,15 +263,16 @@ namespace CCD
                 string strYear = string.Empty;
                 string strMonth = string.Empty;
                 string strDay = string.Empty;
-                strYear = DateTime.Now.Year.ToString();
-                if (DateTime.Now.Month.ToString().Length < 2)
-                    strMonth = "0" + DateTime.Now.Month.ToString();
+                DateTime dtNow = DateTime.Now;
+                strYear = dtNow.Year.ToString();
+                if (dtNow.Month.ToString().Length < 2)
+                    strMonth = "0" + dtNow.Month.ToString();
                 else
-                    strMonth = DateTime.Now.Month.ToString();
-                if (DateTime.Now.Day.ToString().Length < 2)
-                    strDay = "0" + DateTime.Now.Day.ToString();
+                    strMonth = dtNow.Month.ToString();
+                if (dtNow.Day.ToString().Length < 2)
+                    strDay = "0" + dtNow.Day.ToString();
                 else
-                    strDay = DateTime.Now.Day.ToString();
+                    strDay = dtNow.Day.ToString();
               
                 strCurrentDate = strYear + strMonth + strDay;
                 return strCurrentDate;

@@ -753,14 +753,14 @@ namespace CCD.DAL
         public DataTable JsonStringToDataTable(string jsonString)
         {
             // Hand-rolled splitter for a flat JSON array of flat objects. Brackets are stripped,
-            // records are split on "},{", and fields are split on ','. A value containing a comma,
-            // a colon, a bracket or a nested object will be split wrongly.
+            // records are split on "},{", and fields are split on a ',' outside quotes. A value
+            // containing a colon, a bracket or a nested object will be split wrongly.
             DataTable dt = new DataTable();
             string[] jsonStringArray = Regex.Split(jsonString.Replace("[", "").Replace("]", ""), "},{");
             List<string> ColumnsName = new List<string>();
             foreach (string jSA in jsonStringArray)
             {
-                string[] jsonStringData = Regex.Split(jSA.Replace("{", "").Replace("}", ""), ",");
+                string[] jsonStringData = Regex.Split(jSA.Replace("{", "").Replace("}", ""), ",(?=(?:[^\"]*\"[^\"]*\")*[^\"]*$)");
                 foreach (string ColumnsNameData in jsonStringData)
                 {
                     try
@@ -780,9 +780,8 @@ namespace CCD.DAL
                         throw new Exception(string.Format("Error Parsing Column Name : {0}", ColumnsNameData));
                     }
                 }
-                // Column names are taken from the first record only (note the break). Keys that
-                // appear only in later records have no column, and assigning them throws; that
-                // exception is swallowed by the continue below.
+                // Column names are taken from the first record (note the break). A key that
+                // appears only in a later record gets its column when that row is read.
                 break;
             }
             foreach (string AddColumnName in ColumnsName)
@@ -791,7 +790,7 @@ namespace CCD.DAL
             }
             foreach (string jSA in jsonStringArray)
             {
-                string[] RowData = Regex.Split(jSA.Replace("{", "").Replace("}", ""), ",");
+                string[] RowData = Regex.Split(jSA.Replace("{", "").Replace("}", ""), ",(?=(?:[^\"]*\"[^\"]*\")*[^\"]*$)");
                 DataRow nr = dt.NewRow();
                 foreach (string rowData in RowData)
                 {
@@ -802,6 +801,8 @@ namespace CCD.DAL
                         // Everything after the first colon is the value, with all quotes removed,
                         // so every cell is stored as text.
                         string RowDataString = rowData.Substring(idx + 1).Replace("\"", "");
+                        if (!dt.Columns.Contains(RowColumns))
+                            dt.Columns.Add(RowColumns);
                         nr[RowColumns] = RowDataString;
                     }
                     catch (Exception ex)
