@@ -758,9 +758,10 @@ namespace CCD.DAL
             DataTable dt = new DataTable();
             string[] jsonStringArray = Regex.Split(jsonString.Replace("[", "").Replace("]", ""), "},{");
             List<string> ColumnsName = new List<string>();
+            string FieldSeparator = ",(?=(?:[^\"]*\"[^\"]*\")*[^\"]*$)";
             foreach (string jSA in jsonStringArray)
             {
-                string[] jsonStringData = Regex.Split(jSA.Replace("{", "").Replace("}", ""), ",(?=(?:[^\"]*\"[^\"]*\")*[^\"]*$)");
+                string[] jsonStringData = Regex.Split(jSA.Replace("{", "").Replace("}", ""), FieldSeparator);
                 foreach (string ColumnsNameData in jsonStringData)
                 {
                     try
@@ -790,7 +791,7 @@ namespace CCD.DAL
             }
             foreach (string jSA in jsonStringArray)
             {
-                string[] RowData = Regex.Split(jSA.Replace("{", "").Replace("}", ""), ",(?=(?:[^\"]*\"[^\"]*\")*[^\"]*$)");
+                string[] RowData = Regex.Split(jSA.Replace("{", "").Replace("}", ""), FieldSeparator);
                 DataRow nr = dt.NewRow();
                 foreach (string rowData in RowData)
                 {
