@@ -2906,12 +2906,10 @@ namespace CCD.DAL
         /// Purpose : This function is use To Get Kg from Lbs.
         public string fn_get_Kg_from_Lbs(double Lbs)
         {
-            string abcd;
             // 1 lb is 0.45359237 kg. The result is rounded to two places, e.g. 150 lb gives
             // "68.04".
             double Kg = Lbs * 0.45359237;
-            abcd = Convert.ToString(Math.Round(Kg, 2));
-            return abcd;
+            return Convert.ToString(Math.Round(Kg, 2));
 
         }
 
