@@ -33,8 +33,7 @@ namespace CCD.DAL
             int count = 0;
             DBOperation dbo = new DBOperation(STRCONN);
             SqlCommand command = new SqlCommand();
-            string strSPName = spName;
-            command.CommandText = strSPName;
+            command.CommandText = spName;
 
             //pass arguments
             AddParametersToCommand(command, arguments, 1);
@@ -212,9 +211,7 @@ namespace CCD.DAL
             DBOperation dbo = new DBOperation(STRCONN);
             SqlCommand command = new SqlCommand();
             SqlDataAdapter sqlAdpt = new SqlDataAdapter();
-            string strSPName = spName;
-
-            command.CommandText = strSPName;
+            command.CommandText = spName;
 
             //pass arguments
             AddParametersToCommand(command, arguments);
@@ -621,8 +618,7 @@ namespace CCD.DAL
             int count = 0;
             DBOperation dbo = new DBOperation(STRCONN);
             SqlCommand command = new SqlCommand();
-            string strSPName = spName;
-            command.CommandText = strSPName;
+            command.CommandText = spName;
 
             //pass arguments
             AddParametersToCommand(command, arguments);
@@ -684,8 +680,7 @@ namespace CCD.DAL
             DataTable dt = new DataTable();
             DBOperation dbo = new DBOperation(STRCONN);
             SqlCommand command = new SqlCommand();
-            string strSPName = spName;
-            command.CommandText = strSPName;
+            command.CommandText = spName;
 
             //pass arguments
             AddParametersToCommand(command, arguments);
@@ -787,7 +782,6 @@ namespace CCD.DAL
             string xmlData = string.Empty;
             DBOperation dbo = new DBOperation(STRCONN);
             SqlCommand command = new SqlCommand();
-            string strSPName = string.Empty;
 
             // Either name null or empty skips the call and returns an empty string.
             if (!string.IsNullOrEmpty(tableName) && !string.IsNullOrEmpty(tableAlias))
@@ -795,8 +789,7 @@ namespace CCD.DAL
                 try
                 {
                     //get the xml data from procedure
-                    strSPName = "EP_GenerateXml";
-                    command.CommandText = strSPName;
+                    command.CommandText = "EP_GenerateXml";
                     command.CommandType = CommandType.StoredProcedure;
                     command.Parameters.AddWithValue("@tableName", tableName);
                     command.Parameters.AddWithValue("@tableAlias", tableAlias);
