@@ -53,7 +53,6 @@ namespace CCD.DAL
         /// <param name="paramColl">parameter collection from sp</param>
         public void GetValueOfOutPutParameter(ref Hashtable arguments, SqlParameterCollection paramColl)
         {
-            string val = string.Empty;
             if ((arguments != null) && (arguments.Count > 0))
             {
                 int i = 0;
@@ -207,8 +206,6 @@ namespace CCD.DAL
         public DataSet GetDataSetByStoredProcedureCall(string spName, Hashtable arguments)
         {
             DataSet ds = new DataSet();
-            // dbo is created but not used in this method.
-            DBOperation dbo = new DBOperation(STRCONN);
             SqlCommand command = new SqlCommand();
             SqlDataAdapter sqlAdpt = new SqlDataAdapter();
             command.CommandText = spName;
@@ -643,7 +640,7 @@ namespace CCD.DAL
                     // Keys become parameter names by prefixing "@", so they must match the
                     // procedure's names without the sign. Null values are sent as is, not as
                     // DBNull.
-                    SqlParameter par = command.Parameters.AddWithValue("@" + de.Key, de.Value);
+                    command.Parameters.AddWithValue("@" + de.Key, de.Value);
                 }
             }
         }
@@ -763,7 +760,7 @@ namespace CCD.DAL
                     }
                     else
                     {
-                        SqlParameter par = command.Parameters.AddWithValue("@" + de.Key, de.Value);
+                        command.Parameters.AddWithValue("@" + de.Key, de.Value);
                     }
                 }
             }
