@@ -868,7 +868,7 @@ namespace CCD.DAL
         {
             // Adding a table that already belongs to another DataSet throws ArgumentException. The
             // root element name matches Update_SP_Parameters.UpdateRoot.
-            DataSet ds = new DataSet("UpdateRoot");
+            DataSet ds = new DataSet(Update_SP_Parameters.UpdateRoot);
             ds.Tables.Add(dt);
             return ds.GetXml();
         }
