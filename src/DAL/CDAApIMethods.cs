@@ -1494,12 +1494,12 @@ namespace CCD.DAL
         /// </summary>        
         public DataTable GetCareTeam(string ClientID, string HospID, string PATID, DateTime FROMDT, DateTime TODT)
         {
-            string careplan = string.Empty;
+            string jsonstring = string.Empty;
             DataTable dtCare = new DataTable();
             try
             {
-                careplan = GetApiWithModel(ConfigurationManager.AppSettings["ApiCCDUrl"].ToString(), string.Format("/careteam?clientId={0}&facId={1}&ToDate={2}&patientId={3}&fromDate={4}", ClientID, HospID, TODT, PATID, FROMDT));
-                dtCare = CommonErrorPart(careplan, "CareTeam", Enum.GetName(typeof(SPName), SPName.EP_CCD_Care_TeamFromAPI), prt_PatientID, prt_ProvID, ClientID, HospID);
+                jsonstring = GetApiWithModel(ConfigurationManager.AppSettings["ApiCCDUrl"].ToString(), string.Format("/careteam?clientId={0}&facId={1}&ToDate={2}&patientId={3}&fromDate={4}", ClientID, HospID, TODT, PATID, FROMDT));
+                dtCare = CommonErrorPart(jsonstring, "CareTeam", Enum.GetName(typeof(SPName), SPName.EP_CCD_Care_TeamFromAPI), prt_PatientID, prt_ProvID, ClientID, HospID);
 
             }
             catch (Exception ex)
@@ -1518,12 +1518,12 @@ namespace CCD.DAL
         /// </summary>        
         public DataTable GetCareTeamWithEntryUser(string ClientID, string HospID, string PATID, DateTime FROMDT, DateTime TODT)
         {
-            string careplan = string.Empty;
+            string jsonstring = string.Empty;
             DataTable dtCare = new DataTable();
             try
             {
-                careplan = GetApiWithModel(ConfigurationManager.AppSettings["ApiCCDUrl"].ToString(), string.Format("/careteamwithentryuser?clientId={0}&facId={1}&ToDate={2}&patientId={3}&fromDate={4}", ClientID, HospID, TODT, PATID, FROMDT));
-                dtCare = CommonErrorPart(careplan, "careteamwithentryuser", Enum.GetName(typeof(SPName), SPName.EP_CCD_Care_Team_WithEntryUserCallFromAPI), prt_PatientID, prt_ProvID, ClientID, HospID);
+                jsonstring = GetApiWithModel(ConfigurationManager.AppSettings["ApiCCDUrl"].ToString(), string.Format("/careteamwithentryuser?clientId={0}&facId={1}&ToDate={2}&patientId={3}&fromDate={4}", ClientID, HospID, TODT, PATID, FROMDT));
+                dtCare = CommonErrorPart(jsonstring, "careteamwithentryuser", Enum.GetName(typeof(SPName), SPName.EP_CCD_Care_Team_WithEntryUserCallFromAPI), prt_PatientID, prt_ProvID, ClientID, HospID);
             }
             catch (Exception ex)
             {
@@ -1828,13 +1828,13 @@ namespace CCD.DAL
         /// </summary>        
         public DataTable GetDataforCCDLog(string PatID, string ClientID, string HospID)
         {
-            string careplan = string.Empty;
+            string jsonstring = string.Empty;
             DataTable dtcpoe = new DataTable();
             try
             {
                 // Only client and facility are sent. PatID is used only when logging errors.
-                careplan = GetApiWithModel(ConfigurationManager.AppSettings["ApiCCDUrl"].ToString(), string.Format("/ccdlogdata?clientId={0}&facId={1}", ClientID, HospID));
-                dtcpoe = CommonErrorPart(careplan, "ccdlogdata", Enum.GetName(typeof(SPName), SPName.EP_CCD_Select_CCDGenerateLogData), prt_PatientID, prt_ProvID, ClientID, HospID);
+                jsonstring = GetApiWithModel(ConfigurationManager.AppSettings["ApiCCDUrl"].ToString(), string.Format("/ccdlogdata?clientId={0}&facId={1}", ClientID, HospID));
+                dtcpoe = CommonErrorPart(jsonstring, "ccdlogdata", Enum.GetName(typeof(SPName), SPName.EP_CCD_Select_CCDGenerateLogData), prt_PatientID, prt_ProvID, ClientID, HospID);
             }
             catch (Exception ex)
             {
@@ -3050,12 +3050,12 @@ namespace CCD.DAL
         /// </summary>
         public DataTable CCDLogData(string clientID, string HospID, string patID)
         {
-            string careplan = string.Empty;
+            string jsonstring = string.Empty;
             DataTable dtCcd = new DataTable();
             try
             {
-                careplan = GetApiWithModel(ConfigurationManager.AppSettings["ApiCCDUrl"].ToString(), string.Format("/ccdlogdata?clientId={0}&facid={1}&PatID={2}", clientID, HospID, patID));
-                dtCcd = CommonErrorPart(careplan, "CCDLogData", Enum.GetName(typeof(SPName), SPName.EP_CCD_Select_CCDGenerateLogData), prt_PatientID, prt_ProvID, clientID, HospID);
+                jsonstring = GetApiWithModel(ConfigurationManager.AppSettings["ApiCCDUrl"].ToString(), string.Format("/ccdlogdata?clientId={0}&facid={1}&PatID={2}", clientID, HospID, patID));
+                dtCcd = CommonErrorPart(jsonstring, "CCDLogData", Enum.GetName(typeof(SPName), SPName.EP_CCD_Select_CCDGenerateLogData), prt_PatientID, prt_ProvID, clientID, HospID);
             }
             catch (Exception ex)
             {
@@ -3072,7 +3072,6 @@ namespace CCD.DAL
         /// </summary>
         public int UpdateStatusinCCDLog(string PatID, string CPID, string XMlFileName, string HTMlFileName)
         {
-            DataTable careplan = new DataTable();
             string jsonstring = string.Empty;
             int Resu = 0;
             try
