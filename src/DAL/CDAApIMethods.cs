@@ -1555,14 +1555,14 @@ namespace CCD.DAL
                     dref.Columns.Add("RefDate");
                     for (int i = 0; i < dt.Rows.Count; i++)
                     {
-                        DataRow dr6 = dref.NewRow();
+                        DataRow dr_Ref = dref.NewRow();
                         // Referrals with an empty reason are skipped entirely, so the output can
                         // have fewer rows than the service returned.
                         if (!string.IsNullOrEmpty(dt.Rows[i]["Reason"].ToString()))
                         {
-                            dr6[0] = dt.Rows[i]["Reason"].ToString();
-                            dr6[1] = dt.Rows[i]["RefDate"].ToString();
-                            dref.Rows.Add(dr6);
+                            dr_Ref[0] = dt.Rows[i]["Reason"].ToString();
+                            dr_Ref[1] = dt.Rows[i]["RefDate"].ToString();
+                            dref.Rows.Add(dr_Ref);
                         }
                     }
                 }
@@ -1602,13 +1602,13 @@ namespace CCD.DAL
 
                     for (int i = 0; i < dtUdi.Rows.Count; i++)
                     {
-                        DataRow dr_ass = dt_udi.NewRow();
-                        dr_ass[0] = dtUdi.Rows[i]["UDINo"].ToString();
-                        dr_ass[1] = dtUdi.Rows[i]["SNOMEDCode"].ToString();
-                        dr_ass[2] = dtUdi.Rows[i]["SNOMEDDesc"].ToString();
+                        DataRow dr_Udi = dt_udi.NewRow();
+                        dr_Udi[0] = dtUdi.Rows[i]["UDINo"].ToString();
+                        dr_Udi[1] = dtUdi.Rows[i]["SNOMEDCode"].ToString();
+                        dr_Udi[2] = dtUdi.Rows[i]["SNOMEDDesc"].ToString();
                         // Every device row gets the fixed assigning authority "FDA".
-                        dr_ass[3] = "FDA";
-                        dt_udi.Rows.Add(dr_ass);
+                        dr_Udi[3] = "FDA";
+                        dt_udi.Rows.Add(dr_Udi);
                     }
 
                 }
@@ -1801,12 +1801,12 @@ namespace CCD.DAL
 
                     for (int i = 0; i < dtGoaldata.Rows.Count; i++)
                     {
-                        DataRow dr_ass = dt_GoalData.NewRow();
-                        dr_ass[0] = dtGoaldata.Rows[i]["Goals"].ToString();
+                        DataRow dr_Goal = dt_GoalData.NewRow();
+                        dr_Goal[0] = dtGoaldata.Rows[i]["Goals"].ToString();
                         // The service gives no goal value, so a fixed "N/A" fills that column.
-                        dr_ass[1] = "N/A";
-                        dr_ass[2] = dtGoaldata.Rows[i]["ccm_ChartDatetime"].ToString();
-                        dt_GoalData.Rows.Add(dr_ass);
+                        dr_Goal[1] = "N/A";
+                        dr_Goal[2] = dtGoaldata.Rows[i]["ccm_ChartDatetime"].ToString();
+                        dt_GoalData.Rows.Add(dr_Goal);
                     }
 
                 }
@@ -1829,12 +1829,12 @@ namespace CCD.DAL
         public DataTable GetDataforCCDLog(string PatID, string ClientID, string HospID)
         {
             string jsonstring = string.Empty;
-            DataTable dtcpoe = new DataTable();
+            DataTable dtCcd = new DataTable();
             try
             {
                 // Only client and facility are sent. PatID is used only when logging errors.
                 jsonstring = GetApiWithModel(ConfigurationManager.AppSettings["ApiCCDUrl"].ToString(), string.Format("/ccdlogdata?clientId={0}&facId={1}", ClientID, HospID));
-                dtcpoe = CommonErrorPart(jsonstring, "ccdlogdata", Enum.GetName(typeof(SPName), SPName.EP_CCD_Select_CCDGenerateLogData), prt_PatientID, prt_ProvID, ClientID, HospID);
+                dtCcd = CommonErrorPart(jsonstring, "ccdlogdata", Enum.GetName(typeof(SPName), SPName.EP_CCD_Select_CCDGenerateLogData), prt_PatientID, prt_ProvID, ClientID, HospID);
             }
             catch (Exception ex)
             {
@@ -1843,7 +1843,7 @@ namespace CCD.DAL
                 int i = DO.GenerateErrorLog(PatID, prt_ProvID, ClientID, HospID, "ccdlogdata", ex.ToString(), prt_CCDMode, "GetDataforCCDLog", prt_CCDGeneratefrom, IsError,
                     prt_CreatedBy, string.Empty, prt_FromDate, prt_ToDate, prt_ChartID, prt_ChartDate);
             }
-            return dtcpoe;
+            return dtCcd;
         }
 
         /// <summary>
@@ -2329,12 +2329,12 @@ namespace CCD.DAL
         /// </summary>
         public DataTable FetchOfficeVisitEncounter(string ClientID, string HospID, string PatID, string ProvID, DateTime StartDate)
         {
-            DataTable patdecisiondAids = new DataTable();
+            DataTable dtEncounter = new DataTable();
             string jsonstring = string.Empty;
             try
             {
                 jsonstring = GetApiWithModel(ConfigurationManager.AppSettings["ApiCCDUrl"].ToString(), string.Format("/officevisitencounter?clientId={0}&facId={1}&PatientID={2}&ProvID={3}&ToDate={4}", ClientID, HospID, PatID, ProvID, StartDate));
-                patdecisiondAids = CommonErrorPart(jsonstring, "officevisitencounter", Enum.GetName(typeof(SPName), SPName.EP_CCD_Chart_GetOfficeVisitEncounter), PatID, ProvID, ClientID, HospID);
+                dtEncounter = CommonErrorPart(jsonstring, "officevisitencounter", Enum.GetName(typeof(SPName), SPName.EP_CCD_Chart_GetOfficeVisitEncounter), PatID, ProvID, ClientID, HospID);
 
             }
             catch (Exception ex)
@@ -2344,7 +2344,7 @@ namespace CCD.DAL
                 int i = DO.GenerateErrorLog(PatID, ProvID, ClientID, HospID, "officevisitencounter", ex.ToString(), prt_CCDMode, "FetchOfficeVisitEncounter", prt_CCDGeneratefrom, IsError,
                     prt_CreatedBy, string.Empty, prt_FromDate, prt_ToDate, prt_ChartID, prt_ChartDate);
             }
-            return patdecisiondAids;
+            return dtEncounter;
 
 
         }
@@ -2356,7 +2356,7 @@ namespace CCD.DAL
         {
             string jsonstring = string.Empty;
             DataTable dtmedadmin = new DataTable();
-            DataTable dtsymptom_gr = new DataTable();
+            DataTable dt_MedAdmin = new DataTable();
             try
             {
                 jsonstring = GetApiWithModel(ConfigurationManager.AppSettings["ApiCCDUrl"].ToString(), string.Format("/medicationadministered?clientId={0}&facId={1}&PatientID={2}&ProvID={3}&ToDate={4}", ClientID, HospID, PatID, ProvID, Tilldate));
@@ -2364,16 +2364,16 @@ namespace CCD.DAL
 
                 if (dtmedadmin != null && dtmedadmin.Rows.Count > 0)
                 {
-                    dtsymptom_gr.Columns.Add("RxNorm Code");
-                    dtsymptom_gr.Columns.Add("Medication");
-                    dtsymptom_gr.Columns.Add("Sig");
-                    dtsymptom_gr.Columns.Add("Date");
-                    dtsymptom_gr.Columns.Add("Status");
-                    dtsymptom_gr.Columns.Add("isNKP");
+                    dt_MedAdmin.Columns.Add("RxNorm Code");
+                    dt_MedAdmin.Columns.Add("Medication");
+                    dt_MedAdmin.Columns.Add("Sig");
+                    dt_MedAdmin.Columns.Add("Date");
+                    dt_MedAdmin.Columns.Add("Status");
+                    dt_MedAdmin.Columns.Add("isNKP");
 
                     for (int i = 0; i < dtmedadmin.Rows.Count; i++)
                     {
-                        DataRow dr = dtsymptom_gr.NewRow();
+                        DataRow dr = dt_MedAdmin.NewRow();
                         dr[0] = dtmedadmin.Rows[i]["RXCUI"].ToString();
                         dr[1] = dtmedadmin.Rows[i]["mxd_mdrgdesc"].ToString();
                         dr[2] = dtmedadmin.Rows[i]["tnx_SIG_text"].ToString();
@@ -2387,7 +2387,7 @@ namespace CCD.DAL
                         else if (Medstatus == "0")
                             MedActivestatus = CDACommon.MedicationStatusCode.Discontinue.ToString();
                         dr[4] = MedActivestatus;
-                        dtsymptom_gr.Rows.Add(dr);
+                        dt_MedAdmin.Rows.Add(dr);
                     }
                 }
             }
@@ -2398,7 +2398,7 @@ namespace CCD.DAL
                 int i = DO.GenerateErrorLog(PatID, ProvID, ClientID, HospID, ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.MedicationsAdministered), ex.ToString(), prt_CCDMode, "FetchMedciationAdministered", prt_CCDGeneratefrom, IsError,
                     prt_CreatedBy, string.Empty, prt_FromDate, prt_ToDate, prt_ChartID, prt_ChartDate);
             }
-            return dtsymptom_gr;
+            return dt_MedAdmin;
         }
 
         /// <summary>
@@ -2630,12 +2630,12 @@ namespace CCD.DAL
         public DataTable FetchNoteData(string ClientID, string HospID, string PatID, string ProvID, DateTime Fromdt, DateTime ToDate, string MultipleChartID)
         {
 
-            DataTable dtLab = new DataTable();
+            DataTable dtNotes = new DataTable();
             string jsonstring = string.Empty;
             try
             {
                 jsonstring = GetApiWithModel(ConfigurationManager.AppSettings["ApiCCDUrl"].ToString(), string.Format("/Notes?clientId={0}&facId={1}&PatientID={2}&ProvID={3}&Fromdt={4}&ToDate={5}&MultipleChartID={6}", ClientID, HospID, PatID, ProvID, Fromdt, ToDate, MultipleChartID));
-                dtLab = CommonErrorPart(jsonstring, CDADocCreation.CCD.ClinicalNotes.ToString(), Enum.GetName(typeof(SPName), SPName.EP_CCD_Chart_GetClinicalNotes), PatID, ProvID, ClientID, HospID);
+                dtNotes = CommonErrorPart(jsonstring, CDADocCreation.CCD.ClinicalNotes.ToString(), Enum.GetName(typeof(SPName), SPName.EP_CCD_Chart_GetClinicalNotes), PatID, ProvID, ClientID, HospID);
             }
             catch (Exception ex)
             {
@@ -2645,7 +2645,7 @@ namespace CCD.DAL
                     prt_CreatedBy, string.Empty, prt_FromDate, prt_ToDate, prt_ChartID, prt_ChartDate);
             }
 
-            return dtLab;
+            return dtNotes;
 
         }
 
