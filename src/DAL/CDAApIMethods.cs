@@ -1633,7 +1633,7 @@ namespace CCD.DAL
             DataTable dt_Carreplan = new DataTable();
             DataTable dtfuture = new DataTable();
             DataTable dtfuturlab = new DataTable();
-            DataTable dtfutredt = new DataTable();
+            DataTable dtfutureDiag = new DataTable();
             DataTable dtfutuMed = new DataTable();
             DataRow drcare = null;
             try
@@ -1652,7 +1652,7 @@ namespace CCD.DAL
                 dtfuturlab = CommonErrorPart(jsonstring3, "FutureLabOrder", Enum.GetName(typeof(SPName), SPName.EP_CCD_GetLabFutureOrders), PatID, ProvID, ClientID, HospID);
 
                 string jsonstring4 = GetApiWithModel(ConfigurationManager.AppSettings["ApiCCDUrl"].ToString(), string.Format("/futurediagnosticorder?clientId={0}&facId={1}&ToDate={2}&patientId={3}&fromDate={4}&ProviderID={5}", ClientID, HospID, Todate, PatID, Fromdate, ProvID));
-                dtfutredt = CommonErrorPart(jsonstring4, "futurediagnosticorder", Enum.GetName(typeof(SPName), SPName.EP_CCD_Diagnostic_GetListOfFutureDiagnosticOrder), PatID, ProvID, ClientID, HospID);
+                dtfutureDiag = CommonErrorPart(jsonstring4, "futurediagnosticorder", Enum.GetName(typeof(SPName), SPName.EP_CCD_Diagnostic_GetListOfFutureDiagnosticOrder), PatID, ProvID, ClientID, HospID);
 
                 string jsonstring5 = GetApiWithModel(ConfigurationManager.AppSettings["ApiCCDUrl"].ToString(), string.Format("/futuremedication?clientId={0}&facId={1}&ToDate={2}&patientId={3}&fromDate={4}&ProviderID={5}", ClientID, HospID, Todate, PatID, Fromdate, ProvID));
                 dtfutuMed = CommonErrorPart(jsonstring5, "futuremedication", Enum.GetName(typeof(SPName), SPName.Ep_CCD_Rx_GetListOfFutureMedication), PatID, ProvID, ClientID, HospID);
@@ -1744,18 +1744,18 @@ namespace CCD.DAL
 
                     }
                 }
-                if (dtfutredt != null && dtfutredt.Rows.Count > 0)
+                if (dtfutureDiag != null && dtfutureDiag.Rows.Count > 0)
                 {
                     // Diagnostic orders are added with no emptiness filter, unlike the other
                     // sources.
-                    for (int i = 0; i < dtfutredt.Rows.Count; i++)
+                    for (int i = 0; i < dtfutureDiag.Rows.Count; i++)
                     {
                         drcare = dt_Carreplan.NewRow();
-                        drcare[0] = dtfutredt.Rows[i]["DP_PanelName"].ToString();
-                        drcare[1] = dtfutredt.Rows[i]["DO_OrderDate"].ToString();
+                        drcare[0] = dtfutureDiag.Rows[i]["DP_PanelName"].ToString();
+                        drcare[1] = dtfutureDiag.Rows[i]["DO_OrderDate"].ToString();
                         drcare[2] = "Diagnostic";
                         drcare[3] = null;
-                        drcare[4] = dtfutredt.Rows[i]["LoincCode"].ToString();
+                        drcare[4] = dtfutureDiag.Rows[i]["LoincCode"].ToString();
                         drcare[5] = null;
                         dt_Carreplan.Rows.Add(drcare);
                     }
@@ -2095,10 +2095,10 @@ namespace CCD.DAL
                 // LOINC, name, comment and date are filled.
                 if (IsDiagImagineReport)
                 {
-                    string Dignostatjasonstring = string.Empty;
-                    Dignostatjasonstring = GetApiWithModel(ConfigurationManager.AppSettings["ApiCCDUrl"].ToString(), string.Format("/presentdiagnosticorder?clientId={0}&facId={1}&providerID={2}&PatientID={3}&Fromdt={4}&ToDate={5}", ClientID, HospID, PrescriberID, PATID, FromDt, ToDate));
+                    string diagnosticJsonString = string.Empty;
+                    diagnosticJsonString = GetApiWithModel(ConfigurationManager.AppSettings["ApiCCDUrl"].ToString(), string.Format("/presentdiagnosticorder?clientId={0}&facId={1}&providerID={2}&PatientID={3}&Fromdt={4}&ToDate={5}", ClientID, HospID, PrescriberID, PATID, FromDt, ToDate));
                     DataTable dt_temp_SIT = new DataTable();
-                    dt_temp_SIT = CommonErrorPart(Dignostatjasonstring, ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.DiagnosticImagineReport), Enum.GetName(typeof(SPName), SPName.EP_CCD_Diagnostic_GetListOfPresentDiagnosticOrder), PATID, PrescriberID, ClientID, HospID);
+                    dt_temp_SIT = CommonErrorPart(diagnosticJsonString, ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.DiagnosticImagineReport), Enum.GetName(typeof(SPName), SPName.EP_CCD_Diagnostic_GetListOfPresentDiagnosticOrder), PATID, PrescriberID, ClientID, HospID);
                     if (dt_temp_SIT != null && dt_temp_SIT.Rows.Count > 0)
                     {
                         if (dt_temp_SIT != null && dt_temp_SIT.Rows.Count > 0)
@@ -2226,10 +2226,10 @@ namespace CCD.DAL
             {
                 if (IsDiagImagineReport)
                 {
-                    string Dignostatjasonstring = string.Empty;
-                    Dignostatjasonstring = GetApiWithModel(ConfigurationManager.AppSettings["ApiCCDUrl"].ToString(), string.Format("/presentdiagnosticorder?clientId={0}&facId={1}&providerID={2}&PatientID={3}&Fromdt={4}&ToDate={5}", ClientID, HospID, ProvID, PatientID, FromDate, ToDate));
+                    string diagnosticJsonString = string.Empty;
+                    diagnosticJsonString = GetApiWithModel(ConfigurationManager.AppSettings["ApiCCDUrl"].ToString(), string.Format("/presentdiagnosticorder?clientId={0}&facId={1}&providerID={2}&PatientID={3}&Fromdt={4}&ToDate={5}", ClientID, HospID, ProvID, PatientID, FromDate, ToDate));
                     DataTable dt_temp_SIT = new DataTable();
-                    dt_temp_SIT = CommonErrorPart(Dignostatjasonstring, ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.DiagnosticImagineReport), Enum.GetName(typeof(SPName), SPName.EP_CCD_Diagnostic_GetListOfPresentDiagnosticOrder), PatientID, ProvID, ClientID, HospID);
+                    dt_temp_SIT = CommonErrorPart(diagnosticJsonString, ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.DiagnosticImagineReport), Enum.GetName(typeof(SPName), SPName.EP_CCD_Diagnostic_GetListOfPresentDiagnosticOrder), PatientID, ProvID, ClientID, HospID);
                     if (dt_temp_SIT != null && dt_temp_SIT.Rows.Count > 0)
                     {
                         if (dt_lab != null && dt_lab.Rows.Count > 0)
