@@ -1494,12 +1494,12 @@ namespace CCD.DAL
         /// </summary>        
         public DataTable GetCareTeam(string ClientID, string HospID, string PATID, DateTime FROMDT, DateTime TODT)
         {
-            string careplan = string.Empty;
+            string jsonstring = string.Empty;
             DataTable dtCare = new DataTable();
             try
             {
-                careplan = GetApiWithModel(ConfigurationManager.AppSettings["ApiCCDUrl"].ToString(), string.Format("/careteam?clientId={0}&facId={1}&ToDate={2}&patientId={3}&fromDate={4}", ClientID, HospID, TODT, PATID, FROMDT));
-                dtCare = CommonErrorPart(careplan, "CareTeam", Enum.GetName(typeof(SPName), SPName.EP_CCD_Care_TeamFromAPI), prt_PatientID, prt_ProvID, ClientID, HospID);
+                jsonstring = GetApiWithModel(ConfigurationManager.AppSettings["ApiCCDUrl"].ToString(), string.Format("/careteam?clientId={0}&facId={1}&ToDate={2}&patientId={3}&fromDate={4}", ClientID, HospID, TODT, PATID, FROMDT));
+                dtCare = CommonErrorPart(jsonstring, "CareTeam", Enum.GetName(typeof(SPName), SPName.EP_CCD_Care_TeamFromAPI), prt_PatientID, prt_ProvID, ClientID, HospID);
 
             }
             catch (Exception ex)
@@ -1518,12 +1518,12 @@ namespace CCD.DAL
         /// </summary>        
         public DataTable GetCareTeamWithEntryUser(string ClientID, string HospID, string PATID, DateTime FROMDT, DateTime TODT)
         {
-            string careplan = string.Empty;
+            string jsonstring = string.Empty;
             DataTable dtCare = new DataTable();
             try
             {
-                careplan = GetApiWithModel(ConfigurationManager.AppSettings["ApiCCDUrl"].ToString(), string.Format("/careteamwithentryuser?clientId={0}&facId={1}&ToDate={2}&patientId={3}&fromDate={4}", ClientID, HospID, TODT, PATID, FROMDT));
-                dtCare = CommonErrorPart(careplan, "careteamwithentryuser", Enum.GetName(typeof(SPName), SPName.EP_CCD_Care_Team_WithEntryUserCallFromAPI), prt_PatientID, prt_ProvID, ClientID, HospID);
+                jsonstring = GetApiWithModel(ConfigurationManager.AppSettings["ApiCCDUrl"].ToString(), string.Format("/careteamwithentryuser?clientId={0}&facId={1}&ToDate={2}&patientId={3}&fromDate={4}", ClientID, HospID, TODT, PATID, FROMDT));
+                dtCare = CommonErrorPart(jsonstring, "careteamwithentryuser", Enum.GetName(typeof(SPName), SPName.EP_CCD_Care_Team_WithEntryUserCallFromAPI), prt_PatientID, prt_ProvID, ClientID, HospID);
             }
             catch (Exception ex)
             {
@@ -1555,14 +1555,14 @@ namespace CCD.DAL
                     dref.Columns.Add("RefDate");
                     for (int i = 0; i < dt.Rows.Count; i++)
                     {
-                        DataRow dr6 = dref.NewRow();
+                        DataRow dr_Ref = dref.NewRow();
                         // Referrals with an empty reason are skipped entirely, so the output can
                         // have fewer rows than the service returned.
                         if (!string.IsNullOrEmpty(dt.Rows[i]["Reason"].ToString()))
                         {
-                            dr6[0] = dt.Rows[i]["Reason"].ToString();
-                            dr6[1] = dt.Rows[i]["RefDate"].ToString();
-                            dref.Rows.Add(dr6);
+                            dr_Ref[0] = dt.Rows[i]["Reason"].ToString();
+                            dr_Ref[1] = dt.Rows[i]["RefDate"].ToString();
+                            dref.Rows.Add(dr_Ref);
                         }
                     }
                 }
@@ -1602,13 +1602,13 @@ namespace CCD.DAL
 
                     for (int i = 0; i < dtUdi.Rows.Count; i++)
                     {
-                        DataRow dr_ass = dt_udi.NewRow();
-                        dr_ass[0] = dtUdi.Rows[i]["UDINo"].ToString();
-                        dr_ass[1] = dtUdi.Rows[i]["SNOMEDCode"].ToString();
-                        dr_ass[2] = dtUdi.Rows[i]["SNOMEDDesc"].ToString();
+                        DataRow dr_Udi = dt_udi.NewRow();
+                        dr_Udi[0] = dtUdi.Rows[i]["UDINo"].ToString();
+                        dr_Udi[1] = dtUdi.Rows[i]["SNOMEDCode"].ToString();
+                        dr_Udi[2] = dtUdi.Rows[i]["SNOMEDDesc"].ToString();
                         // Every device row gets the fixed assigning authority "FDA".
-                        dr_ass[3] = "FDA";
-                        dt_udi.Rows.Add(dr_ass);
+                        dr_Udi[3] = "FDA";
+                        dt_udi.Rows.Add(dr_Udi);
                     }
 
                 }
@@ -1633,7 +1633,7 @@ namespace CCD.DAL
             DataTable dt_Carreplan = new DataTable();
             DataTable dtfuture = new DataTable();
             DataTable dtfuturlab = new DataTable();
-            DataTable dtfutredt = new DataTable();
+            DataTable dtfutureDiag = new DataTable();
             DataTable dtfutuMed = new DataTable();
             DataRow drcare = null;
             try
@@ -1652,7 +1652,7 @@ namespace CCD.DAL
                 dtfuturlab = CommonErrorPart(jsonstring3, "FutureLabOrder", Enum.GetName(typeof(SPName), SPName.EP_CCD_GetLabFutureOrders), PatID, ProvID, ClientID, HospID);
 
                 string jsonstring4 = GetApiWithModel(ConfigurationManager.AppSettings["ApiCCDUrl"].ToString(), string.Format("/futurediagnosticorder?clientId={0}&facId={1}&ToDate={2}&patientId={3}&fromDate={4}&ProviderID={5}", ClientID, HospID, Todate, PatID, Fromdate, ProvID));
-                dtfutredt = CommonErrorPart(jsonstring4, "futurediagnosticorder", Enum.GetName(typeof(SPName), SPName.EP_CCD_Diagnostic_GetListOfFutureDiagnosticOrder), PatID, ProvID, ClientID, HospID);
+                dtfutureDiag = CommonErrorPart(jsonstring4, "futurediagnosticorder", Enum.GetName(typeof(SPName), SPName.EP_CCD_Diagnostic_GetListOfFutureDiagnosticOrder), PatID, ProvID, ClientID, HospID);
 
                 string jsonstring5 = GetApiWithModel(ConfigurationManager.AppSettings["ApiCCDUrl"].ToString(), string.Format("/futuremedication?clientId={0}&facId={1}&ToDate={2}&patientId={3}&fromDate={4}&ProviderID={5}", ClientID, HospID, Todate, PatID, Fromdate, ProvID));
                 dtfutuMed = CommonErrorPart(jsonstring5, "futuremedication", Enum.GetName(typeof(SPName), SPName.Ep_CCD_Rx_GetListOfFutureMedication), PatID, ProvID, ClientID, HospID);
@@ -1744,18 +1744,18 @@ namespace CCD.DAL
 
                     }
                 }
-                if (dtfutredt != null && dtfutredt.Rows.Count > 0)
+                if (dtfutureDiag != null && dtfutureDiag.Rows.Count > 0)
                 {
                     // Diagnostic orders are added with no emptiness filter, unlike the other
                     // sources.
-                    for (int i = 0; i < dtfutredt.Rows.Count; i++)
+                    for (int i = 0; i < dtfutureDiag.Rows.Count; i++)
                     {
                         drcare = dt_Carreplan.NewRow();
-                        drcare[0] = dtfutredt.Rows[i]["DP_PanelName"].ToString();
-                        drcare[1] = dtfutredt.Rows[i]["DO_OrderDate"].ToString();
+                        drcare[0] = dtfutureDiag.Rows[i]["DP_PanelName"].ToString();
+                        drcare[1] = dtfutureDiag.Rows[i]["DO_OrderDate"].ToString();
                         drcare[2] = "Diagnostic";
                         drcare[3] = null;
-                        drcare[4] = dtfutredt.Rows[i]["LoincCode"].ToString();
+                        drcare[4] = dtfutureDiag.Rows[i]["LoincCode"].ToString();
                         drcare[5] = null;
                         dt_Carreplan.Rows.Add(drcare);
                     }
@@ -1801,12 +1801,12 @@ namespace CCD.DAL
 
                     for (int i = 0; i < dtGoaldata.Rows.Count; i++)
                     {
-                        DataRow dr_ass = dt_GoalData.NewRow();
-                        dr_ass[0] = dtGoaldata.Rows[i]["Goals"].ToString();
+                        DataRow dr_Goal = dt_GoalData.NewRow();
+                        dr_Goal[0] = dtGoaldata.Rows[i]["Goals"].ToString();
                         // The service gives no goal value, so a fixed "N/A" fills that column.
-                        dr_ass[1] = "N/A";
-                        dr_ass[2] = dtGoaldata.Rows[i]["ccm_ChartDatetime"].ToString();
-                        dt_GoalData.Rows.Add(dr_ass);
+                        dr_Goal[1] = "N/A";
+                        dr_Goal[2] = dtGoaldata.Rows[i]["ccm_ChartDatetime"].ToString();
+                        dt_GoalData.Rows.Add(dr_Goal);
                     }
 
                 }
@@ -1828,13 +1828,13 @@ namespace CCD.DAL
         /// </summary>        
         public DataTable GetDataforCCDLog(string PatID, string ClientID, string HospID)
         {
-            string careplan = string.Empty;
-            DataTable dtcpoe = new DataTable();
+            string jsonstring = string.Empty;
+            DataTable dtCcd = new DataTable();
             try
             {
                 // Only client and facility are sent. PatID is used only when logging errors.
-                careplan = GetApiWithModel(ConfigurationManager.AppSettings["ApiCCDUrl"].ToString(), string.Format("/ccdlogdata?clientId={0}&facId={1}", ClientID, HospID));
-                dtcpoe = CommonErrorPart(careplan, "ccdlogdata", Enum.GetName(typeof(SPName), SPName.EP_CCD_Select_CCDGenerateLogData), prt_PatientID, prt_ProvID, ClientID, HospID);
+                jsonstring = GetApiWithModel(ConfigurationManager.AppSettings["ApiCCDUrl"].ToString(), string.Format("/ccdlogdata?clientId={0}&facId={1}", ClientID, HospID));
+                dtCcd = CommonErrorPart(jsonstring, "ccdlogdata", Enum.GetName(typeof(SPName), SPName.EP_CCD_Select_CCDGenerateLogData), prt_PatientID, prt_ProvID, ClientID, HospID);
             }
             catch (Exception ex)
             {
@@ -1843,7 +1843,7 @@ namespace CCD.DAL
                 int i = DO.GenerateErrorLog(PatID, prt_ProvID, ClientID, HospID, "ccdlogdata", ex.ToString(), prt_CCDMode, "GetDataforCCDLog", prt_CCDGeneratefrom, IsError,
                     prt_CreatedBy, string.Empty, prt_FromDate, prt_ToDate, prt_ChartID, prt_ChartDate);
             }
-            return dtcpoe;
+            return dtCcd;
         }
 
         /// <summary>
@@ -2095,10 +2095,10 @@ namespace CCD.DAL
                 // LOINC, name, comment and date are filled.
                 if (IsDiagImagineReport)
                 {
-                    string Dignostatjasonstring = string.Empty;
-                    Dignostatjasonstring = GetApiWithModel(ConfigurationManager.AppSettings["ApiCCDUrl"].ToString(), string.Format("/presentdiagnosticorder?clientId={0}&facId={1}&providerID={2}&PatientID={3}&Fromdt={4}&ToDate={5}", ClientID, HospID, PrescriberID, PATID, FromDt, ToDate));
+                    string diagnosticJsonString = string.Empty;
+                    diagnosticJsonString = GetApiWithModel(ConfigurationManager.AppSettings["ApiCCDUrl"].ToString(), string.Format("/presentdiagnosticorder?clientId={0}&facId={1}&providerID={2}&PatientID={3}&Fromdt={4}&ToDate={5}", ClientID, HospID, PrescriberID, PATID, FromDt, ToDate));
                     DataTable dt_temp_SIT = new DataTable();
-                    dt_temp_SIT = CommonErrorPart(Dignostatjasonstring, ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.DiagnosticImagineReport), Enum.GetName(typeof(SPName), SPName.EP_CCD_Diagnostic_GetListOfPresentDiagnosticOrder), PATID, PrescriberID, ClientID, HospID);
+                    dt_temp_SIT = CommonErrorPart(diagnosticJsonString, ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.DiagnosticImagineReport), Enum.GetName(typeof(SPName), SPName.EP_CCD_Diagnostic_GetListOfPresentDiagnosticOrder), PATID, PrescriberID, ClientID, HospID);
                     if (dt_temp_SIT != null && dt_temp_SIT.Rows.Count > 0)
                     {
                         if (dt_temp_SIT != null && dt_temp_SIT.Rows.Count > 0)
@@ -2226,10 +2226,10 @@ namespace CCD.DAL
             {
                 if (IsDiagImagineReport)
                 {
-                    string Dignostatjasonstring = string.Empty;
-                    Dignostatjasonstring = GetApiWithModel(ConfigurationManager.AppSettings["ApiCCDUrl"].ToString(), string.Format("/presentdiagnosticorder?clientId={0}&facId={1}&providerID={2}&PatientID={3}&Fromdt={4}&ToDate={5}", ClientID, HospID, ProvID, PatientID, FromDate, ToDate));
+                    string diagnosticJsonString = string.Empty;
+                    diagnosticJsonString = GetApiWithModel(ConfigurationManager.AppSettings["ApiCCDUrl"].ToString(), string.Format("/presentdiagnosticorder?clientId={0}&facId={1}&providerID={2}&PatientID={3}&Fromdt={4}&ToDate={5}", ClientID, HospID, ProvID, PatientID, FromDate, ToDate));
                     DataTable dt_temp_SIT = new DataTable();
-                    dt_temp_SIT = CommonErrorPart(Dignostatjasonstring, ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.DiagnosticImagineReport), Enum.GetName(typeof(SPName), SPName.EP_CCD_Diagnostic_GetListOfPresentDiagnosticOrder), PatientID, ProvID, ClientID, HospID);
+                    dt_temp_SIT = CommonErrorPart(diagnosticJsonString, ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.DiagnosticImagineReport), Enum.GetName(typeof(SPName), SPName.EP_CCD_Diagnostic_GetListOfPresentDiagnosticOrder), PatientID, ProvID, ClientID, HospID);
                     if (dt_temp_SIT != null && dt_temp_SIT.Rows.Count > 0)
                     {
                         if (dt_lab != null && dt_lab.Rows.Count > 0)
@@ -2329,12 +2329,12 @@ namespace CCD.DAL
         /// </summary>
         public DataTable FetchOfficeVisitEncounter(string ClientID, string HospID, string PatID, string ProvID, DateTime StartDate)
         {
-            DataTable patdecisiondAids = new DataTable();
+            DataTable dtEncounter = new DataTable();
             string jsonstring = string.Empty;
             try
             {
                 jsonstring = GetApiWithModel(ConfigurationManager.AppSettings["ApiCCDUrl"].ToString(), string.Format("/officevisitencounter?clientId={0}&facId={1}&PatientID={2}&ProvID={3}&ToDate={4}", ClientID, HospID, PatID, ProvID, StartDate));
-                patdecisiondAids = CommonErrorPart(jsonstring, "officevisitencounter", Enum.GetName(typeof(SPName), SPName.EP_CCD_Chart_GetOfficeVisitEncounter), PatID, ProvID, ClientID, HospID);
+                dtEncounter = CommonErrorPart(jsonstring, "officevisitencounter", Enum.GetName(typeof(SPName), SPName.EP_CCD_Chart_GetOfficeVisitEncounter), PatID, ProvID, ClientID, HospID);
 
             }
             catch (Exception ex)
@@ -2344,7 +2344,7 @@ namespace CCD.DAL
                 int i = DO.GenerateErrorLog(PatID, ProvID, ClientID, HospID, "officevisitencounter", ex.ToString(), prt_CCDMode, "FetchOfficeVisitEncounter", prt_CCDGeneratefrom, IsError,
                     prt_CreatedBy, string.Empty, prt_FromDate, prt_ToDate, prt_ChartID, prt_ChartDate);
             }
-            return patdecisiondAids;
+            return dtEncounter;
 
 
         }
@@ -2356,7 +2356,7 @@ namespace CCD.DAL
         {
             string jsonstring = string.Empty;
             DataTable dtmedadmin = new DataTable();
-            DataTable dtsymptom_gr = new DataTable();
+            DataTable dt_MedAdmin = new DataTable();
             try
             {
                 jsonstring = GetApiWithModel(ConfigurationManager.AppSettings["ApiCCDUrl"].ToString(), string.Format("/medicationadministered?clientId={0}&facId={1}&PatientID={2}&ProvID={3}&ToDate={4}", ClientID, HospID, PatID, ProvID, Tilldate));
@@ -2364,16 +2364,16 @@ namespace CCD.DAL
 
                 if (dtmedadmin != null && dtmedadmin.Rows.Count > 0)
                 {
-                    dtsymptom_gr.Columns.Add("RxNorm Code");
-                    dtsymptom_gr.Columns.Add("Medication");
-                    dtsymptom_gr.Columns.Add("Sig");
-                    dtsymptom_gr.Columns.Add("Date");
-                    dtsymptom_gr.Columns.Add("Status");
-                    dtsymptom_gr.Columns.Add("isNKP");
+                    dt_MedAdmin.Columns.Add("RxNorm Code");
+                    dt_MedAdmin.Columns.Add("Medication");
+                    dt_MedAdmin.Columns.Add("Sig");
+                    dt_MedAdmin.Columns.Add("Date");
+                    dt_MedAdmin.Columns.Add("Status");
+                    dt_MedAdmin.Columns.Add("isNKP");
 
                     for (int i = 0; i < dtmedadmin.Rows.Count; i++)
                     {
-                        DataRow dr = dtsymptom_gr.NewRow();
+                        DataRow dr = dt_MedAdmin.NewRow();
                         dr[0] = dtmedadmin.Rows[i]["RXCUI"].ToString();
                         dr[1] = dtmedadmin.Rows[i]["mxd_mdrgdesc"].ToString();
                         dr[2] = dtmedadmin.Rows[i]["tnx_SIG_text"].ToString();
@@ -2387,7 +2387,7 @@ namespace CCD.DAL
                         else if (Medstatus == "0")
                             MedActivestatus = CDACommon.MedicationStatusCode.Discontinue.ToString();
                         dr[4] = MedActivestatus;
-                        dtsymptom_gr.Rows.Add(dr);
+                        dt_MedAdmin.Rows.Add(dr);
                     }
                 }
             }
@@ -2398,7 +2398,7 @@ namespace CCD.DAL
                 int i = DO.GenerateErrorLog(PatID, ProvID, ClientID, HospID, ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.MedicationsAdministered), ex.ToString(), prt_CCDMode, "FetchMedciationAdministered", prt_CCDGeneratefrom, IsError,
                     prt_CreatedBy, string.Empty, prt_FromDate, prt_ToDate, prt_ChartID, prt_ChartDate);
             }
-            return dtsymptom_gr;
+            return dt_MedAdmin;
         }
 
         /// <summary>
@@ -2630,12 +2630,12 @@ namespace CCD.DAL
         public DataTable FetchNoteData(string ClientID, string HospID, string PatID, string ProvID, DateTime Fromdt, DateTime ToDate, string MultipleChartID)
         {
 
-            DataTable dtLab = new DataTable();
+            DataTable dtNotes = new DataTable();
             string jsonstring = string.Empty;
             try
             {
                 jsonstring = GetApiWithModel(ConfigurationManager.AppSettings["ApiCCDUrl"].ToString(), string.Format("/Notes?clientId={0}&facId={1}&PatientID={2}&ProvID={3}&Fromdt={4}&ToDate={5}&MultipleChartID={6}", ClientID, HospID, PatID, ProvID, Fromdt, ToDate, MultipleChartID));
-                dtLab = CommonErrorPart(jsonstring, CDADocCreation.CCD.ClinicalNotes.ToString(), Enum.GetName(typeof(SPName), SPName.EP_CCD_Chart_GetClinicalNotes), PatID, ProvID, ClientID, HospID);
+                dtNotes = CommonErrorPart(jsonstring, CDADocCreation.CCD.ClinicalNotes.ToString(), Enum.GetName(typeof(SPName), SPName.EP_CCD_Chart_GetClinicalNotes), PatID, ProvID, ClientID, HospID);
             }
             catch (Exception ex)
             {
@@ -2645,7 +2645,7 @@ namespace CCD.DAL
                     prt_CreatedBy, string.Empty, prt_FromDate, prt_ToDate, prt_ChartID, prt_ChartDate);
             }
 
-            return dtLab;
+            return dtNotes;
 
         }
 
@@ -2906,12 +2906,10 @@ namespace CCD.DAL
         /// Purpose : This function is use To Get Kg from Lbs.
         public string fn_get_Kg_from_Lbs(double Lbs)
         {
-            string abcd;
             // 1 lb is 0.45359237 kg. The result is rounded to two places, e.g. 150 lb gives
             // "68.04".
             double Kg = Lbs * 0.45359237;
-            abcd = Convert.ToString(Math.Round(Kg, 2));
-            return abcd;
+            return Convert.ToString(Math.Round(Kg, 2));
 
         }
 
@@ -3052,12 +3050,12 @@ namespace CCD.DAL
         /// </summary>
         public DataTable CCDLogData(string clientID, string HospID, string patID)
         {
-            string careplan = string.Empty;
+            string jsonstring = string.Empty;
             DataTable dtCcd = new DataTable();
             try
             {
-                careplan = GetApiWithModel(ConfigurationManager.AppSettings["ApiCCDUrl"].ToString(), string.Format("/ccdlogdata?clientId={0}&facid={1}&PatID={2}", clientID, HospID, patID));
-                dtCcd = CommonErrorPart(careplan, "CCDLogData", Enum.GetName(typeof(SPName), SPName.EP_CCD_Select_CCDGenerateLogData), prt_PatientID, prt_ProvID, clientID, HospID);
+                jsonstring = GetApiWithModel(ConfigurationManager.AppSettings["ApiCCDUrl"].ToString(), string.Format("/ccdlogdata?clientId={0}&facid={1}&PatID={2}", clientID, HospID, patID));
+                dtCcd = CommonErrorPart(jsonstring, "CCDLogData", Enum.GetName(typeof(SPName), SPName.EP_CCD_Select_CCDGenerateLogData), prt_PatientID, prt_ProvID, clientID, HospID);
             }
             catch (Exception ex)
             {
@@ -3074,7 +3072,6 @@ namespace CCD.DAL
         /// </summary>
         public int UpdateStatusinCCDLog(string PatID, string CPID, string XMlFileName, string HTMlFileName)
         {
-            DataTable careplan = new DataTable();
             string jsonstring = string.Empty;
             int Resu = 0;
             try

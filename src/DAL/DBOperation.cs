@@ -33,8 +33,7 @@ namespace CCD.DAL
             int count = 0;
             DBOperation dbo = new DBOperation(STRCONN);
             SqlCommand command = new SqlCommand();
-            string strSPName = spName;
-            command.CommandText = strSPName;
+            command.CommandText = spName;
 
             //pass arguments
             AddParametersToCommand(command, arguments, 1);
@@ -54,7 +53,6 @@ namespace CCD.DAL
         /// <param name="paramColl">parameter collection from sp</param>
         public void GetValueOfOutPutParameter(ref Hashtable arguments, SqlParameterCollection paramColl)
         {
-            string val = string.Empty;
             if ((arguments != null) && (arguments.Count > 0))
             {
                 int i = 0;
@@ -208,13 +206,9 @@ namespace CCD.DAL
         public DataSet GetDataSetByStoredProcedureCall(string spName, Hashtable arguments)
         {
             DataSet ds = new DataSet();
-            // dbo is created but not used in this method.
-            DBOperation dbo = new DBOperation(STRCONN);
             SqlCommand command = new SqlCommand();
             SqlDataAdapter sqlAdpt = new SqlDataAdapter();
-            string strSPName = spName;
-
-            command.CommandText = strSPName;
+            command.CommandText = spName;
 
             //pass arguments
             AddParametersToCommand(command, arguments);
@@ -621,8 +615,7 @@ namespace CCD.DAL
             int count = 0;
             DBOperation dbo = new DBOperation(STRCONN);
             SqlCommand command = new SqlCommand();
-            string strSPName = spName;
-            command.CommandText = strSPName;
+            command.CommandText = spName;
 
             //pass arguments
             AddParametersToCommand(command, arguments);
@@ -647,7 +640,7 @@ namespace CCD.DAL
                     // Keys become parameter names by prefixing "@", so they must match the
                     // procedure's names without the sign. Null values are sent as is, not as
                     // DBNull.
-                    SqlParameter par = command.Parameters.AddWithValue("@" + de.Key, de.Value);
+                    command.Parameters.AddWithValue("@" + de.Key, de.Value);
                 }
             }
         }
@@ -684,8 +677,7 @@ namespace CCD.DAL
             DataTable dt = new DataTable();
             DBOperation dbo = new DBOperation(STRCONN);
             SqlCommand command = new SqlCommand();
-            string strSPName = spName;
-            command.CommandText = strSPName;
+            command.CommandText = spName;
 
             //pass arguments
             AddParametersToCommand(command, arguments);
@@ -768,7 +760,7 @@ namespace CCD.DAL
                     }
                     else
                     {
-                        SqlParameter par = command.Parameters.AddWithValue("@" + de.Key, de.Value);
+                        command.Parameters.AddWithValue("@" + de.Key, de.Value);
                     }
                 }
             }
@@ -787,7 +779,6 @@ namespace CCD.DAL
             string xmlData = string.Empty;
             DBOperation dbo = new DBOperation(STRCONN);
             SqlCommand command = new SqlCommand();
-            string strSPName = string.Empty;
 
             // Either name null or empty skips the call and returns an empty string.
             if (!string.IsNullOrEmpty(tableName) && !string.IsNullOrEmpty(tableAlias))
@@ -795,8 +786,7 @@ namespace CCD.DAL
                 try
                 {
                     //get the xml data from procedure
-                    strSPName = "EP_GenerateXml";
-                    command.CommandText = strSPName;
+                    command.CommandText = "EP_GenerateXml";
                     command.CommandType = CommandType.StoredProcedure;
                     command.Parameters.AddWithValue("@tableName", tableName);
                     command.Parameters.AddWithValue("@tableAlias", tableAlias);
@@ -878,7 +868,7 @@ namespace CCD.DAL
         {
             // Adding a table that already belongs to another DataSet throws ArgumentException. The
             // root element name matches Update_SP_Parameters.UpdateRoot.
-            DataSet ds = new DataSet("UpdateRoot");
+            DataSet ds = new DataSet(Update_SP_Parameters.UpdateRoot);
             ds.Tables.Add(dt);
             return ds.GetXml();
         }
