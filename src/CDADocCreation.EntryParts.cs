@@ -388,14 +388,14 @@ namespace CCD
         /// <summary>
         /// Item takes either a playing entity or a device, which is why it is typed as object.
         /// </summary>
-        public POCD_MT000040ParticipantRole CreateParticipantRole(string strClassCode, II[] objTemplaieID, II[] objID, CE objCode, AD[] objAdd, object objItem, CS[] objRealmCode, POCD_MT000040Entity objEntity, TEL[] objTel, POCD_MT000040InfrastructureRoottypeId objTypeid)
+        public POCD_MT000040ParticipantRole CreateParticipantRole(string strClassCode, II[] objTemplateID, II[] objID, CE objCode, AD[] objAdd, object objItem, CS[] objRealmCode, POCD_MT000040Entity objEntity, TEL[] objTel, POCD_MT000040InfrastructureRoottypeId objTypeid)
         {
             POCD_MT000040ParticipantRole objParticipantRole = new POCD_MT000040ParticipantRole();
 
             if (!String.IsNullOrEmpty(strClassCode))
                 objParticipantRole.classCode = strClassCode;
-            if (objTemplaieID != null)
-                objParticipantRole.templateId = objTemplaieID;
+            if (objTemplateID != null)
+                objParticipantRole.templateId = objTemplateID;
             if (objID != null)
                 objParticipantRole.id = objID;
             if (objCode != null)
@@ -416,13 +416,13 @@ namespace CCD
         }
 
         //Used for Playing Entity
-        public POCD_MT000040PlayingEntity CreatePlayingEntity(string strClassCode, II[] objTemplaieID, CE objCode, CS[] objRealmCode, POCD_MT000040InfrastructureRoottypeId objTypeid, PN[] objName)
+        public POCD_MT000040PlayingEntity CreatePlayingEntity(string strClassCode, II[] objTemplateID, CE objCode, CS[] objRealmCode, POCD_MT000040InfrastructureRoottypeId objTypeid, PN[] objName)
         {
             POCD_MT000040PlayingEntity objPlentity = new POCD_MT000040PlayingEntity();
             if (!String.IsNullOrEmpty(strClassCode))
                 objPlentity.classCode = strClassCode;
-            if (objTemplaieID != null)
-                objPlentity.templateId = objTemplaieID;
+            if (objTemplateID != null)
+                objPlentity.templateId = objTemplateID;
             if (objCode != null)
                 objPlentity.code = objCode;
             if (objRealmCode != null)
