@@ -101,7 +101,6 @@ namespace CCD
                                              CDACommon.CCDCDAAddressType.WP);
 
             //for File Participant2
-            CDAFillingInformation objCDAParticipant = new CDAFillingInformation(this.prt_ConnectionString, (string)null);
             POCD_MT000040Participant2[] arrFill_Participant;
             // The section name is compared with the enum's ToString text, so only an exact
             // "Encounter" match takes the location branch.
@@ -140,7 +139,6 @@ namespace CCD
                 for (int UdiCount = 0; UdiCount < dtUDI.Rows.Count; UdiCount++)
                 {
 
-                    CE objCode1 = CreateCodeCE(String.Empty, String.Empty, String.Empty, String.Empty, null, null, null);
                     II[] productinstance = CreateArrID(CDACommon.FetchTemplateIdentifier(CDACommon.TemplateIdentifier.ProductInstance), String.Empty);
                     // The device id pairs the scoping-entity OID with the row's UDI text as its
                     // extension.
@@ -151,9 +149,6 @@ namespace CCD
                     POCD_MT000040Device objDevice = CreatePlayingDevice(objCode);
                     POCD_MT000040Entity scopeEntity = new POCD_MT000040Entity();
                     scopeEntity.id = CreateArrID(CDACommon.FetchTemplateIdentifier(CDACommon.TemplateIdentifier.ScopingEntity), String.Empty);
-                    // This playing entity is never used, because the role's Item is set to the
-                    // device built above.
-                    POCD_MT000040PlayingEntity PlayingEntity = CreatePlayingEntity(CDACommon.CCDCDAClassCode.MMAT.ToString(),null, null, null, null, null);
                     object objPlayingEntity = objDevice;
                     Matrialparticipant[UdiCount] = CreateParticipant2("DEV", CreateParticipantRole("MANU", productinstance, Id, null, null, objPlayingEntity, null, scopeEntity, null, null), null, null, null, null, null, null)[0];
                 }
@@ -169,7 +164,6 @@ namespace CCD
                 POCD_MT000040Device objDevice = CreatePlayingDevice(objCode);
                 POCD_MT000040Entity scopeEntity = new POCD_MT000040Entity();
                 scopeEntity.id = CreateArrID(CDACommon.FetchTemplateIdentifier(CDACommon.TemplateIdentifier.ScopingEntity), String.Empty);
-                POCD_MT000040PlayingEntity PlayingEntity = CreatePlayingEntity(CDACommon.CCDCDAClassCode.MMAT.ToString(), null, null, null, null, null);
                 object objPlayingEntity = objDevice;
                 Matrialparticipant = CreateParticipant2("DEV", CreateParticipantRole("MANU", productinstance, Id, null, null, objPlayingEntity, null, scopeEntity, null, null), null, null, null, null, null, null);
             }
@@ -249,11 +243,9 @@ namespace CCD
                                                   objAssignbyowauthorID, objAssignedAuthorID, null, null, null, null, null, null, null);
             POCD_MT000040Participant2[] ProcedureParticipant = CreateParticipant2("DEV", objAssignbyowauthor, null, null, null, null, null, null);
             
-            object objassessEntype = new object();
             POCD_MT000040Procedure objProcedure = new POCD_MT000040Procedure();
             
             objProcedure = CreateProcedure(objID, objCode2,Status,null,Procedureguid, ProcedureParticipant, Time);//Procedureguid is passing ID
-            objassessEntype = objProcedure;
 
             // The section is returned with no fields set, so the title, text and procedure built
             // above are not placed in it.
@@ -300,8 +292,6 @@ namespace CCD
                 Procedure.participant = objParticipant;
             if (objEffectiveTime != null)
                 Procedure.effectiveTime = objEffectiveTime;
-
-            StrucDocList objStructure = new StrucDocList();
 
             return Procedure;
         }

@@ -87,7 +87,6 @@ namespace CCD
                                             dtOrganization.Rows[0]["zip_code"].ToString(), "US",
                                             CDACommon.CCDCDAAddressType.WP);
                 //To fill Name
-                EN objName = new EN();
                 EN[] objArrName = null;
                 objArrName = new EN[1];
                 objArrName[0] = new EN();
@@ -148,7 +147,6 @@ namespace CCD
                                             dtOrganization.Rows[0]["Zipcode"].ToString(), "US",
                                             CDACommon.CCDCDAAddressType.WP);
                 //To fill Name
-                EN objName = new EN();
                 EN[] objArrName = null;
                 objArrName = new EN[1];
                 objArrName[0] = new EN();

@@ -145,7 +145,6 @@ namespace CCD
         {
             String OutFolderPath = System.Web.HttpContext.Current.Server.MapPath(System.Configuration.ConfigurationManager.AppSettings["DirectMsgAttachPath"]);
 
-            Dictionary<bool, bool> dic_checkCCd = new Dictionary<bool, bool>();
             bool IsCCD = false; bool IsCDADoc = false;
 
             string baseFolder = Path.GetFullPath(OutFolderPath);
