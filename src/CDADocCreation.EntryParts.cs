@@ -111,18 +111,16 @@ namespace CCD
                 // strings.
                 POCD_MT000040PlayingEntity playingEntity = CreatePlayingEntity(CDACommon.CCDCDAClassCode.PLC.ToString(), null,
                                                              objCode, null, null, null);
-                object objPlayingEntity = playingEntity;
                 CE objAwareCode = CreateCodeCE(String.Empty, String.Empty, String.Empty, String.Empty, null, null, null);
              II[] Desc = CreateArrID("2.16.840.1.113883.10.20.22.4.32", String.Empty);
-             arrFill_Participant = CreateParticipant2("LOC",CreateParticipantRole("SDLOC", Desc, null, objAwareCode, arrFill_Per_Addr, objPlayingEntity, null, null, arrObjTelephone, null), null, null, null, null, null, null);
+             arrFill_Participant = CreateParticipant2("LOC",CreateParticipantRole("SDLOC", Desc, null, objAwareCode, arrFill_Per_Addr, playingEntity, null, null, arrObjTelephone, null), null, null, null, null, null, null);
             }
             else
             {
                 // Any section other than Encounter gets a CSM participant with a MANU role. Its
                 // MMAT playing entity carries the given code and the phone, but no address.
                 POCD_MT000040PlayingEntity plentity = CreatePlayingEntity(CDACommon.CCDCDAClassCode.MMAT.ToString(), null, objCode, null, null, null);
-                object objPlayingEntity = plentity;
-                arrFill_Participant = CreateParticipant2("CSM", CreateParticipantRole("MANU", null, null, null, null, objPlayingEntity, null, null, arrObjTelephone, null), null, null, null, null, null, null);
+                arrFill_Participant = CreateParticipant2("CSM", CreateParticipantRole("MANU", null, null, null, null, plentity, null, null, arrObjTelephone, null), null, null, null, null, null, null);
             }
 
             return arrFill_Participant;
@@ -149,8 +147,7 @@ namespace CCD
                     POCD_MT000040Device objDevice = CreatePlayingDevice(objCode);
                     POCD_MT000040Entity scopeEntity = new POCD_MT000040Entity();
                     scopeEntity.id = CreateArrID(CDACommon.FetchTemplateIdentifier(CDACommon.TemplateIdentifier.ScopingEntity), String.Empty);
-                    object objPlayingEntity = objDevice;
-                    Matrialparticipant[UdiCount] = CreateParticipant2("DEV", CreateParticipantRole("MANU", productinstance, Id, null, null, objPlayingEntity, null, scopeEntity, null, null), null, null, null, null, null, null)[0];
+                    Matrialparticipant[UdiCount] = CreateParticipant2("DEV", CreateParticipantRole("MANU", productinstance, Id, null, null, objDevice, null, scopeEntity, null, null), null, null, null, null, null, null)[0];
                 }
             }
             else
@@ -164,8 +161,7 @@ namespace CCD
                 POCD_MT000040Device objDevice = CreatePlayingDevice(objCode);
                 POCD_MT000040Entity scopeEntity = new POCD_MT000040Entity();
                 scopeEntity.id = CreateArrID(CDACommon.FetchTemplateIdentifier(CDACommon.TemplateIdentifier.ScopingEntity), String.Empty);
-                object objPlayingEntity = objDevice;
-                Matrialparticipant = CreateParticipant2("DEV", CreateParticipantRole("MANU", productinstance, Id, null, null, objPlayingEntity, null, scopeEntity, null, null), null, null, null, null, null, null);
+                Matrialparticipant = CreateParticipant2("DEV", CreateParticipantRole("MANU", productinstance, Id, null, null, objDevice, null, scopeEntity, null, null), null, null, null, null, null, null);
             }
             return Matrialparticipant;
         }
