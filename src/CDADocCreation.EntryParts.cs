@@ -112,8 +112,8 @@ namespace CCD
                 POCD_MT000040PlayingEntity playingEntity = CreatePlayingEntity(CDACommon.CCDCDAClassCode.PLC.ToString(), null,
                                                              objCode, null, null, null);
                 CE objAwareCode = CreateCodeCE(String.Empty, String.Empty, String.Empty, String.Empty, null, null, null);
-             II[] Desc = CreateArrID("2.16.840.1.113883.10.20.22.4.32", String.Empty);
-             arrFill_Participant = CreateParticipant2("LOC",CreateParticipantRole("SDLOC", Desc, null, objAwareCode, arrFill_Per_Addr, playingEntity, null, null, arrObjTelephone, null), null, null, null, null, null, null);
+             II[] arrTempId = CreateArrID("2.16.840.1.113883.10.20.22.4.32", String.Empty);
+             arrFill_Participant = CreateParticipant2("LOC",CreateParticipantRole("SDLOC", arrTempId, null, objAwareCode, arrFill_Per_Addr, playingEntity, null, null, arrObjTelephone, null), null, null, null, null, null, null);
             }
             else
             {
@@ -130,10 +130,10 @@ namespace CCD
         {
             // Builds a DEV participant for each UDI row. When the table is null or has no rows, a
             // single default implant device is built instead.
-            POCD_MT000040Participant2[] Matrialparticipant = null;
+            POCD_MT000040Participant2[] arrDeviceParticipant = null;
             if (dtUDI != null && dtUDI.Rows.Count > 0)
             {
-                Matrialparticipant = new POCD_MT000040Participant2[dtUDI.Rows.Count];
+                arrDeviceParticipant = new POCD_MT000040Participant2[dtUDI.Rows.Count];
                 for (int UdiCount = 0; UdiCount < dtUDI.Rows.Count; UdiCount++)
                 {
 
@@ -147,7 +147,7 @@ namespace CCD
                     POCD_MT000040Device objDevice = CreatePlayingDevice(objCode);
                     POCD_MT000040Entity scopeEntity = new POCD_MT000040Entity();
                     scopeEntity.id = CreateArrID(CDACommon.FetchTemplateIdentifier(CDACommon.TemplateIdentifier.ScopingEntity), String.Empty);
-                    Matrialparticipant[UdiCount] = CreateParticipant2("DEV", CreateParticipantRole("MANU", productinstance, Id, null, null, objDevice, null, scopeEntity, null, null), null, null, null, null, null, null)[0];
+                    arrDeviceParticipant[UdiCount] = CreateParticipant2("DEV", CreateParticipantRole("MANU", productinstance, Id, null, null, objDevice, null, scopeEntity, null, null), null, null, null, null, null, null)[0];
                 }
             }
             else
@@ -161,9 +161,9 @@ namespace CCD
                 POCD_MT000040Device objDevice = CreatePlayingDevice(objCode);
                 POCD_MT000040Entity scopeEntity = new POCD_MT000040Entity();
                 scopeEntity.id = CreateArrID(CDACommon.FetchTemplateIdentifier(CDACommon.TemplateIdentifier.ScopingEntity), String.Empty);
-                Matrialparticipant = CreateParticipant2("DEV", CreateParticipantRole("MANU", productinstance, Id, null, null, objDevice, null, scopeEntity, null, null), null, null, null, null, null, null);
+                arrDeviceParticipant = CreateParticipant2("DEV", CreateParticipantRole("MANU", productinstance, Id, null, null, objDevice, null, scopeEntity, null, null), null, null, null, null, null, null);
             }
-            return Matrialparticipant;
+            return arrDeviceParticipant;
         }
 
 
@@ -233,11 +233,11 @@ namespace CCD
             
              
             //AssignedAuthor Assigned by ID attribute.
-            II[] objAssignbyowauthorID = CreateArrID("2.16.840.1.113883.10.20.1.52", String.Empty);
-            POCD_MT000040ParticipantRole objAssignbyowauthor = new POCD_MT000040ParticipantRole();
-            objAssignbyowauthor = CreateParticipantRole("MANU",
-                                                  objAssignbyowauthorID, objAssignedAuthorID, null, null, null, null, null, null, null);
-            POCD_MT000040Participant2[] ProcedureParticipant = CreateParticipant2("DEV", objAssignbyowauthor, null, null, null, null, null, null);
+            II[] objDeviceRoleTempID = CreateArrID("2.16.840.1.113883.10.20.1.52", String.Empty);
+            POCD_MT000040ParticipantRole objDeviceRole = new POCD_MT000040ParticipantRole();
+            objDeviceRole = CreateParticipantRole("MANU",
+                                                  objDeviceRoleTempID, objAssignedAuthorID, null, null, null, null, null, null, null);
+            POCD_MT000040Participant2[] ProcedureParticipant = CreateParticipant2("DEV", objDeviceRole, null, null, null, null, null, null);
             
             POCD_MT000040Procedure objProcedure = new POCD_MT000040Procedure();
             
@@ -317,11 +317,11 @@ namespace CCD
         }
         public CR[] CreateQualifier(CV objName, CD objValue)
         {
-            CR[] objgQualifier = new CR[1];
-            objgQualifier[0] = new CR();
-            objgQualifier[0].name = objName;
-            objgQualifier[0].value = objValue;
-             return objgQualifier;
+            CR[] objQualifier = new CR[1];
+            objQualifier[0] = new CR();
+            objQualifier[0].name = objName;
+            objQualifier[0].value = objValue;
+             return objQualifier;
         }
         public CV CreateCV(String strCode, String strCodeSys, String strDispName, String strCodesysName, ED objOriginalText, CR[] objQualifier)
         {
