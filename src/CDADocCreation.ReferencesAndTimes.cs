@@ -131,12 +131,12 @@ namespace CCD
             ItemChoices[0] = ItemsChoiceType2.low;
             ItemChoices[1] = ItemsChoiceType2.high;
             IvlTime.ItemsElementName = ItemChoices;
-            QTY[] Itemsvales = null;
+            QTY[] ItemsValues = null;
             if (String.IsNullOrEmpty(HighValue))
-                Itemsvales = new QTY[] { low };
+                ItemsValues = new QTY[] { low };
             else
-                Itemsvales = new QTY[] { low, high };
-            IvlTime.Items = Itemsvales;
+                ItemsValues = new QTY[] { low, high };
+            IvlTime.Items = ItemsValues;
             return IvlTime;
         }
 
@@ -184,9 +184,9 @@ namespace CCD
             ItemChoices[0] = ItemsChoiceType2.low;
             ItemChoices[1] = ItemsChoiceType2.high;
             IvlTime.ItemsElementName = ItemChoices;
-            QTY[] Itemsvales = new QTY[] { low, high };
+            QTY[] ItemsValues = new QTY[] { low, high };
 
-            IvlTime.Items = Itemsvales;
+            IvlTime.Items = ItemsValues;
             return IvlTime;
         }
 
