@@ -2308,7 +2308,7 @@ namespace CCD
             {
                 // The builder is always created in Clinical mode here, whatever type the caller
                 // passed to CreateXml.
-                CCD.CDADocCreation objCDA = new CDADocCreation(prt_ConnectionString, lexirxCONNSTR, false, (string)null);
+                CCD.CDADocCreation objCDA = new CDADocCreation(prt_ConnectionString, lexirxCONNSTR, false, null);
                 POCD_MT000040ClinicalDocument objClinicalDocument = new POCD_MT000040ClinicalDocument();
                 objCDA.Prt_Mode = XMLType.Clinical.ToString();
                 System.Tuple<object, bool> Tuply = null;
