@@ -2261,7 +2261,7 @@ namespace CCD
             string userCode = cpID;
             // Slot 0 holds the serialized XML or a status marker; slot 1 holds the boolean from
             // the document builder as text. A slot that was never assigned stays null.
-            string[] strtst = new string[2];
+            string[] strResult = new string[2];
 
             CCD.DAL.CDAApIMethods objapimethods = new DAL.CDAApIMethods(prt_ConnectionString, type, ccdGenFrom, FromDate, ToDate, CharTID, chartDATE, CreatedBY);
             // Only the first six characters of the user code go to the section lookup, so cpID
@@ -2282,16 +2282,16 @@ namespace CCD
                     // up as a pending edit to later code that checks row state.
                     dt.AcceptChanges();
                 }
-                strtst = CreateCDADoc(dt, userCode, provID, patID, patNAME, hospitalID, patvisitID, lexirxCONNSTR, chartDATE, ccdGenFrom, CreatedBY);
+                strResult = CreateCDADoc(dt, userCode, provID, patID, patNAME, hospitalID, patvisitID, lexirxCONNSTR, chartDATE, ccdGenFrom, CreatedBY);
                 if (objapimethods.IsError)
                 {
                 }
             }
             else
             {
-                strtst[0] = "NoSection";
+                strResult[0] = "NoSection";
             }
-            return strtst;
+            return strResult;
 
         }
         #endregion
@@ -2311,15 +2311,15 @@ namespace CCD
                 CCD.CDADocCreation objCDA = new CDADocCreation(prt_ConnectionString, lexirxCONNSTR, false, null);
                 POCD_MT000040ClinicalDocument objClinicalDocument = new POCD_MT000040ClinicalDocument();
                 objCDA.Prt_Mode = XMLType.Clinical.ToString();
-                System.Tuple<object, bool> Tuply = null;
-                // Tuply is assigned only when the section table has rows. Otherwise it stays null,
+                System.Tuple<object, bool> docAndError = null;
+                // docAndError is assigned only when the section table has rows. Otherwise it stays null,
                 // serialization fails inside the try, the failure is logged, and the result stays
                 // empty.
                 if (dtres != null && dtres.Rows.Count > 0)
                 {
                     // default(DateTime) is passed as the start of the range, so only the chart
                     // date bounds this document.
-                    Tuply = objCDA.CreateClinicalDocument(patID, cpID, provID, patNAME, hospitalID, patvisitID, "Clinical Summary", dtres, default(DateTime), Convert.ToDateTime(chartDATE), ccdGenFrom, CreatedBY, false);
+                    docAndError = objCDA.CreateClinicalDocument(patID, cpID, provID, patNAME, hospitalID, patvisitID, "Clinical Summary", dtres, default(DateTime), Convert.ToDateTime(chartDATE), ccdGenFrom, CreatedBY, false);
                 }
                 try
                 {
@@ -2333,7 +2333,7 @@ namespace CCD
                     // rejects it inside the try.
                     System.Xml.Serialization.XmlSerializer lSourceSerializer = new System.Xml.Serialization.XmlSerializer(objClinicalDocument.GetType());
                     System.IO.MemoryStream stream = new System.IO.MemoryStream();
-                    lSourceSerializer.Serialize(stream, Tuply.Item1, ns);
+                    lSourceSerializer.Serialize(stream, docAndError.Item1, ns);
                     // The stream must be rewound after Serialize, or ReadToEnd starts at the end
                     // and returns an empty string.
                     stream.Position = 0;
@@ -2353,7 +2353,7 @@ namespace CCD
                     Str_Pass[0] = strCCDStream;
                     // Slot 1 is the second item of the builder's tuple, converted with
                     // Convert.ToString, so it reads "True" or "False".
-                    Str_Pass[1] = Convert.ToString(Tuply.Item2);
+                    Str_Pass[1] = Convert.ToString(docAndError.Item2);
                 }
             }
             return Str_Pass;
@@ -2372,7 +2372,7 @@ namespace CCD
                 // constructor. The flags set below must be assigned before CreateClinicalDocument
                 // runs, because that call reads them.
                 CCD.CDADocCreation objCDA = new CDADocCreation(prt_ConnectionString, Mode, ccdGenFrom, FromDate, TODATE, ChartID, ChartDate);
-                System.Tuple<object, bool> Tuply = null;
+                System.Tuple<object, bool> docAndError = null;
                 objCDA.Prt_Mode = Mode;
                 objCDA.IsClinicalNotes = notes;
                 objCDA.prt_MultipleChartID = MultipleChartID;
@@ -2391,12 +2391,12 @@ namespace CCD
                     // FromDate and TODATE go through Convert.ToDateTime, so an unparsable date
                     // string throws FormatException here. A null string converts to
                     // DateTime.MinValue.
-                    Tuply = objCDA.CreateClinicalDocument(patID, cpID, provID, patNAME, hospitalID, null, strMode, dtres, Convert.ToDateTime(FromDate), Convert.ToDateTime(TODATE), ccdGenFrom, createdBY,AllowFreeText);
+                    docAndError = objCDA.CreateClinicalDocument(patID, cpID, provID, patNAME, hospitalID, null, strMode, dtres, Convert.ToDateTime(FromDate), Convert.ToDateTime(TODATE), ccdGenFrom, createdBY,AllowFreeText);
                 }
 
                 // Serialization is skipped when the table was empty. The result then stays empty
                 // and both slots come back null.
-                if (Tuply != null)
+                if (docAndError != null)
                 {
                     try
                     {
@@ -2405,9 +2405,9 @@ namespace CCD
                         ns.Add("xsi", "http://www.w3.org/2001/XMLSchema-instance");
                         // Here the serializer is built from the runtime type of Item1, so whatever
                         // document type the builder returns is serialized as that type.
-                        System.Xml.Serialization.XmlSerializer lSourceSerializer = new System.Xml.Serialization.XmlSerializer(Tuply.Item1.GetType());
+                        System.Xml.Serialization.XmlSerializer lSourceSerializer = new System.Xml.Serialization.XmlSerializer(docAndError.Item1.GetType());
                         System.IO.MemoryStream stream = new System.IO.MemoryStream();
-                        lSourceSerializer.Serialize(stream, Tuply.Item1, ns);
+                        lSourceSerializer.Serialize(stream, docAndError.Item1, ns);
                         stream.Position = 0;
                         System.IO.StreamReader S_Reader = new System.IO.StreamReader(stream, Encoding.UTF8);
                         strCCDStream = S_Reader.ReadToEnd();
@@ -2423,7 +2423,7 @@ namespace CCD
                 if (!string.IsNullOrEmpty(strCCDStream))
                 {
                     Str_Pass[0] = strCCDStream;
-                    Str_Pass[1] = Convert.ToString(Tuply.Item2);
+                    Str_Pass[1] = Convert.ToString(docAndError.Item2);
                 }
             }
             return Str_Pass;
@@ -2435,20 +2435,20 @@ namespace CCD
         public string[] GenerateCCD(string clientID, string cpID, string type, string provID, string patID, string patNAME, string hospitalID, string lexirxCONNSTR, string FromDate, string ToDate, System.Data.DataTable created_dt, string ccdGenFom, string CreatedBy, string ChartID, string ChartDate, bool isNotes, string MultipleChartID, bool IsREfCCD,bool AllowFreeText)
         {
             string userCode = cpID;
-            string[] strtst = new string[2];
+            string[] strResult = new string[2];
 
             CCD.DAL.CDAApIMethods objapimethods = new DAL.CDAApIMethods(prt_ConnectionString, type, ccdGenFom, FromDate, ToDate, ChartID, ChartDate, CreatedBy, IsREfCCD);
             if (created_dt != null && created_dt.Rows.Count > 0)
             {
-                strtst = CreateCDADoc(created_dt, userCode, provID, patID, patNAME, hospitalID, lexirxCONNSTR, FromDate, ToDate, type, ccdGenFom, CreatedBy, ChartID, ChartDate, isNotes, MultipleChartID, IsREfCCD,AllowFreeText);
+                strResult = CreateCDADoc(created_dt, userCode, provID, patID, patNAME, hospitalID, lexirxCONNSTR, FromDate, ToDate, type, ccdGenFom, CreatedBy, ChartID, ChartDate, isNotes, MultipleChartID, IsREfCCD,AllowFreeText);
             }
             else
             {
                 // Callers receive the user-facing configuration message in place of XML, so they
                 // must tell it apart from a document by its content.
-                strtst[0] = CCDMessage;
+                strResult[0] = CCDMessage;
             }
-            return strtst;
+            return strResult;
         }
         /// <summary>
         /// Writes referral XML to DirectoryXML and returns only the file name. DirectoryXML is
