@@ -1537,53 +1537,53 @@ namespace CCD
         /// </summary>
         public static string FetchDrugPeriodUnit(string DrugPeriodCode)
         {
-            string StrTime = string.Empty;
+            string StrUnit = string.Empty;
             switch (DrugPeriodCode)
             {
                 case "QD":
-                    StrTime = "d";
+                    StrUnit = "d";
                     break;
                 case "OD":
-                    StrTime = "d";
+                    StrUnit = "d";
                     break;
                 case "BID":
-                    StrTime = "h";
+                    StrUnit = "h";
                     break;
                 case "TID":
-                    StrTime = "h";
+                    StrUnit = "h";
                     break;
                 case "QID":
-                    StrTime = "h";
+                    StrUnit = "h";
                     break;
                 case "QOD":
-                    StrTime = "d";
+                    StrUnit = "d";
                     break;
                 case "UD":
-                    StrTime = "UD";
+                    StrUnit = "UD";
                     break;
                 case "HS":
-                    StrTime = "h";
+                    StrUnit = "h";
                     break;
                 case "Q4H":
-                    StrTime = "h";
+                    StrUnit = "h";
                     break;
                 case "Q6H":
-                    StrTime = "h";
+                    StrUnit = "h";
                     break;
                 case "Q8H":
-                    StrTime = "h";
+                    StrUnit = "h";
                     break;
                 case "Q12H":
-                    StrTime = "h";
+                    StrUnit = "h";
                     break;
                 case "PRN":
-                    StrTime = "PRN";
+                    StrUnit = "PRN";
                     break;
                 case "WKLY":
-                    StrTime = "d";
+                    StrUnit = "d";
                     break;
             }
-            return StrTime;
+            return StrUnit;
         }
         /// <summary>
         /// Only "M" and "F" are mapped; any other value gives empty.
@@ -1655,53 +1655,53 @@ namespace CCD
         /// </summary>
         public static bool IsinstitutionSpecified(string DrugPeriodCode)
         {
-            bool StrTime = false;
+            bool isInstitutionSpecified = false;
             switch (DrugPeriodCode)
             {
                 case "QD":
-                    StrTime = true;
+                    isInstitutionSpecified = true;
                     break;
                 case "OD":
-                    StrTime = true;
+                    isInstitutionSpecified = true;
                     break;
                 case "BID":
-                    StrTime = true;
+                    isInstitutionSpecified = true;
                     break;
                 case "TID":
-                    StrTime = true;
+                    isInstitutionSpecified = true;
                     break;
                 case "QID":
-                    StrTime = true;
+                    isInstitutionSpecified = true;
                     break;
                 case "QOD":
-                    StrTime = false;
+                    isInstitutionSpecified = false;
                     break;
                 case "UD":
-                    StrTime = false;
+                    isInstitutionSpecified = false;
                     break;
                 case "HS":
-                    StrTime = false;
+                    isInstitutionSpecified = false;
                     break;
                 case "Q4H":
-                    StrTime = false;
+                    isInstitutionSpecified = false;
                     break;
                 case "Q6H":
-                    StrTime = false;
+                    isInstitutionSpecified = false;
                     break;
                 case "Q8H":
-                    StrTime = false;
+                    isInstitutionSpecified = false;
                     break;
                 case "Q12H":
-                    StrTime = false;
+                    isInstitutionSpecified = false;
                     break;
                 case "PRN":
-                    StrTime = false;
+                    isInstitutionSpecified = false;
                     break;
                 case "WKLY":
-                    StrTime = false;
+                    isInstitutionSpecified = false;
                     break;
             }
-            return StrTime;
+            return isInstitutionSpecified;
         }
 
         /// <summary>
@@ -1709,53 +1709,53 @@ namespace CCD
         /// </summary>
         public static bool IsPhaseInclude(string DrugPeriodCode)
         {
-            bool StrTime = false;
+            bool isPhaseIncluded = false;
             switch (DrugPeriodCode)
             {
                 case "QD":
-                    StrTime = false;
+                    isPhaseIncluded = false;
                     break;
                 case "OD":
-                    StrTime = false;
+                    isPhaseIncluded = false;
                     break;
                 case "BID":
-                    StrTime = false;
+                    isPhaseIncluded = false;
                     break;
                 case "TID":
-                    StrTime = false;
+                    isPhaseIncluded = false;
                     break;
                 case "QID":
-                    StrTime = false;
+                    isPhaseIncluded = false;
                     break;
                 case "QOD":
-                    StrTime = false;
+                    isPhaseIncluded = false;
                     break;
                 case "UD":
-                    StrTime = false;
+                    isPhaseIncluded = false;
                     break;
                 case "HS":
-                    StrTime = true;
+                    isPhaseIncluded = true;
                     break;
                 case "Q4H":
-                    StrTime = false;
+                    isPhaseIncluded = false;
                     break;
                 case "Q6H":
-                    StrTime = false;
+                    isPhaseIncluded = false;
                     break;
                 case "Q8H":
-                    StrTime = false;
+                    isPhaseIncluded = false;
                     break;
                 case "Q12H":
-                    StrTime = false;
+                    isPhaseIncluded = false;
                     break;
                 case "PRN":
-                    StrTime = false;
+                    isPhaseIncluded = false;
                     break;
                 case "WKLY":
-                    StrTime = false;
+                    isPhaseIncluded = false;
                     break;
             }
-            return StrTime;
+            return isPhaseIncluded;
         }
         /// <summary>
         /// Only "RX" and "OTC" are mapped. Unlisted types give an empty code and, from
