@@ -1012,10 +1012,10 @@ namespace CCD
         /// Keys are the display words returned by FetchAllergySeverityType, so the short severity
         /// code must be translated first.
         /// </summary>
-        public static string FetchAllergySeverityTypeCode(string strSeverityype)
+        public static string FetchAllergySeverityTypeCode(string strSeverityType)
         {
             string StrStatus = string.Empty;
-            switch (strSeverityype)
+            switch (strSeverityType)
             {
                 case "Fatal":
                     StrStatus = "399166001";
@@ -1603,14 +1603,14 @@ namespace CCD
 
             return strGender;
         }
-        public static string FetchHealthStatus(string HEalthStatus)
+        public static string FetchHealthStatus(string HealthStatus)
         {
             string strStatus = string.Empty;
             // Null or empty gives an empty code. Any other unlisted text is coded the same as
             // "Chronically ill".
-            if (!string.IsNullOrEmpty(HEalthStatus))
+            if (!string.IsNullOrEmpty(HealthStatus))
             {
-                switch (HEalthStatus)
+                switch (HealthStatus)
                 {
                     case "Alive and well":
                         strStatus = "81323004";
