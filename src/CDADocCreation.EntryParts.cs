@@ -24,7 +24,6 @@ namespace CCD
             // The code and display name come from the ASSERTION common-name entry, and the code
             // system is passed in as a literal OID.
             CD criterionCode = CreateCodeCE(CDACommon.FetchCommonNameCode(CDACommon.CommonNameCode.ASSERTION), "2.16.840.1.113883.5.4", CDACommon.FetchCommonName(CDACommon.CommonNameCode.ASSERTION), String.Empty, null, null, null);
-            ANY[] objCriterValue = null;
             objCriterion.classCode = "OBS";
             II[] arrObjCriteriaTempID = new II[1];
             // This assignment replaces the one-element array allocated on the previous line, so
@@ -33,10 +32,7 @@ namespace CCD
             objCriterion.templateId = arrObjCriteriaTempID;
             objCriterion.code = criterionCode;
             CD objCriterValueCode = CreateCD("56018004", CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), String.Empty, String.Empty, null, null, null);
-            // The value is wrapped in an ANY array, but only element 0 is assigned, because
-            // criterion.value holds a single item.
-            objCriterValue = new ANY[] { objCriterValueCode };
-            objCriterion.value = objCriterValue[0];
+            objCriterion.value = objCriterValueCode;
             arrObjPrecondition[0].criterion = objCriterion;
             arrObjPrecondition[0].typeCode = "PRCN";
 
