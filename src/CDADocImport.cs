@@ -90,14 +90,14 @@ namespace CCD
             DataSet ds = new DataSet();
             // The cast throws when the component body is not a structured body, and ccd.component
             // must be non-null.
-            POCD_MT000040StructuredBody component = (POCD_MT000040StructuredBody)ccd.component.Item;
-            if (component != null)
+            POCD_MT000040StructuredBody structuredBody = (POCD_MT000040StructuredBody)ccd.component.Item;
+            if (structuredBody != null)
             {
-                POCD_MT000040Component3[] component2 = component.component;
+                POCD_MT000040Component3[] components = structuredBody.component;
                // Each section is read on its own, as the shapes of two sections can clash in one
                // DataSet, and added to ds with its number after its table names (none for the first).
                int n = 0;
-               foreach (POCD_MT000040Component3 item in component2)
+               foreach (POCD_MT000040Component3 item in components)
                 {
                    POCD_MT000040Section section = item.section;
                    if (section != null)
