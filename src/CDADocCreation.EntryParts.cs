@@ -24,7 +24,6 @@ namespace CCD
             // The code and display name come from the ASSERTION common-name entry, and the code
             // system is passed in as a literal OID.
             CD criterionCode = CreateCodeCE(CDACommon.FetchCommonNameCode(CDACommon.CommonNameCode.ASSERTION), "2.16.840.1.113883.5.4", CDACommon.FetchCommonName(CDACommon.CommonNameCode.ASSERTION), String.Empty, null, null, null);
-            ANY[] objCriterValue = null;
             objCriterion.classCode = "OBS";
             II[] arrObjCriteriaTempID = new II[1];
             // This assignment replaces the one-element array allocated on the previous line, so
@@ -33,10 +32,7 @@ namespace CCD
             objCriterion.templateId = arrObjCriteriaTempID;
             objCriterion.code = criterionCode;
             CD objCriterValueCode = CreateCD("56018004", CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), String.Empty, String.Empty, null, null, null);
-            // The value is wrapped in an ANY array, but only element 0 is assigned, because
-            // criterion.value holds a single item.
-            objCriterValue = new ANY[] { objCriterValueCode };
-            objCriterion.value = objCriterValue[0];
+            objCriterion.value = objCriterValueCode;
             arrObjPrecondition[0].criterion = objCriterion;
             arrObjPrecondition[0].typeCode = "PRCN";
 
@@ -101,7 +97,6 @@ namespace CCD
                                              CDACommon.CCDCDAAddressType.WP);
 
             //for File Participant2
-            CDAFillingInformation objCDAParticipant = new CDAFillingInformation(this.prt_ConnectionString, (string)null);
             POCD_MT000040Participant2[] arrFill_Participant;
             // The section name is compared with the enum's ToString text, so only an exact
             // "Encounter" match takes the location branch.
@@ -112,18 +107,16 @@ namespace CCD
                 // strings.
                 POCD_MT000040PlayingEntity playingEntity = CreatePlayingEntity(CDACommon.CCDCDAClassCode.PLC.ToString(), null,
                                                              objCode, null, null, null);
-                object objPlayingEntity = playingEntity;
                 CE objAwareCode = CreateCodeCE(String.Empty, String.Empty, String.Empty, String.Empty, null, null, null);
-             II[] Desc = CreateArrID("2.16.840.1.113883.10.20.22.4.32", String.Empty);
-             arrFill_Participant = CreateParticipant2("LOC",CreateParticipantRole("SDLOC", Desc, null, objAwareCode, arrFill_Per_Addr, objPlayingEntity, null, null, arrObjTelephone, null), null, null, null, null, null, null);
+             II[] arrTempId = CreateArrID("2.16.840.1.113883.10.20.22.4.32", String.Empty);
+             arrFill_Participant = CreateParticipant2("LOC",CreateParticipantRole("SDLOC", arrTempId, null, objAwareCode, arrFill_Per_Addr, playingEntity, null, null, arrObjTelephone, null), null, null, null, null, null, null);
             }
             else
             {
                 // Any section other than Encounter gets a CSM participant with a MANU role. Its
                 // MMAT playing entity carries the given code and the phone, but no address.
                 POCD_MT000040PlayingEntity plentity = CreatePlayingEntity(CDACommon.CCDCDAClassCode.MMAT.ToString(), null, objCode, null, null, null);
-                object objPlayingEntity = plentity;
-                arrFill_Participant = CreateParticipant2("CSM", CreateParticipantRole("MANU", null, null, null, null, objPlayingEntity, null, null, arrObjTelephone, null), null, null, null, null, null, null);
+                arrFill_Participant = CreateParticipant2("CSM", CreateParticipantRole("MANU", null, null, null, null, plentity, null, null, arrObjTelephone, null), null, null, null, null, null, null);
             }
 
             return arrFill_Participant;
@@ -133,14 +126,13 @@ namespace CCD
         {
             // Builds a DEV participant for each UDI row. When the table is null or has no rows, a
             // single default implant device is built instead.
-            POCD_MT000040Participant2[] Matrialparticipant = null;
+            POCD_MT000040Participant2[] arrDeviceParticipant = null;
             if (dtUDI != null && dtUDI.Rows.Count > 0)
             {
-                Matrialparticipant = new POCD_MT000040Participant2[dtUDI.Rows.Count];
+                arrDeviceParticipant = new POCD_MT000040Participant2[dtUDI.Rows.Count];
                 for (int UdiCount = 0; UdiCount < dtUDI.Rows.Count; UdiCount++)
                 {
 
-                    CE objCode1 = CreateCodeCE(String.Empty, String.Empty, String.Empty, String.Empty, null, null, null);
                     II[] productinstance = CreateArrID(CDACommon.FetchTemplateIdentifier(CDACommon.TemplateIdentifier.ProductInstance), String.Empty);
                     // The device id pairs the scoping-entity OID with the row's UDI text as its
                     // extension.
@@ -151,11 +143,7 @@ namespace CCD
                     POCD_MT000040Device objDevice = CreatePlayingDevice(objCode);
                     POCD_MT000040Entity scopeEntity = new POCD_MT000040Entity();
                     scopeEntity.id = CreateArrID(CDACommon.FetchTemplateIdentifier(CDACommon.TemplateIdentifier.ScopingEntity), String.Empty);
-                    // This playing entity is never used, because the role's Item is set to the
-                    // device built above.
-                    POCD_MT000040PlayingEntity PlayingEntity = CreatePlayingEntity(CDACommon.CCDCDAClassCode.MMAT.ToString(),null, null, null, null, null);
-                    object objPlayingEntity = objDevice;
-                    Matrialparticipant[UdiCount] = CreateParticipant2("DEV", CreateParticipantRole("MANU", productinstance, Id, null, null, objPlayingEntity, null, scopeEntity, null, null), null, null, null, null, null, null)[0];
+                    arrDeviceParticipant[UdiCount] = CreateParticipant2("DEV", CreateParticipantRole("MANU", productinstance, Id, null, null, objDevice, null, scopeEntity, null, null), null, null, null, null, null, null)[0];
                 }
             }
             else
@@ -169,11 +157,9 @@ namespace CCD
                 POCD_MT000040Device objDevice = CreatePlayingDevice(objCode);
                 POCD_MT000040Entity scopeEntity = new POCD_MT000040Entity();
                 scopeEntity.id = CreateArrID(CDACommon.FetchTemplateIdentifier(CDACommon.TemplateIdentifier.ScopingEntity), String.Empty);
-                POCD_MT000040PlayingEntity PlayingEntity = CreatePlayingEntity(CDACommon.CCDCDAClassCode.MMAT.ToString(), null, null, null, null, null);
-                object objPlayingEntity = objDevice;
-                Matrialparticipant = CreateParticipant2("DEV", CreateParticipantRole("MANU", productinstance, Id, null, null, objPlayingEntity, null, scopeEntity, null, null), null, null, null, null, null, null);
+                arrDeviceParticipant = CreateParticipant2("DEV", CreateParticipantRole("MANU", productinstance, Id, null, null, objDevice, null, scopeEntity, null, null), null, null, null, null, null, null);
             }
-            return Matrialparticipant;
+            return arrDeviceParticipant;
         }
 
 
@@ -243,17 +229,15 @@ namespace CCD
             
              
             //AssignedAuthor Assigned by ID attribute.
-            II[] objAssignbyowauthorID = CreateArrID("2.16.840.1.113883.10.20.1.52", String.Empty);
-            POCD_MT000040ParticipantRole objAssignbyowauthor = new POCD_MT000040ParticipantRole();
-            objAssignbyowauthor = CreateParticipantRole("MANU",
-                                                  objAssignbyowauthorID, objAssignedAuthorID, null, null, null, null, null, null, null);
-            POCD_MT000040Participant2[] ProcedureParticipant = CreateParticipant2("DEV", objAssignbyowauthor, null, null, null, null, null, null);
+            II[] objDeviceRoleTempID = CreateArrID("2.16.840.1.113883.10.20.1.52", String.Empty);
+            POCD_MT000040ParticipantRole objDeviceRole = new POCD_MT000040ParticipantRole();
+            objDeviceRole = CreateParticipantRole("MANU",
+                                                  objDeviceRoleTempID, objAssignedAuthorID, null, null, null, null, null, null, null);
+            POCD_MT000040Participant2[] ProcedureParticipant = CreateParticipant2("DEV", objDeviceRole, null, null, null, null, null, null);
             
-            object objassessEntype = new object();
             POCD_MT000040Procedure objProcedure = new POCD_MT000040Procedure();
             
             objProcedure = CreateProcedure(objID, objCode2,Status,null,Procedureguid, ProcedureParticipant, Time);//Procedureguid is passing ID
-            objassessEntype = objProcedure;
 
             // The section is returned with no fields set, so the title, text and procedure built
             // above are not placed in it.
@@ -301,8 +285,6 @@ namespace CCD
             if (objEffectiveTime != null)
                 Procedure.effectiveTime = objEffectiveTime;
 
-            StrucDocList objStructure = new StrucDocList();
-
             return Procedure;
         }
         /// <summary>
@@ -331,11 +313,11 @@ namespace CCD
         }
         public CR[] CreateQualifier(CV objName, CD objValue)
         {
-            CR[] objgQualifier = new CR[1];
-            objgQualifier[0] = new CR();
-            objgQualifier[0].name = objName;
-            objgQualifier[0].value = objValue;
-             return objgQualifier;
+            CR[] objQualifier = new CR[1];
+            objQualifier[0] = new CR();
+            objQualifier[0].name = objName;
+            objQualifier[0].value = objValue;
+             return objQualifier;
         }
         public CV CreateCV(String strCode, String strCodeSys, String strDispName, String strCodesysName, ED objOriginalText, CR[] objQualifier)
         {
@@ -388,14 +370,14 @@ namespace CCD
         /// <summary>
         /// Item takes either a playing entity or a device, which is why it is typed as object.
         /// </summary>
-        public POCD_MT000040ParticipantRole CreateParticipantRole(string strClassCode, II[] objTemplaieID, II[] objID, CE objCode, AD[] objAdd, object objItem, CS[] objRealmCode, POCD_MT000040Entity objEntity, TEL[] objTel, POCD_MT000040InfrastructureRoottypeId objTypeid)
+        public POCD_MT000040ParticipantRole CreateParticipantRole(string strClassCode, II[] objTemplateID, II[] objID, CE objCode, AD[] objAdd, object objItem, CS[] objRealmCode, POCD_MT000040Entity objEntity, TEL[] objTel, POCD_MT000040InfrastructureRoottypeId objTypeid)
         {
             POCD_MT000040ParticipantRole objParticipantRole = new POCD_MT000040ParticipantRole();
 
             if (!String.IsNullOrEmpty(strClassCode))
                 objParticipantRole.classCode = strClassCode;
-            if (objTemplaieID != null)
-                objParticipantRole.templateId = objTemplaieID;
+            if (objTemplateID != null)
+                objParticipantRole.templateId = objTemplateID;
             if (objID != null)
                 objParticipantRole.id = objID;
             if (objCode != null)
@@ -416,13 +398,13 @@ namespace CCD
         }
 
         //Used for Playing Entity
-        public POCD_MT000040PlayingEntity CreatePlayingEntity(string strClassCode, II[] objTemplaieID, CE objCode, CS[] objRealmCode, POCD_MT000040InfrastructureRoottypeId objTypeid, PN[] objName)
+        public POCD_MT000040PlayingEntity CreatePlayingEntity(string strClassCode, II[] objTemplateID, CE objCode, CS[] objRealmCode, POCD_MT000040InfrastructureRoottypeId objTypeid, PN[] objName)
         {
             POCD_MT000040PlayingEntity objPlentity = new POCD_MT000040PlayingEntity();
             if (!String.IsNullOrEmpty(strClassCode))
                 objPlentity.classCode = strClassCode;
-            if (objTemplaieID != null)
-                objPlentity.templateId = objTemplaieID;
+            if (objTemplateID != null)
+                objPlentity.templateId = objTemplateID;
             if (objCode != null)
                 objPlentity.code = objCode;
             if (objRealmCode != null)
