@@ -399,7 +399,7 @@ namespace CCD
                         || dt1.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.MentalStatus))
                     {
                         DataTable dtCognitive = new DataTable();
-                        if (IsCogniotiveStatus == true)
+                        if (IsCognitiveStatus == true)
                         {
                             i++;
                             o[i] = new POCD_MT000040Component3();

@@ -166,7 +166,7 @@ namespace CCD
             {
                 informRecepient[0] = new POCD_MT000040InformationRecipient();
                 POCD_MT000040IntendedRecipient recip = new POCD_MT000040IntendedRecipient();
-                recip.informationRecipient = this.CreateInFormationRecepient();
+                recip.informationRecipient = this.CreateInformationRecipient();
                 recip.receivedOrganization = this.CreateReceivedOrganization();
                 informRecepient[0].intendedRecipient = recip;
             }
@@ -558,7 +558,7 @@ namespace CCD
                 if (strTitle == ExtensionClassccd.GetccdStringValue(CCD.MentalStatus) && IsTrue == "1" ||
                     strTitle == ExtensionClassccd.GetccdStringValue(CCD.CognitiveStatus) && IsTrue == "1")
                 {
-                    this.IsCogniotiveStatus = true;
+                    this.IsCognitiveStatus = true;
                 }
                 if (strTitle == CCD.Goals.ToString() && IsTrue == "1")
                 {

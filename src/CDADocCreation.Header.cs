@@ -391,7 +391,7 @@ namespace CCD
             objEffecTime = CreateEffectiveTimeWithHigh(System.Convert.ToString(FromDate), System.Convert.ToString(ToDate), true);
             objEncompassingEncounter.effectiveTime = objEffecTime;
             objEncompassingEncounter.location = CreateLocation(dtOrganization);
-            objEncompassingEncounter.responsibleParty = CretaeResponsibleParty(dtPrescriber, dtOrganization);
+            objEncompassingEncounter.responsibleParty = CreateResponsibleParty(dtPrescriber, dtOrganization);
             objEncompassingEncounter.encounterParticipant = CreateEncounterParticipant(CPID, PatID, FromDate, ToDate, dtOrganization, objAPI);
 
             return objEncompassingEncounter;
@@ -401,7 +401,7 @@ namespace CCD
         /// Returns null instead of an empty wrapper when no assigned entity could be built, so the
         /// responsibleParty element is left out.
         /// </summary>
-        public POCD_MT000040ResponsibleParty CretaeResponsibleParty(DataTable dtPrescriber, DataTable dtOrganization)
+        public POCD_MT000040ResponsibleParty CreateResponsibleParty(DataTable dtPrescriber, DataTable dtOrganization)
         {
             POCD_MT000040ResponsibleParty objResponsibleParty = new POCD_MT000040ResponsibleParty();
             objResponsibleParty.assignedEntity = CreateAssignedEntity(dtPrescriber, dtOrganization);
@@ -611,7 +611,7 @@ namespace CCD
         /// <param name="objAddr"></param>
         /// <param name="objName"></param>
         /// <returns></returns>
-        public POCD_MT000040Organization CreateOrganigation(II[] objOrganizationID, TEL[] objOrgTel, AD[] objAddr, ON[] objName)
+        public POCD_MT000040Organization CreateOrganization(II[] objOrganizationID, TEL[] objOrgTel, AD[] objAddr, ON[] objName)
         {
             // Arguments that are null are skipped, so the matching elements stay unset instead of
             // being written empty.
@@ -660,11 +660,11 @@ namespace CCD
         /// <param name="objAssignedEntTele"></param>
         /// <param name="objAssignedEntityId"></param>
         /// <param name="objAssignedPerson"></param>
-        /// <param name="objOrganigation"></param>
+        /// <param name="objOrganization"></param>
         /// <param name="objAddress"></param>
         /// <returns></returns>
         public POCD_MT000040AssignedEntity CreateAssignedEntity(CE objAssignedEntCode, TEL[] objAssignedEntTele, II[] objAssignedEntityId,
-                                                                 POCD_MT000040Person objAssignedPerson, POCD_MT000040Organization objOrganigation, AD[] objAddress)
+                                                                 POCD_MT000040Person objAssignedPerson, POCD_MT000040Organization objOrganization, AD[] objAddress)
         {
             // Every part is optional; only the non-null arguments are copied onto the entity.
             POCD_MT000040AssignedEntity obAssignedEnt = new POCD_MT000040AssignedEntity();
@@ -692,8 +692,8 @@ namespace CCD
             // The organization is attached unless IsImmunization and IsVitalSign are both true.
             if (!IsImmunization || !IsVitalSign)
             {
-                if (objOrganigation != null)
-                    obAssignedEnt.representedOrganization = objOrganigation;
+                if (objOrganization != null)
+                    obAssignedEnt.representedOrganization = objOrganization;
             }
             return obAssignedEnt;
         }
@@ -806,7 +806,7 @@ namespace CCD
         /// Function to create information recipient class
         /// </summary>
         /// <returns></returns>
-        public POCD_MT000040Person CreateInFormationRecepient()
+        public POCD_MT000040Person CreateInformationRecipient()
         {
             // The UNK name built here is never assigned; the name always comes from the first row
             // of ProviderDT, which must have at least one row.
@@ -984,7 +984,7 @@ namespace CCD
             // check.
             if (dtOfficeProvider != null && dtOfficeProvider.Rows.Count > 0)
             {
-                objPerformerAssignEntOfficeProv = CreateAssignedOficeProvEntity(dtOfficeProvider, dtOrganization);
+                objPerformerAssignEntOfficeProv = CreateAssignedOfficeProvEntity(dtOfficeProvider, dtOrganization);
                 objServiceEventPerformerArray[1] = new POCD_MT000040Performer1();
                 objServiceEventPerformerArray = (POCD_MT000040Performer1[])CreatePerformer1(objPerformerAssignEntOfficeProv, 1, objServiceEventPerformerArray);
             }

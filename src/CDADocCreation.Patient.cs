@@ -878,7 +878,7 @@ namespace CCD
             return assignedEntity;
         }
 
-        public POCD_MT000040AssignedEntity CreateAssignedOficeProvEntity(DataTable dtOfficePrescriber, DataTable dtOrganization)
+        public POCD_MT000040AssignedEntity CreateAssignedOfficeProvEntity(DataTable dtOfficePrescriber, DataTable dtOrganization)
         {
             // assignedEntity.id
             #region "Code to Add Providers AssignedEntity Id Information"

@@ -114,7 +114,7 @@ namespace CCD
             get { return _FunctionalStatus; }
             set { _FunctionalStatus = value; }
         }
-        public bool IsCogniotiveStatus {
+        public bool IsCognitiveStatus {
             get { return _CognitiveStatus; }
             set { _CognitiveStatus = value; }
         }

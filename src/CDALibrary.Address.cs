@@ -103,7 +103,7 @@ namespace CCD
                 }
             }
             POCD_MT000040Organization objOrg = new POCD_MT000040Organization();
-            objOrg = CreateOrganigation(arrObjOrgID1, arrObjTelephone, ArrRpOrgAdd, ArrRpOrgName);
+            objOrg = CreateOrganization(arrObjOrgID1, arrObjTelephone, ArrRpOrgAdd, ArrRpOrgName);
             return objOrg;
         }
 
@@ -164,7 +164,7 @@ namespace CCD
                 }
             }
             POCD_MT000040Organization objOrg = new POCD_MT000040Organization();
-            objOrg = CreateOrganigation(arrObjOrgID1, arrObjTelephone, ArrRpOrgAdd, ArrRpOrgName);
+            objOrg = CreateOrganization(arrObjOrgID1, arrObjTelephone, ArrRpOrgAdd, ArrRpOrgName);
             return objOrg;
         }
 
