@@ -38,8 +38,8 @@ namespace CCD
             objcdaAPI.prt_IsRefferalCCD = this.ISReferalCCD;
             ProviderDT = DTDOCTORS;
             prt_CreatedBy = CreatedBy;
-            DataTable dtOrganaization = objcdaAPI.FetchOrganizationDetails(CPID);
-            HospitalDT = dtOrganaization;
+            DataTable dtOrganization = objcdaAPI.FetchOrganizationDetails(CPID);
+            HospitalDT = dtOrganization;
             PortalProv = objcdaAPI.GetCareTeam(CPID.Substring(0, 3), CPID.Substring(3, 3), PATID, FromDate, ToDate);
             #region CDA Generation Methods
 
@@ -134,8 +134,8 @@ namespace CCD
             string titls = string.Empty;
             // The title is the practice name from the first organization row; if it is missing or
             // empty, a generic title is used.
-            if (CDACommon.CheckDataTable(dtOrganaization))
-                titls = dtOrganaization.Rows[0]["mh_name"].ToString();
+            if (CDACommon.CheckDataTable(dtOrganization))
+                titls = dtOrganization.Rows[0]["mh_name"].ToString();
             if (!string.IsNullOrEmpty(titls))
                 titlDocu = this.CreateTitle(titls);
             else
@@ -144,66 +144,66 @@ namespace CCD
             CS objLang = new CS();
             objLang = this.CreateCodeCS("en-US", string.Empty, string.Empty, string.Empty, null, null, null);
             #region CDADocumentHeader
-            POCD_MT000040Author[] author = this.CreateAuthor(DTDOCTORS, dtOrganaization);
+            POCD_MT000040Author[] author = this.CreateAuthor(DTDOCTORS, dtOrganization);
 
             // The data enterer, legal authenticator and informant are added only when there is
             // either a provider row or a care-team row.
             if (CDACommon.CheckDataTable(DTDOCTORS) || CDACommon.CheckDataTable(PortalProv))
             {
                 POCD_MT000040DataEnterer enterer = new POCD_MT000040DataEnterer();
-                enterer = this.CreateDataEnterer(DTDOCTORS, dtOrganaization);
+                enterer = this.CreateDataEnterer(DTDOCTORS, dtOrganization);
                 if (enterer != null)
                     objMergeClinicalDocument.dataEnterer = enterer;
             }
             POCD_MT000040Custodian cust = new POCD_MT000040Custodian();
 
-            cust = this.CreateCustodian(dtOrganaization);
+            cust = this.CreateCustodian(dtOrganization);
 
             // An information recipient is filled only for referrals. For summaries the single slot
             // stays null and is never attached to the document.
-            POCD_MT000040InformationRecipient[] informRecepient = new POCD_MT000040InformationRecipient[1];
+            POCD_MT000040InformationRecipient[] informRecipient = new POCD_MT000040InformationRecipient[1];
             if (objcdaAPI.prt_IsRefferalCCD) 
             {
-                informRecepient[0] = new POCD_MT000040InformationRecipient();
+                informRecipient[0] = new POCD_MT000040InformationRecipient();
                 POCD_MT000040IntendedRecipient recip = new POCD_MT000040IntendedRecipient();
                 recip.informationRecipient = this.CreateInformationRecipient();
                 recip.receivedOrganization = this.CreateReceivedOrganization();
-                informRecepient[0].intendedRecipient = recip;
+                informRecipient[0].intendedRecipient = recip;
             }
 
             // The realm code is always a one-element array holding "US".
             CS[] realmcod = this.CreateCodearrCS("US", string.Empty, string.Empty, string.Empty, null, null, null);
 
             POCD_MT000040Component1 componentOf = new POCD_MT000040Component1();
-            componentOf = this.CreateComponentOF(DTDOCTORS, dtOrganaization, PATID, CPID, FromDate, ToDate, objcdaAPI);
-            POCD_MT000040DocumentationOf[] documentOf = CreateDocumentOF(DTDOCTORS, dtOrganaization, objcdaAPI);
+            componentOf = this.CreateComponentOF(DTDOCTORS, dtOrganization, PATID, CPID, FromDate, ToDate, objcdaAPI);
+            POCD_MT000040DocumentationOf[] documentOf = CreateDocumentOF(DTDOCTORS, dtOrganization, objcdaAPI);
             if (documentOf != null)
                 objMergeClinicalDocument.documentationOf = documentOf;
-            POCD_MT000040RecordTarget[] patientrole = this.CreatePatient(PATID, CPID, dtOrganaization, objcdaAPI);
+            POCD_MT000040RecordTarget[] patientrole = this.CreatePatient(PATID, CPID, dtOrganization, objcdaAPI);
 
             if (CDACommon.CheckDataTable(DTDOCTORS) || CDACommon.CheckDataTable(PortalProv))
             {
                 POCD_MT000040LegalAuthenticator LegalAuthenticator = new POCD_MT000040LegalAuthenticator();
-                LegalAuthenticator = CreateLegalAuthenticator(DTDOCTORS, dtOrganaization);
+                LegalAuthenticator = CreateLegalAuthenticator(DTDOCTORS, dtOrganization);
                 if (LegalAuthenticator != null)
                     objMergeClinicalDocument.legalAuthenticator = LegalAuthenticator;
             }
             // Room for 10 next-of-kin rows, grown when the query returns more. Slots past the row
             // count stay null and are still assigned to the document below.
             POCD_MT000040Participant1[] participant = new POCD_MT000040Participant1[10];
-            DataTable dtBill = objcdaAPI.FetchNextofKinInformation(PATID, string.Empty, Prt_CPID.Substring(0, 3));
-            if (dtBill != null && dtBill.Rows.Count > 0)
+            DataTable dtNextOfKin = objcdaAPI.FetchNextofKinInformation(PATID, string.Empty, Prt_CPID.Substring(0, 3));
+            if (dtNextOfKin != null && dtNextOfKin.Rows.Count > 0)
             {
-                if (dtBill.Rows.Count > participant.Length)
-                    Array.Resize(ref participant, dtBill.Rows.Count);
+                if (dtNextOfKin.Rows.Count > participant.Length)
+                    Array.Resize(ref participant, dtNextOfKin.Rows.Count);
                 // Each next-of-kin row is wrapped in its own one-row table so
                 // CreateParticipantAssignedEntity always reads row 0 of a single-row table.
-                for (int j = 0; j < dtBill.Rows.Count; j++)
+                for (int j = 0; j < dtNextOfKin.Rows.Count; j++)
                 {
                     participant[j] = new POCD_MT000040Participant1();
                     DataRow[] rows = null;
                     rows = new DataRow[1];
-                    rows[0] = dtBill.Rows[j];
+                    rows[0] = dtNextOfKin.Rows[j];
                     System.Data.DataTable table = new System.Data.DataTable();
                     // rows always holds one element here, so this branch always runs.
                     if (rows.Length != 0)
@@ -218,7 +218,7 @@ namespace CCD
             POCD_MT000040Component2 component2 = new POCD_MT000040Component2();
             // The structured body is built last, after the header fields and the Prt_ state have
             // been set.
-            component2 = this.CreateComponent2(dtOrganaization, DTDOCTORS,
+            component2 = this.CreateComponent2(dtOrganization, DTDOCTORS,
            PATID, PROVIDERID, CPID, VISITID, SummaryPurpose, dtFinaldata,
                 objcdaAPI);
             #endregion
@@ -249,9 +249,9 @@ namespace CCD
                 objMergeClinicalDocument.custodian = cust;
             if (objcdaAPI.prt_IsRefferalCCD) 
             {
-                if (informRecepient != null)
+                if (informRecipient != null)
                 {
-                    objMergeClinicalDocument.informationRecipient = informRecepient;
+                    objMergeClinicalDocument.informationRecipient = informRecipient;
                 }
             }
             if (realmcod != null)
@@ -264,7 +264,7 @@ namespace CCD
             if (CDACommon.CheckDataTable(DTDOCTORS) || CDACommon.CheckDataTable(PortalProv))
             {
                 // The informant is built from this.ProviderDT, which was set from DTDOCTORS above.
-                objMergeClinicalDocument.informant = this.CreateInformant(this.ProviderDT, dtOrganaization, PATID, objcdaAPI);
+                objMergeClinicalDocument.informant = this.CreateInformant(this.ProviderDT, dtOrganization, PATID, objcdaAPI);
             }
             if (component2 != null)
                 objMergeClinicalDocument.component = component2;
@@ -291,13 +291,10 @@ namespace CCD
             CS signaturecode = new CS();
             signaturecode = this.CreateCodeCS("S", string.Empty, string.Empty, string.Empty, null, null, null);
 
-            POCD_MT000040AssignedEntity objass = new POCD_MT000040AssignedEntity();
-            objass = this.CreateAssignedEntity(dtPrescriber, dtOrganization);
-
             POCD_MT000040LegalAuthenticator objLegalAuth = new POCD_MT000040LegalAuthenticator();
             objLegalAuth.time = signaturetime;
             objLegalAuth.signatureCode = signaturecode;
-            objLegalAuth.assignedEntity = objass;
+            objLegalAuth.assignedEntity = this.CreateAssignedEntity(dtPrescriber, dtOrganization);
             objLegalAuth.contextControlCode = "OP";
             objLegalAuth.typeCode = "LA";
 
