@@ -73,9 +73,7 @@ namespace CCD
             POCD_MT000040AssignedAuthor objAssignAuthor = new POCD_MT000040AssignedAuthor();
             objAssignAuthor.id = objAuthorId;
             objAssignAuthor.addr = objAddr;
-            CE objPPDCode = new CE();
-            objPPDCode = CreateCodeCE(string.Empty, string.Empty, string.Empty, string.Empty, null, null, null);
-            objAssignAuthor.code = objPPDCode;
+            objAssignAuthor.code = CreateCodeCE(string.Empty, string.Empty, string.Empty, string.Empty, null, null, null);
             objAssignAuthor.telecom = objPRTele;
             objAssignAuthor.representedOrganization = CreateRepresentedOrganization(dtOrganization);
             // With no prescriber row the author becomes the authoring device instead of a person.
@@ -141,9 +139,7 @@ namespace CCD
             POCD_MT000040AssignedAuthor objAssignAuthor = new POCD_MT000040AssignedAuthor();
             objAssignAuthor.id = objAuthorId;
             objAssignAuthor.addr = objAddr;
-            CE objPPDCode = new CE();
-            objPPDCode = CreateCodeCE(string.Empty, string.Empty, string.Empty, string.Empty, null, null, null);
-            objAssignAuthor.code = objPPDCode;
+            objAssignAuthor.code = CreateCodeCE(string.Empty, string.Empty, string.Empty, string.Empty, null, null, null);
             objAssignAuthor.telecom = objPRTele;
             // Prt_CPID is split into two three-character parts, so it must be at least six
             // characters long or Substring throws.
@@ -277,9 +273,7 @@ namespace CCD
             POCD_MT000040AssignedAuthor objAssignAuthor = new POCD_MT000040AssignedAuthor();
             objAssignAuthor.id = objAuthorId;
             objAssignAuthor.addr = objAddr;
-            CE objPPDCode = new CE();
-            objPPDCode = CreateCodeCE(string.Empty, string.Empty, string.Empty, string.Empty, null, null, null);
-            objAssignAuthor.code = objPPDCode;
+            objAssignAuthor.code = CreateCodeCE(string.Empty, string.Empty, string.Empty, string.Empty, null, null, null);
             objAssignAuthor.telecom = objPRTele;
             objAssignAuthor.representedOrganization = CreateRepresentedOrganization(dtOrganization);
             objAssignAuthor.Item = CreatePerson(dtPrescriber);
@@ -520,7 +514,6 @@ namespace CCD
             if (dtOfficeProvider != null && dtOfficeProvider.Rows.Count > 0)
             {
                 objEncounterParticipant[0] = new POCD_MT000040EncounterParticipant();
-                POCD_MT000040AssignedEntity objAssignEntity = new POCD_MT000040AssignedEntity();
 
                 POCD_MT000040AssignedEntity objEntity = new POCD_MT000040AssignedEntity();
                 // No code or telecom is passed, so only the NPI-rooted id, the care team person
@@ -956,9 +949,8 @@ namespace CCD
             POCD_MT000040Performer1[] objServiceEventPerformerArray = new POCD_MT000040Performer1[2];
             if (objPerformerAssignEntPrescriber != null)
             {
-                POCD_MT000040Performer1[] objServiceEventPerformer = null;
                 objServiceEventPerformerArray[0] = new POCD_MT000040Performer1();
-                objServiceEventPerformerArray = (POCD_MT000040Performer1[])CreatePerformer1(objPerformerAssignEntPrescriber, 0, objServiceEventPerformerArray);
+                objServiceEventPerformerArray = CreatePerformer1(objPerformerAssignEntPrescriber, 0, objServiceEventPerformerArray);
             }
 
             #region Multiple Care Team HL7
@@ -986,7 +978,7 @@ namespace CCD
             {
                 objPerformerAssignEntOfficeProv = CreateAssignedOfficeProvEntity(dtOfficeProvider, dtOrganization);
                 objServiceEventPerformerArray[1] = new POCD_MT000040Performer1();
-                objServiceEventPerformerArray = (POCD_MT000040Performer1[])CreatePerformer1(objPerformerAssignEntOfficeProv, 1, objServiceEventPerformerArray);
+                objServiceEventPerformerArray = CreatePerformer1(objPerformerAssignEntOfficeProv, 1, objServiceEventPerformerArray);
             }
             #endregion
 
