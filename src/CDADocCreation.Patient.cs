@@ -337,7 +337,7 @@ namespace CCD
                     objRace = CreateCodeCE(null, null, null, null, null, null, null);
                 }
 
-                CE ethinicity = null;
+                CE ethnicity = null;
 
                 string ethnicityText = string.Empty;
                 if (CDACommon.CheckDataTable(dtbl))
@@ -353,22 +353,22 @@ namespace CCD
 
                 if (dtEth != null && dtEth.Rows.Count > 0)
                 {
-                    ethinicity = new CE();
+                    ethnicity = new CE();
 
                     // An "Unknown" ethnicity name is sent as a null-flavoured code instead of a
                     // coded value.
                     if (dtEth.Rows[0]["ECGName"].ToString() != "Unknown")
                     {
-                        ethinicity = CreateCodeCE(dtEth.Rows[0]["ECGCode"].ToString(), "2.16.840.1.113883.6.238", dtEth.Rows[0]["ECGName"].ToString(), "Race & Ethnicity - CDC", null, null, null);
+                        ethnicity = CreateCodeCE(dtEth.Rows[0]["ECGCode"].ToString(), "2.16.840.1.113883.6.238", dtEth.Rows[0]["ECGName"].ToString(), "Race & Ethnicity - CDC", null, null, null);
                     }
                     else
                     {
-                        ethinicity = CreateCodeCE(null, null, null, null, null, null, null);
+                        ethnicity = CreateCodeCE(null, null, null, null, null, null, null);
                     }
                 }
                 else
                 {
-                    ethinicity = CreateCodeCE(null, null, null, null, null, null, null);
+                    ethnicity = CreateCodeCE(null, null, null, null, null, null, null);
                 }
 
 
@@ -398,7 +398,7 @@ namespace CCD
                 if (RaceCode1 != null)
                 patient.raceCode1 = RaceCode1;
 
-                patient.ethnicGroupCode = ethinicity;
+                patient.ethnicGroupCode = ethnicity;
 
                 // Create patientRole
                 POCD_MT000040PatientRole patientRole = new POCD_MT000040PatientRole();
@@ -951,7 +951,7 @@ namespace CCD
 
                     DataTable dtNextOFKin = objAPI.FetchNextofKinInformation(PatID, string.Empty, Prt_CPID.Substring(0, 3));
 
-                    CE objCE_ClinicianCode = null;
+                    CE objCE_RelationshipCode = null;
 
                     if (dtNextOFKin != null && dtNextOFKin.Rows.Count > 0)
                     {
@@ -963,12 +963,12 @@ namespace CCD
                             dtNextOFKin = dr.CopyToDataTable();
                         // The relationship code is read from row 0, so with no rows the code stays
                         // null and only the kin person is passed on.
-                        objCE_ClinicianCode = CreateCodeCE(dtNextOFKin.Rows[0]["mrel_Abbr_HL7"].ToString(), "2.16.840.1.113883.1.11.19563", dtNextOFKin.Rows[0]["mrel_description"].ToString(), "Personal Relationship Role Type Value Set", null, null, null);
+                        objCE_RelationshipCode = CreateCodeCE(dtNextOFKin.Rows[0]["mrel_Abbr_HL7"].ToString(), "2.16.840.1.113883.1.11.19563", dtNextOFKin.Rows[0]["mrel_description"].ToString(), "Personal Relationship Role Type Value Set", null, null, null);
                     }
 
                     POCD_MT000040RelatedEntity relatedEntity = new POCD_MT000040RelatedEntity();
 
-                    relatedEntity = CreateRelatedEntity(objCE_ClinicianCode, null, null, null, CreateKinPerson(dtNextOFKin));
+                    relatedEntity = CreateRelatedEntity(objCE_RelationshipCode, null, null, null, CreateKinPerson(dtNextOFKin));
 
 
            return relatedEntity;
@@ -1065,7 +1065,7 @@ namespace CCD
         {
 
             // An empty or null table gives no relationship code.
-            CE objCE_ClinicianCode = CDACommon.CheckDataTable(dtNextOFKin) ? CreateCodeCE(dtNextOFKin.Rows[0]["mrel_Abbr_HL7"].ToString(), "2.16.840.1.113883.1.11.19563", dtNextOFKin.Rows[0]["mrel_description"].ToString(), "Personal Relationship Role Type Value Set", null, null, null) : null;
+            CE objCE_RelationshipCode = CDACommon.CheckDataTable(dtNextOFKin) ? CreateCodeCE(dtNextOFKin.Rows[0]["mrel_Abbr_HL7"].ToString(), "2.16.840.1.113883.1.11.19563", dtNextOFKin.Rows[0]["mrel_description"].ToString(), "Personal Relationship Role Type Value Set", null, null, null) : null;
 
             TEL[] objTEL_AssignedEnt = null;
 
@@ -1094,7 +1094,7 @@ namespace CCD
             }
 
             POCD_MT000040AssociatedEntity assignedEntity = new POCD_MT000040AssociatedEntity();
-            assignedEntity = CreateAssociatedEntity(CreateKinPerson(dtNextOFKin), Address_AssignedEnt, objCE_ClinicianCode, objTEL_AssignedEnt);
+            assignedEntity = CreateAssociatedEntity(CreateKinPerson(dtNextOFKin), Address_AssignedEnt, objCE_RelationshipCode, objTEL_AssignedEnt);
             return assignedEntity;
         }
     #endregion
