@@ -368,7 +368,7 @@ namespace CCD
             global::CCD.adxpcity objcity = new global::CCD.adxpcity();
             global::CCD.adxpstate objstate = new global::CCD.adxpstate();
             global::CCD.adxppostalCode objpost = new global::CCD.adxppostalCode();
-            global::CCD.adxpcountry objcoutry = new global::CCD.adxpcountry();
+            global::CCD.adxpcountry objcountry = new global::CCD.adxpcountry();
             global::CCD.adxpcounty objcounty = new global::CCD.adxpcounty();
             // An empty or null value marks the part with null flavor "UNK" instead of text. Only
             // the street line is trimmed, and only at its end.
@@ -376,7 +376,7 @@ namespace CCD
             if (!string.IsNullOrEmpty(strCity)) { objcity.Text = new string[] {strCity}; } else { objcity.nullFlavor = "UNK"; }
             if (!string.IsNullOrEmpty(strState)) { objstate.Text = new string[] { strState }; } else { objstate.nullFlavor = "UNK"; }
             if (!string.IsNullOrEmpty(strPostCode)) { objpost.Text = new string[] { strPostCode }; } else { objpost.nullFlavor = "UNK"; }
-            if (!string.IsNullOrEmpty(strCountry)) { objcoutry.Text = new string[] { strCountry }; } else { objcoutry.nullFlavor = "UNK"; }
+            if (!string.IsNullOrEmpty(strCountry)) { objcountry.Text = new string[] { strCountry }; } else { objcountry.nullFlavor = "UNK"; }
             ADXP[] ADXPObj = null;
             // The country part is left out entirely when no country is given, so the result has
             // four parts without a country and five with one. A county part is built but never
@@ -385,7 +385,7 @@ namespace CCD
             {
             ADXPObj = new ADXP[] { obj,objcity, objstate, objpost };
             }else{
-                 ADXPObj = new ADXP[] { obj, objcity, objstate, objpost, objcoutry};
+                 ADXPObj = new ADXP[] { obj, objcity, objstate, objpost, objcountry};
             }        
             
 
@@ -463,7 +463,7 @@ namespace CCD
             global::CCD.adxpcity objcity = new global::CCD.adxpcity();
             global::CCD.adxpstate objstate = new global::CCD.adxpstate();
             global::CCD.adxppostalCode objpost = new global::CCD.adxppostalCode();
-            global::CCD.adxpcountry objcoutry = new global::CCD.adxpcountry();
+            global::CCD.adxpcountry objcountry = new global::CCD.adxpcountry();
             global::CCD.adxpcounty objcounty = new global::CCD.adxpcounty();
 
             global::CCD.adxpdelimiter objdelimiter = new global::CCD.adxpdelimiter();
@@ -478,12 +478,12 @@ namespace CCD
             global::CCD.adxpunitType objtype = new global::CCD.adxpunitType();
             global::CCD.adxpcareOf objcareof = new global::CCD.adxpcareOf();
             global::CCD.adxpcensusTract objcensustract = new global::CCD.adxpcensusTract();
-            global::CCD.adxpdeliveryAddressLine objdelieveryaddressline = new global::CCD.adxpdeliveryAddressLine();
+            global::CCD.adxpdeliveryAddressLine objdeliveryaddressline = new global::CCD.adxpdeliveryAddressLine();
             global::CCD.adxpdeliveryInstallationType objinsttype = new global::CCD.adxpdeliveryInstallationType();
             global::CCD.adxpdeliveryInstallationArea objinstallarea = new global::CCD.adxpdeliveryInstallationArea();
             global::CCD.adxpdeliveryInstallationQualifier objinstallquali = new global::CCD.adxpdeliveryInstallationQualifier();
-            global::CCD.adxpdeliveryMode objdelieverymode = new global::CCD.adxpdeliveryMode();
-            global::CCD.adxpdeliveryModeIdentifier objdmoadeidentifier = new global::CCD.adxpdeliveryModeIdentifier();
+            global::CCD.adxpdeliveryMode objdeliverymode = new global::CCD.adxpdeliveryMode();
+            global::CCD.adxpdeliveryModeIdentifier objdeliverymodeidentifier = new global::CCD.adxpdeliveryModeIdentifier();
             global::CCD.adxpbuildingNumberSuffix objbsuffix = new global::CCD.adxpbuildingNumberSuffix();
             global::CCD.adxppostBox objpostbox = new global::CCD.adxppostBox();
             global::CCD.adxpprecinct objprecinct = new global::CCD.adxpprecinct();
@@ -492,7 +492,7 @@ namespace CCD
             objcity.Text = new string[] { strCity };
             objstate.Text = new string[] { strState };
             objpost.Text = new string[] { strPostCode };
-            objcoutry.Text = new string[] { strCountry };
+            objcountry.Text = new string[] { strCountry };
             objcounty.Text = new string[] { strCounty };
             
             objdelimiter.Text = new string[] { strDelimiter };
@@ -507,22 +507,22 @@ namespace CCD
             objtype.Text = new string[] { strUnitType };
             objcareof.Text = new string[] { strCareOf };
             objcensustract.Text = new string[] { strCensusTract };
-            objdelieveryaddressline.Text = new string[] { strDeliveryAddressLine };
+            objdeliveryaddressline.Text = new string[] { strDeliveryAddressLine };
             objinsttype.Text = new string[] { strDeliveryInstallationType };
             objinstallarea.Text = new string[] { strDeliveryInstallationArea };
             objinstallquali.Text = new string[] { strDeliveryInstallationQualifier };
-            objdelieverymode.Text = new string[] { strDeliveryMode };
-            objdmoadeidentifier.Text = new string[] { strDeliveryModeIdentifier };
+            objdeliverymode.Text = new string[] { strDeliveryMode };
+            objdeliverymodeidentifier.Text = new string[] { strDeliveryModeIdentifier };
             objbsuffix.Text = new string[] { strBuildingNumberSuffix };
             objpostbox.Text = new string[] { strPostBox };
             objprecinct.Text = new string[] { strPrecinct };
 
             // Order of parts: street, city, state, postal code, country, county, then the detailed
             // street and delivery parts.
-            ADXP[] ADXPObj = new ADXP[] { obj, objcity, objstate, objpost, objcoutry, objcounty
+            ADXP[] ADXPObj = new ADXP[] { obj, objcity, objstate, objpost, objcountry, objcounty
             , objdelimiter, objhouseno, objhousenumeric, objdirection, objstreetname, objstreetbase, objstreettype, objadditionallocator, 
-            objunitid, objtype , objcareof, objcensustract, objdelieveryaddressline, objinsttype , objinstallarea, objinstallquali, 
-            objdelieverymode, objdmoadeidentifier, objbsuffix, objpostbox, objprecinct };
+            objunitid, objtype , objcareof, objcensustract, objdeliveryaddressline, objinsttype , objinstallarea, objinstallquali, 
+            objdeliverymode, objdeliverymodeidentifier, objbsuffix, objpostbox, objprecinct };
 
             return ADXPObj;
         }
