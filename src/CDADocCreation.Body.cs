@@ -52,10 +52,10 @@ namespace CCD
                     // is the one returned. It is built from an empty table and carries only
                     // SummaryPurpose.
                     o[0] = new POCD_MT000040Component3();
-                    DataTable AssOrgtable = new DataTable();
+                    DataTable dtPurpose = new DataTable();
                     
                     o[0].section = CreateCommonSection(dtOrganization, dtPrescriber,
-                  AssOrgtable
+                  dtPurpose
                   , null, CDACommon.SectionName.Purpose, CDACommon.EntryChoiseType.Act,
                   CDACommon.EntryChoiseType.Act, CDACommon.TemplateIdentifier.PurposeActivity, SummaryPurpose, objAPI);
                     o[0].contextConductionInd = true;
@@ -264,9 +264,9 @@ namespace CCD
                             if (IsVitalSign == false)
                             {
                                 i++;
-                                DataTable dtEmpProvider = new DataTable();
+                                DataTable dtEmpVital = new DataTable();
                                 o[i] = new POCD_MT000040Component3();
-                                o[i].section = CreateCommonSection(dtOrganization, dtPrescriber, dtEmpProvider,
+                                o[i].section = CreateCommonSection(dtOrganization, dtPrescriber, dtEmpVital,
                                 null, CDACommon.SectionName.Vitals, CDACommon.EntryChoiseType.Organizer,
                                 CDACommon.EntryChoiseType.Observation, CDACommon.TemplateIdentifier.VitalSign, SummaryPurpose, objAPI);
                                 o[i].contextConductionInd = true;
@@ -472,7 +472,6 @@ namespace CCD
                             i++;
 
                             o[i] = new POCD_MT000040Component3();
-                            DataTable dtDispo = new DataTable();
                             DataTable dtCareplan = new DataTable();
                             dtCareplan = objAPI.FetchCCDSectionsData(CDADocCreation.CCD.CarePlan,
                                 CPID.Substring(0, 3), PATID, CPID.Substring(3, 3), PROVIDERID, FromDate, ToDate, false, string.Empty);
@@ -488,11 +487,11 @@ namespace CCD
                         {
                             i++;
                             o[i] = new POCD_MT000040Component3();
-                            DataTable dtEmpDispo = new DataTable();
+                            DataTable dtEmpPlanofCare = new DataTable();
                             // The disabled plan-of-care section uses the Act/Act entry types,
                             // while the enabled one uses Observation/None.
                             o[i].section = CreateCommonSection(dtOrganization, dtPrescriber,
-                            dtEmpDispo, null, CDACommon.SectionName.Planofcare, CDACommon.EntryChoiseType.Act,
+                            dtEmpPlanofCare, null, CDACommon.SectionName.Planofcare, CDACommon.EntryChoiseType.Act,
                             CDACommon.EntryChoiseType.Act, CDACommon.TemplateIdentifier.Planofcare, SummaryPurpose, objAPI);
                             o[i].contextConductionInd = true;
                             o[i].typeCode = ActRelationshipHasComponent.COMP;
@@ -547,10 +546,10 @@ namespace CCD
                             i++;
 
                             o[i] = new POCD_MT000040Component3();
-                            DataTable dtDispo = new DataTable();
-                            dtDispo = objAPI.FetchCCDSectionsData(CDADocCreation.CCD.EncounterDiagnosis,
+                            DataTable dtEncounter = new DataTable();
+                            dtEncounter = objAPI.FetchCCDSectionsData(CDADocCreation.CCD.EncounterDiagnosis,
                                 CPID.Substring(0, 3), PATID, CPID.Substring(3, 3), PROVIDERID, FromDate, ToDate, false, string.Empty);
-                            o[i].section = CreateCommonSection(dtOrganization, dtPrescriber, dtDispo,
+                            o[i].section = CreateCommonSection(dtOrganization, dtPrescriber, dtEncounter,
                             null, CDACommon.SectionName.Encounter, CDACommon.EntryChoiseType.Encounter,
                             CDACommon.EntryChoiseType.Encounter, CDACommon.TemplateIdentifier.Encounter, SummaryPurpose, objAPI);
                             o[i].contextConductionInd = true;
@@ -562,9 +561,9 @@ namespace CCD
                         {
                             i++;
                             o[i] = new POCD_MT000040Component3();
-                            DataTable dtDispo = new DataTable();
+                            DataTable dtEncounter = new DataTable();
                             o[i].section = CreateCommonSection(dtOrganization, dtPrescriber,
-                            dtDispo, null, CDACommon.SectionName.Encounter, CDACommon.EntryChoiseType.Encounter,
+                            dtEncounter, null, CDACommon.SectionName.Encounter, CDACommon.EntryChoiseType.Encounter,
                             CDACommon.EntryChoiseType.Encounter, CDACommon.TemplateIdentifier.Encounter, SummaryPurpose, objAPI);
                             o[i].contextConductionInd = true;
                             o[i].typeCode = ActRelationshipHasComponent.COMP;
@@ -579,11 +578,11 @@ namespace CCD
                         {
                             i++;
 
-                            DataTable dtDispo = new DataTable();
+                            DataTable dtInstruction = new DataTable();
                             o[i] = new POCD_MT000040Component3();
-                            dtDispo = objAPI.FetchCCDSectionsData(CDADocCreation.CCD.ClinicalInstructions,
+                            dtInstruction = objAPI.FetchCCDSectionsData(CDADocCreation.CCD.ClinicalInstructions,
                                 CPID.Substring(0, 3), PATID, CPID.Substring(3, 3), PROVIDERID, FromDate, ToDate, false, string.Empty);
-                            o[i].section = CreateCommonSection(dtOrganization, dtPrescriber, dtDispo,
+                            o[i].section = CreateCommonSection(dtOrganization, dtPrescriber, dtInstruction,
                             null, CDACommon.SectionName.Instructions, CDACommon.EntryChoiseType.Act,
                             CDACommon.EntryChoiseType.Act, CDACommon.TemplateIdentifier.Instructions, SummaryPurpose, objAPI);
                             o[i].contextConductionInd = true;
@@ -595,9 +594,9 @@ namespace CCD
                         {
                             i++;
                             o[i] = new POCD_MT000040Component3();
-                            DataTable dtEmpDispo = new DataTable();
+                            DataTable dtEmpInstruction = new DataTable();
                             o[i].section = CreateCommonSection(dtOrganization, dtPrescriber,
-                            dtEmpDispo, null, CDACommon.SectionName.Instructions, CDACommon.EntryChoiseType.Act,
+                            dtEmpInstruction, null, CDACommon.SectionName.Instructions, CDACommon.EntryChoiseType.Act,
                             CDACommon.EntryChoiseType.Act, CDACommon.TemplateIdentifier.Instructions, SummaryPurpose, objAPI);
                             o[i].contextConductionInd = true;
                             o[i].typeCode = ActRelationshipHasComponent.COMP;
@@ -609,22 +608,22 @@ namespace CCD
 
                     if (dt1.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.ReasonforReferral))
                     {
-                        DataTable dtReasoneforReferral = new DataTable();
+                        DataTable dtReasonforReferral = new DataTable();
 
                         if (IsReasonforReferral == true)
                         {
                             i++;
                             o[i] = new POCD_MT000040Component3();
-                            dtReasoneforReferral = objAPI.FetchCCDSectionsData(CDADocCreation.CCD.ReasonforReferral,
+                            dtReasonforReferral = objAPI.FetchCCDSectionsData(CDADocCreation.CCD.ReasonforReferral,
                                 CPID.Substring(0, 3), PATID, CPID.Substring(3, 3), PROVIDERID, FromDate, ToDate, false, string.Empty);
                             o[i].section = CreateCommonSection(dtOrganization, dtPrescriber,
-                            dtReasoneforReferral, null, CDACommon.SectionName.ReasonforReferral, CDACommon.EntryChoiseType.Act,
+                            dtReasonforReferral, null, CDACommon.SectionName.ReasonforReferral, CDACommon.EntryChoiseType.Act,
                             CDACommon.EntryChoiseType.Act, CDACommon.TemplateIdentifier.ReasonforReferral, SummaryPurpose, objAPI);
 
                             // Referral reasons get "NI" whenever the table is null or empty. In
                             // the disabled branch the table is always the fresh empty one, so that
                             // branch always sets "NI".
-                            if (dtReasoneforReferral == null || dtReasoneforReferral.Rows.Count <= 0)
+                            if (dtReasonforReferral == null || dtReasonforReferral.Rows.Count <= 0)
                             {
                                 o[i].section.nullFlavor = "NI";
                             }
@@ -640,11 +639,11 @@ namespace CCD
                         {
                             i++;
                             o[i] = new POCD_MT000040Component3();
-                            o[i].section = CreateCommonSection(dtOrganization, dtPrescriber, dtReasoneforReferral,
+                            o[i].section = CreateCommonSection(dtOrganization, dtPrescriber, dtReasonforReferral,
                             null, CDACommon.SectionName.ReasonforReferral, CDACommon.EntryChoiseType.Act,
                             CDACommon.EntryChoiseType.None, CDACommon.TemplateIdentifier.ReasonforReferral, SummaryPurpose, objAPI);
 
-                            if (dtReasoneforReferral == null || dtReasoneforReferral.Rows.Count <= 0)
+                            if (dtReasonforReferral == null || dtReasonforReferral.Rows.Count <= 0)
                             {
                                 o[i].section.nullFlavor = "NI";
                             }
@@ -812,7 +811,6 @@ namespace CCD
                         {
                             i++;
                             o[i] = new POCD_MT000040Component3();
-                            DataTable dtEmpDispo = new DataTable();
                             o[i].section = CreateCommonSection(dtOrganization, dtPrescriber,
                             dtMedAdm, null, CDACommon.SectionName.MedicationAdministered, CDACommon.EntryChoiseType.SubstanceAdministration,
                             CDACommon.EntryChoiseType.Act, CDACommon.TemplateIdentifier.Instructions, SummaryPurpose, objAPI);
@@ -967,20 +965,20 @@ namespace CCD
 
                     if (dt1.Rows[i]["Section_Name"].ToString() == CDADocCreation.CCD.UDI.ToString())
                     {
-                        DataTable dtProbList = new DataTable();
+                        DataTable dtUDI = new DataTable();
 
                         // The flag checked here is named ISUDI, in that casing.
                         if (ISUDI == true)
                         {
                             i++;
                             o[i] = new POCD_MT000040Component3();
-                            dtProbList = objAPI.FetchCCDSectionsData(CDADocCreation.CCD.UDI,
+                            dtUDI = objAPI.FetchCCDSectionsData(CDADocCreation.CCD.UDI,
                                 CPID.Substring(0, 3), PATID, CPID.Substring(3, 3), PROVIDERID, FromDate, ToDate, false, string.Empty);
-                            o[i].section = CreateCommonSection(dtOrganization, dtPrescriber, dtProbList,
+                            o[i].section = CreateCommonSection(dtOrganization, dtPrescriber, dtUDI,
                             null, CDACommon.SectionName.UDI, CDACommon.EntryChoiseType.Procedure,
                             CDACommon.EntryChoiseType.None, CDACommon.TemplateIdentifier.UDI, SummaryPurpose, objAPI);
 
-                            if (dtProbList == null || dtProbList.Rows.Count <= 0)
+                            if (dtUDI == null || dtUDI.Rows.Count <= 0)
                             {
                                 o[i].section.nullFlavor = "NI";
                             }
@@ -997,12 +995,12 @@ namespace CCD
                             i++;
                             o[i] = new POCD_MT000040Component3();
                             o[i].section = CreateCommonSection(dtOrganization, dtPrescriber,
-                            dtProbList, null, CDACommon.SectionName.UDI, CDACommon.EntryChoiseType.Procedure,
+                            dtUDI, null, CDACommon.SectionName.UDI, CDACommon.EntryChoiseType.Procedure,
                             CDACommon.EntryChoiseType.None, CDACommon.TemplateIdentifier.UDI, SummaryPurpose, objAPI);
                             o[i].contextConductionInd = true;
                             o[i].typeCode = ActRelationshipHasComponent.COMP;
 
-                            if (dtProbList == null || dtProbList.Rows.Count <= 0)
+                            if (dtUDI == null || dtUDI.Rows.Count <= 0)
                             {
                                 o[i].section.nullFlavor = "NI";
                             }
@@ -1229,7 +1227,6 @@ namespace CCD
                 }
             }
 
-            int cnt = dtcnt.Rows.Count;
 
             return o;
         }
