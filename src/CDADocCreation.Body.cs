@@ -23,30 +23,27 @@ namespace CCD
             p = CreateProcedureSection();
             String strSecName = string.Empty;
 
-            DataTable dt1 = new DataTable();
-            dt1 = dtFinalData;
-
             // This first pass must finish before the second one starts. It sets every Is* flag
             // from Section_Name and IsTrue, and the second pass reads those flags.
-            if (dt1 != null && dt1.Rows.Count > 0)
+            if (dtFinalData != null && dtFinalData.Rows.Count > 0)
             {
-                for (int j = 0; j < dt1.Rows.Count; j++)
+                for (int j = 0; j < dtFinalData.Rows.Count; j++)
                 {
-                    strSecName = dt1.Rows[j]["Section_Name"].ToString();
+                    strSecName = dtFinalData.Rows[j]["Section_Name"].ToString();
                     // IsTrue is passed as text. How it maps to a flag is decided inside
                     // SetClientRightWiseProp.
-                    SetClientRightWiseProp(strSecName, dt1.Rows[j]["IsTrue"].ToString());
+                    SetClientRightWiseProp(strSecName, dtFinalData.Rows[j]["IsTrue"].ToString());
                 }
             }
 
             // The array starts with 50 slots, and any slot that no section fills stays null.
-            // Slot 0 holds the purpose section. The section for row i of dt1 goes to slot i + 1.
-            // Extra note sections use slots from dt1.Rows.Count + 1 upward, growing the array
+            // Slot 0 holds the purpose section. The section for row i of dtFinalData goes to slot i + 1.
+            // Extra note sections use slots from dtFinalData.Rows.Count + 1 upward, growing the array
             // when they pass its end.
             POCD_MT000040Component3[] o = new POCD_MT000040Component3[50];
-            if (dt1 != null && dt1.Rows.Count > 0)
+            if (dtFinalData != null && dtFinalData.Rows.Count > 0)
             {
-                for (int i = 0; i < dt1.Rows.Count; i++)
+                for (int i = 0; i < dtFinalData.Rows.Count; i++)
                 {
                     // Slot 0 is rebuilt on every pass, so the purpose section from the last pass
                     // is the one returned. It is built from an empty table and carries only
@@ -61,7 +58,7 @@ namespace CCD
                     o[0].contextConductionInd = true;
                     o[0].typeCode = ActRelationshipHasComponent.COMP;
 
-                    if (dt1.Rows[i]["Section_Name"].ToString() == CDADocCreation.CCD.Medication.ToString())
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == CDADocCreation.CCD.Medication.ToString())
                     {
                         if (IsMedication == true)
                         {
@@ -132,7 +129,7 @@ namespace CCD
                     // Some section names are compared through GetccdStringValue and others through
                     // the enum's ToString(). The text in Section_Name must match whichever form
                     // the check uses, or that row produces no section.
-                    if (dt1.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.ProblemList))
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.ProblemList))
                     {
                         if (IsProblemList == true)
                         {
@@ -168,7 +165,7 @@ namespace CCD
                         }
                     }
 
-                    if (dt1.Rows[i]["Section_Name"].ToString() == CDADocCreation.CCD.Allergy.ToString())
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == CDADocCreation.CCD.Allergy.ToString())
                     {
                         if (IsAllergy == true)
                         {
@@ -203,7 +200,7 @@ namespace CCD
                         }
                     }
 
-                    if (dt1.Rows[i]["Section_Name"].ToString() == CDADocCreation.CCD.Results.ToString())
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == CDADocCreation.CCD.Results.ToString())
                     {
                         // IsDiagImgReport is passed to both the results fetch and the lab fetch,
                         // so the diagnostic-imaging setting changes what the results section
@@ -242,7 +239,7 @@ namespace CCD
                         }
                     }
 
-                    if (dt1.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.VitalSign))
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.VitalSign))
                     {
                         if (IsVitalSign == true)
                         {
@@ -277,7 +274,7 @@ namespace CCD
                         }
                     }
 
-                    if (dt1.Rows[i]["Section_Name"].ToString() == CDADocCreation.CCD.Immunization.ToString())
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == CDADocCreation.CCD.Immunization.ToString())
                     {
                         if (IsImmunization == true)
                         {
@@ -313,8 +310,8 @@ namespace CCD
 
                     // Social history and smoking status share one section. A row with either name
                     // builds the same SocialHistory section in the same slot.
-                    if (dt1.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.SocialHistory)
-                        || dt1.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.SmokingStatusandTobaccoUse))
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.SocialHistory)
+                        || dtFinalData.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.SmokingStatusandTobaccoUse))
                     {
                         if (IsSocialHistory == true)
                         {
@@ -351,7 +348,7 @@ namespace CCD
                         }
                     }
 
-                    if (dt1.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.FunctionalStatus))
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.FunctionalStatus))
                     {
                         DataTable dtFunc = new DataTable();
 
@@ -395,8 +392,8 @@ namespace CCD
 
                     // Cognitive status and mental status share one MentalStatus section, and it is
                     // always fetched with the CognitiveStatus key.
-                    if (dt1.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.CognitiveStatus)
-                        || dt1.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.MentalStatus))
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.CognitiveStatus)
+                        || dtFinalData.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.MentalStatus))
                     {
                         DataTable dtCognitive = new DataTable();
                         if (IsCognitiveStatus == true)
@@ -427,7 +424,7 @@ namespace CCD
                         }
                     }
 
-                    if (dt1.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.ChiefComplaint))
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.ChiefComplaint))
                     {
                         DataTable dtChiefComp = new DataTable();
 
@@ -464,8 +461,8 @@ namespace CCD
 
                     // Care plan and plan of treatment rows both produce the Planofcare section,
                     // always fetched with the CarePlan key.
-                    if (dt1.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.CarePlan)
-                        || dt1.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.PlanofTreatment))
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.CarePlan)
+                        || dtFinalData.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.PlanofTreatment))
                     {
                         if (IsPlanofCare == true)
                         {
@@ -500,7 +497,7 @@ namespace CCD
                         }
                     }
 
-                    if (dt1.Rows[i]["Section_Name"].ToString() == CDADocCreation.CCD.Procedures.ToString())
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == CDADocCreation.CCD.Procedures.ToString())
                     {
                         if (IsProcedures == true)
                         {
@@ -539,7 +536,7 @@ namespace CCD
                         }
                     }
 
-                    if (dt1.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.EncounterDiagnosis))
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.EncounterDiagnosis))
                     {
                         if (IsEncounter == true)
                         {
@@ -572,7 +569,7 @@ namespace CCD
                         }
                     }
 
-                    if (dt1.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.ClinicalInstructions))
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.ClinicalInstructions))
                     {
                         if (IsInstruction == true)
                         {
@@ -606,7 +603,7 @@ namespace CCD
                     }
 
 
-                    if (dt1.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.ReasonforReferral))
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.ReasonforReferral))
                     {
                         DataTable dtReasonforReferral = new DataTable();
 
@@ -657,7 +654,7 @@ namespace CCD
                         }
                     }
 
-                    if (dt1.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.FutureAppointments))
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.FutureAppointments))
                     {
                         DataTable dtFutureAppoint = new DataTable();
 
@@ -693,7 +690,7 @@ namespace CCD
                     }
 
 
-                    if (dt1.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.PatientDecisionAids))
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.PatientDecisionAids))
                     {
                         DataTable dtDecAids = new DataTable();
 
@@ -726,7 +723,7 @@ namespace CCD
                         }
                     }
 
-                    if (dt1.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.FutureScheduledTests))
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.FutureScheduledTests))
                     {
                         DataTable dtFutureScheduledTest = new DataTable();
 
@@ -755,7 +752,7 @@ namespace CCD
                         i--;
                     }
 
-                    if (dt1.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.DiagnosticTestsPending))
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.DiagnosticTestsPending))
                     {
                         DataTable dtDiagTestPending = new DataTable();
 
@@ -788,7 +785,7 @@ namespace CCD
                         }
                     }
 
-                    if (dt1.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.MedicationsAdministered))
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.MedicationsAdministered))
                     {
                         DataTable dtMedAdm = new DataTable();
 
@@ -822,7 +819,7 @@ namespace CCD
                     }
 
 
-                    if (dt1.Rows[i]["Section_Name"].ToString() == CDADocCreation.CCD.Goals.ToString())
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == CDADocCreation.CCD.Goals.ToString())
                     {
                         DataTable dtGoals = new DataTable();
 
@@ -865,7 +862,7 @@ namespace CCD
                         }
                     }
 
-                    if (dt1.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.HealthConcerns))
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.HealthConcerns))
                     {
                         DataTable dtHealthConcerns = new DataTable();
                         DataTable dtHealthObservations = new DataTable();
@@ -919,7 +916,7 @@ namespace CCD
                         }
                     }
 
-                    if (dt1.Rows[i]["Section_Name"].ToString() == CDADocCreation.CCD.Assessments.ToString())
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == CDADocCreation.CCD.Assessments.ToString())
                     {
                         DataTable dtHealthRisk = new DataTable();
 
@@ -963,7 +960,7 @@ namespace CCD
                         }
                     }
 
-                    if (dt1.Rows[i]["Section_Name"].ToString() == CDADocCreation.CCD.UDI.ToString())
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == CDADocCreation.CCD.UDI.ToString())
                     {
                         DataTable dtUDI = new DataTable();
 
@@ -1009,7 +1006,7 @@ namespace CCD
                         }
                     }
 
-                    if (dt1.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.LaboratoryTests))
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.LaboratoryTests))
                     {
                         DataTable dtLabTest = new DataTable();
                         if (IsLabTest == true)
@@ -1055,7 +1052,7 @@ namespace CCD
                         }
                     }
 
-                    if (dt1.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.DiagnosticImagineReport))
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.DiagnosticImagineReport))
                     {
                         DataTable dtDiagImgReport = new DataTable();
 
@@ -1102,17 +1099,17 @@ namespace CCD
                         }
                     }
 
-                    if (dt1.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.ClinicalNotes))
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.ClinicalNotes))
                     {
                         DataTable dtClinicalNotes = new DataTable();
 
                         if (IsClinicalNotes == true)
                         {
-                        	// count captures the number of dt1 rows before any note sections are
+                        	// count captures the number of dtFinalData rows before any note sections are
                         	// placed. Every note template after the first goes to o[count + i1].
                         	// For example, with 3 rows and 2 templates, the first template goes to
                         	// o[i + 1] and the second to o[4].
-                        	int count=dt1.Rows.Count;
+                        	int count=dtFinalData.Rows.Count;
                             // Clinical notes are the only section fetched with prt_MultipleChartID
                             // as the last argument. Every other section passes an empty string.
                             dtClinicalNotes = objAPI.FetchCCDSectionsData(CDADocCreation.CCD.ClinicalNotes,
@@ -1174,7 +1171,7 @@ namespace CCD
 									}
 									
 									// The first template takes this row's normal slot, i + 1.
-									// Later templates go beyond the slots for the dt1 rows, so
+									// Later templates go beyond the slots for the dtFinalData rows, so
 									// they do not overwrite another row's section.
 									if(i1==0)
 									{
