@@ -17,8 +17,7 @@ namespace CCD
         public POCD_MT000040Component3[] CreateComponent3(DataTable dtOrganization, DataTable dtPrescriber, String PATID, String PROVIDERID, string CPID, string VISITID,
             string SummaryPurpose, DataTable dtFinalData, global::CCD.DAL.CDAApIMethods objAPI)
         {
-            // objFilling and p are assigned here but nothing below reads them.
-            CDAFillingInformation objFilling = new CDAFillingInformation(prt_ConnectionString, null);
+            // p is assigned here but nothing below reads it.
             POCD_MT000040Section p = new POCD_MT000040Section();
             p = CreateProcedureSection();
             String strSecName = string.Empty;

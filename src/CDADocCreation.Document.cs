@@ -13,8 +13,6 @@ namespace CCD
         public Tuple<object, bool> CreateClinicalDocument(string PATID, string CPID, string PROVIDERID, string PATNAME, string HOSPITALID, string VISITID,
                                             string SummaryPurpose, DataTable dtFinaldata, DateTime StartDate, DateTime EndDate, string ccdGenFrom, string CreatedBy, bool IsFreetextData)
         {
-            // Create object of common methods filling class
-            CDAFillingInformation objClsInfo = new CDAFillingInformation(prt_ConnectionString, null);
             // Create object of API methods class
             CDAApIMethods objcdaAPI = new CDAApIMethods(prt_ConnectionString, this.Prt_Mode, ccdGenFrom, Convert.ToString(StartDate), Convert.ToString(EndDate), prt_ChartID, prt_ChartDate, CreatedBy);
             // Create object of primary class for merging CCD

@@ -668,7 +668,6 @@ namespace CCD
                 obAssignedEnt.assignedPerson = objAssignedPerson;
             else
             {
-                POCD_MT000040AuthoringDevice objAthDev = new POCD_MT000040AuthoringDevice();
                 CreateAuthoringDevice();
 
             }

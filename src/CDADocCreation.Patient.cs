@@ -28,8 +28,6 @@ namespace CCD
             {
                 #region  "Code to Add PatientRole Information"
 
-                CDAFillingInformation objFillingInfo = new CDAFillingInformation(prt_ConnectionString, null);
-
                 // CPID is split into two three-character parts, so it must be at least six
                 // characters long or Substring throws and the catch logs the error.
                 DataTable dtbl = objAPI.FetchPatientInformation(PATID, CPID.Substring(0, 3), CPID.Substring(3,3));
@@ -320,7 +318,6 @@ namespace CCD
                 CE objRace = null;
 
                 CE[] RaceCode1 = null;
-                DataTable dt2 = new DataTable();
                 string Race = string.Empty;
 
                 if (CDACommon.CheckDataTable(dtbl))
@@ -546,8 +543,6 @@ namespace CCD
         /// <returns></returns>
         public CE[] CreateMultipleRace(string Race, string strCode, string strCodeSys, string strDispName, string strCodesysName, ED objOriginalText, CR[] objQualifier, CD[] translation, ref CE objRace, CDAApIMethods objAPI)
         {
-            CDAFillingInformation objFillingInfo = new CDAFillingInformation(prt_ConnectionString, null);
-
             string[] arr = null;
             DataTable dt = new DataTable();
 
@@ -947,8 +942,6 @@ namespace CCD
         }
         public POCD_MT000040RelatedEntity CreateRelatedEntity(string PatID, CDAApIMethods objAPI)
         {
-                    CDAFillingInformation objFillingInfo = new CDAFillingInformation(prt_ConnectionString);
-
                     DataTable dtNextOFKin = objAPI.FetchNextofKinInformation(PatID, string.Empty, Prt_CPID.Substring(0, 3));
 
                     CE objCE_RelationshipCode = null;

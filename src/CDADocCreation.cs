@@ -261,7 +261,7 @@ namespace CCD
         private string _PatientID; 
         private string _ProviderID;
         private string _CPID;
-        private string _SelectedCheckboxist; 
+        private string _SelectedCheckboxList; 
         private string _ChartID; 
         private string _ChartDate;
         private string _MultipleChartID;        
@@ -273,8 +273,8 @@ namespace CCD
         /// </summary>
         public string SelectedCheckboxList
         {
-            get { return _SelectedCheckboxist; }
-            set { _SelectedCheckboxist = value; }
+            get { return _SelectedCheckboxList; }
+            set { _SelectedCheckboxList = value; }
         }
 
         public string prt_CCDGeneratefrom
