@@ -559,59 +559,59 @@ namespace CCD
         public ENXP[] CreateName(string scSuffix, string scPrefix, string sSuffix, string sPrefix, string sGiven, string sFamily, string sMiddle)
         {
 
-            string[] List1 = new string[1];
+            string[] suffixText = new string[1];
             ensuffix objxmlsuffix = null;
             if (!string.IsNullOrEmpty(sSuffix))
             {
                 objxmlsuffix = new ensuffix();
-                List1[0] = sSuffix;
+                suffixText[0] = sSuffix;
                 if (!string.IsNullOrEmpty(scSuffix)) objxmlsuffix.partType = scSuffix;
             }
 
 
-            string[] List2 = new string[1];
+            string[] prefixText = new string[1];
             enprefix objxmlprx = null;
             if (!string.IsNullOrEmpty(sPrefix))
             {
-                List2[0] = sPrefix;
+                prefixText[0] = sPrefix;
                 objxmlprx = new enprefix();
                 if (!string.IsNullOrEmpty(scPrefix)) objxmlprx.partType = scPrefix;
             }
 
             // The given list has two slots, but only the first is ever filled, so the second stays
             // null inside the emitted text.
-            string[] List4 = new string[2];
+            string[] givenText = new string[2];
             engiven objxmlgvlst1 = null; engiven objxmlgvlst2 = null;
             if (!string.IsNullOrEmpty(sGiven))
             {
                 objxmlgvlst1 = new engiven();
-                List4[0] = sGiven;
+                givenText[0] = sGiven;
             }
 
 
             // The middle name becomes a second given part rather than its own element type.
-            string[] List5 = new string[1];
+            string[] middleText = new string[1];
             if (!string.IsNullOrEmpty(sMiddle))
             {
                 objxmlgvlst2 = new engiven();
-                List5[0] = sMiddle;
+                middleText[0] = sMiddle;
             }
 
 
-            string[] List3 = new string[1];
+            string[] familyText = new string[1];
             enfamily objxmlfmlst = null;
             if (!string.IsNullOrEmpty(sFamily))
             {
                  objxmlfmlst = new enfamily();
-                List3[0] = sFamily;
+                familyText[0] = sFamily;
             }
             // Each text array is attached only when its value was set above, so a part object is
             // never left with an empty text.
-            if (List1[0] != null) objxmlsuffix.Text = List1;
-            if (List2[0] != null) objxmlprx.Text = List2;
-            if (List4[0] != null) objxmlgvlst1.Text = List4;
-            if (List5[0] != null) objxmlgvlst2.Text = List5;
-            if (List3[0] != null) objxmlfmlst.Text = List3;
+            if (suffixText[0] != null) objxmlsuffix.Text = suffixText;
+            if (prefixText[0] != null) objxmlprx.Text = prefixText;
+            if (givenText[0] != null) objxmlgvlst1.Text = givenText;
+            if (middleText[0] != null) objxmlgvlst2.Text = middleText;
+            if (familyText[0] != null) objxmlfmlst.Text = familyText;
 
             ENXP[] ENXPObjArr = null;
             // Only the combinations listed below produce an array; any other mix of present parts
@@ -658,64 +658,63 @@ namespace CCD
         public ENXP[] CreateNameWithQual(string scSuffix, string scPrefix, string sSuffix, string sPrefix, string sGiven, string sFamily, string sMiddle,string Qual)
         {
 
-            string[] List1 = new string[1];
+            string[] suffixText = new string[1];
             ensuffix objxmlsuffix = null;
             if (!string.IsNullOrEmpty(sSuffix))
             {
                 objxmlsuffix = new ensuffix();
-                List1[0] = sSuffix;
+                suffixText[0] = sSuffix;
                 if (!string.IsNullOrEmpty(scSuffix)) objxmlsuffix.partType = scSuffix;
             }
             
            
-            string[] List2 = new string[1];
+            string[] prefixText = new string[1];
             enprefix objxmlprx = null;
             if (!string.IsNullOrEmpty(sPrefix))
             {
-                List2[0] = sPrefix;
+                prefixText[0] = sPrefix;
                 objxmlprx = new enprefix();
                 if (!string.IsNullOrEmpty(scPrefix)) objxmlprx.partType = scPrefix;
             }
 
 
-            string[] List4 = new string[2];
+            string[] givenText = new string[2];
             engiven objxmlgvlst1 = null;
             if (!string.IsNullOrEmpty(sGiven))
             {   
                 objxmlgvlst1 = new engiven();         
-               List4[0] = sGiven;
+               givenText[0] = sGiven;
             }
             
-            string[] List5 = new string[1];
+            string[] middleText = new string[1];
             engiven objxmlgvlst2 = null;
             if (!string.IsNullOrEmpty(sMiddle))
             {
                 objxmlgvlst2 = new engiven();                 
-                List5[0] = sMiddle;
+                middleText[0] = sMiddle;
             }
 
 
-            string[] List3 = new string[1];
+            string[] familyText = new string[1];
             enfamily objxmlfmlst = null ;
             if (!string.IsNullOrEmpty(sFamily))
             {
                 objxmlfmlst = new enfamily();
-                List3[0] = sFamily;
+                familyText[0] = sFamily;
                 
                 
             }
 
-            if (objxmlsuffix != null) objxmlsuffix.Text = List1;
-            if (objxmlprx != null) objxmlprx.Text = List2;
+            if (objxmlsuffix != null) objxmlsuffix.Text = suffixText;
+            if (objxmlprx != null) objxmlprx.Text = prefixText;
             // The qualifier is attached only to the first given part, so a given name passed here
             // always carries it, while the middle name does not.
-            if (List4[0] != null) {
-                objxmlgvlst1.Text = List4;
-                string[] ListGiven = new string[] { Qual };
-                objxmlgvlst1.qualifier =ListGiven ;
+            if (givenText[0] != null) {
+                objxmlgvlst1.Text = givenText;
+                objxmlgvlst1.qualifier = new string[] { Qual };
             }
-            if (objxmlgvlst2 != null) objxmlgvlst2.Text = List5;
-            if (objxmlfmlst != null) objxmlfmlst.Text = List3;
+            if (objxmlgvlst2 != null) objxmlgvlst2.Text = middleText;
+            if (objxmlfmlst != null) objxmlfmlst.Text = familyText;
             ENXP[] ENXPObjArr = null;
             // The same combination table as in CreateName, checked in a different order; every
             // branch is mutually exclusive with the others, so the order does not change the
@@ -761,10 +760,10 @@ namespace CCD
         /// </summary>
         public PN[] CreatePatientName(string scSuffix, string scPrefix, string sSuffix, string sPrefix, string sGiven, string sFamily, string sUse,DataTable dtPrescriber,string Mode)
         {
-            string[] List4 = null;
+            string[] useList = null;
             if (!string.IsNullOrEmpty(sUse))
             {
-               List4 = new string[] { sUse };
+               useList = new string[] { sUse };
                 
             }
 
@@ -791,7 +790,7 @@ namespace CCD
                             sFamily = dtPrescriber.Rows[i]["ProviderLastName"].ToString();
                         }
                         PNObj[i].Items = CreateName(scSuffix, scPrefix, sSuffix, sPrefix, sGiven, sFamily, string.Empty);
-                        if (List4 != null) PNObj[i].use = List4;
+                        if (useList != null) PNObj[i].use = useList;
                     }
                 }
             }
@@ -803,10 +802,10 @@ namespace CCD
         /// </summary>
         public PN[] CreatePatientName(string scSuffix, string scPrefix, string sSuffix, string sPrefix, string sGiven, string sFamily, string sUse,string SMiddle)
         {
-            string[] List4 = null;
+            string[] useList = null;
             if (!string.IsNullOrEmpty(sUse))
             {
-                List4 = new string[] { sUse };
+                useList = new string[] { sUse };
 
             }
 
@@ -816,7 +815,7 @@ namespace CCD
            
                 PNObj[0] = new PN();
                 PNObj[0].Items = CreateName(scSuffix, scPrefix, sSuffix, sPrefix, sGiven, sFamily,SMiddle);
-                if (List4 != null) PNObj[0].use = List4;
+                if (useList != null) PNObj[0].use = useList;
             
             return PNObj;
         }
@@ -827,11 +826,11 @@ namespace CCD
         public PN[] CreatePatientPREVName(string scSuffix, string scPrefix, string sSuffix, string sPrefix, string sGiven, string sFamily, string sUse, string SMiddle,string PrevName)
         {
 
-            string[] List4 = null;
-            string[] List5 = null;
+            string[] useList = null;
+            string[] prevNameUseList = null;
             if (!string.IsNullOrEmpty(sUse))
             {
-                List4 = new string[] { sUse };
+                useList = new string[] { sUse };
             }
 
             
@@ -849,15 +848,15 @@ namespace CCD
                 PNObj[1].Items = CreateNameWithQual(scSuffix, scPrefix, sSuffix, sPrefix, PrevName, sFamily, SMiddle,"BR");
                 // The second name takes use "L", but only when a use was also supplied for the
                 // current name; without sUse neither name gets a use.
-                List5 = new string[] { "L" };
-                if (List4 != null) { PNObj[1].use = List5; }
+                prevNameUseList = new string[] { "L" };
+                if (useList != null) { PNObj[1].use = prevNameUseList; }
             }
-            if (List4 != null)
+            if (useList != null)
             {
-                PNObj[0].use = List4;
+                PNObj[0].use = useList;
                 if (!string.IsNullOrEmpty(PrevName))
                 {
-                    PNObj[1].use = List5;
+                    PNObj[1].use = prevNameUseList;
                 }
             }
 
