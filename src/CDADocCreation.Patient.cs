@@ -177,7 +177,7 @@ namespace CCD
                     }
                 }
 
-                AD[] AdressArr = null;
+                AD[] AddressArr = null;
                 if (CDACommon.CheckDataTable(dtbl))
                 {
                     ADXP[] patientAddress = new ADXP[6];
@@ -189,7 +189,7 @@ namespace CCD
 
                         // A complete current address gets two slots up front, so index 1 stays
                         // free for the previous address below.
-                        AdressArr = new AD[2];
+                        AddressArr = new AD[2];
 
                         patientAddress = CreateCoreAddress(dtbl.Rows[0]["mdl_add1"].ToString().TrimEnd()
                                                               + " "
@@ -197,24 +197,24 @@ namespace CCD
                         dtbl.Rows[0]["city_name"].ToString(), dtbl.Rows[0]["state_code"].ToString(),
                            dtbl.Rows[0]["zip_code"].ToString(), "US");
 
-                        AdressArr[0] = new AD();
-                        AdressArr[0].use = new string[] { CDACommon.CCDCDAAddressType.HP.ToString() };
+                        AddressArr[0] = new AD();
+                        AddressArr[0].use = new string[] { CDACommon.CCDCDAAddressType.HP.ToString() };
                         
-                        AdressArr[0].Items = patientAddress;
+                        AddressArr[0].Items = patientAddress;
                     }
                     else
                     {
                         // With any of street, city, state or zip missing, the address is still
                         // built without a country code and with a single empty use entry.
-                        AdressArr = new AD[1];
-                        AdressArr[0] = new AD();
+                        AddressArr = new AD[1];
+                        AddressArr[0] = new AD();
 
                         patientAddress = CreateCoreAddress(dtbl.Rows[0]["mdl_add1"].ToString().TrimEnd(),
                                                                dtbl.Rows[0]["city_name"].ToString(),
                                                                     dtbl.Rows[0]["state_code"].ToString(),
                                                                         dtbl.Rows[0]["zip_code"].ToString(), "");
-                        AdressArr[0].use = new string[1];
-                        AdressArr[0].Items = patientAddress;
+                        AddressArr[0].use = new string[1];
+                        AddressArr[0].Items = patientAddress;
                     }
 
            
@@ -231,12 +231,12 @@ namespace CCD
 
                         // The array has one slot when the current address was incomplete; it grows
                         // to two so the previous address always sits at index 1.
-                        if (AdressArr.Length < 2)
-                            Array.Resize(ref AdressArr, 2);
+                        if (AddressArr.Length < 2)
+                            Array.Resize(ref AddressArr, 2);
 
-                        AdressArr[1] = new AD();
-                        AdressArr[1].use = new string[] { CDACommon.CCDCDAAddressType.H.ToString() };
-                        AdressArr[1].Items = patientAddress;
+                        AddressArr[1] = new AD();
+                        AddressArr[1].use = new string[] { CDACommon.CCDCDAAddressType.H.ToString() };
+                        AddressArr[1].Items = patientAddress;
                     }
 
                 }
@@ -400,8 +400,8 @@ namespace CCD
                 // Create patientRole
                 POCD_MT000040PatientRole patientRole = new POCD_MT000040PatientRole();
 
-                if (AdressArr != null)
-                patientRole.addr = AdressArr;
+                if (AddressArr != null)
+                patientRole.addr = AddressArr;
 
                 patientRole.id = patID;
                 patientRole.patient = patient;
