@@ -102,7 +102,7 @@ namespace CCD
                 }
             }
             POCD_MT000040Organization objOrg = new POCD_MT000040Organization();
-            objOrg = CreateOrganigation(arrObjOrgID1, arrObjTelephone, ArrRpOrgAdd, ArrRpOrgName);
+            objOrg = CreateOrganization(arrObjOrgID1, arrObjTelephone, ArrRpOrgAdd, ArrRpOrgName);
             return objOrg;
         }
 
@@ -162,7 +162,7 @@ namespace CCD
                 }
             }
             POCD_MT000040Organization objOrg = new POCD_MT000040Organization();
-            objOrg = CreateOrganigation(arrObjOrgID1, arrObjTelephone, ArrRpOrgAdd, ArrRpOrgName);
+            objOrg = CreateOrganization(arrObjOrgID1, arrObjTelephone, ArrRpOrgAdd, ArrRpOrgName);
             return objOrg;
         }
 

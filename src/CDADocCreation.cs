@@ -114,7 +114,7 @@ namespace CCD
             get { return _FunctionalStatus; }
             set { _FunctionalStatus = value; }
         }
-        public bool IsCogniotiveStatus {
+        public bool IsCognitiveStatus {
             get { return _CognitiveStatus; }
             set { _CognitiveStatus = value; }
         }
@@ -261,7 +261,7 @@ namespace CCD
         private string _PatientID; 
         private string _ProviderID;
         private string _CPID;
-        private string _SelectedCheckboxist; 
+        private string _SelectedCheckboxList; 
         private string _ChartID; 
         private string _ChartDate;
         private string _MultipleChartID;        
@@ -273,8 +273,8 @@ namespace CCD
         /// </summary>
         public string SelectedCheckboxList
         {
-            get { return _SelectedCheckboxist; }
-            set { _SelectedCheckboxist = value; }
+            get { return _SelectedCheckboxList; }
+            set { _SelectedCheckboxList = value; }
         }
 
         public string prt_CCDGeneratefrom
@@ -368,7 +368,7 @@ namespace CCD
             global::CCD.adxpcity objcity = new global::CCD.adxpcity();
             global::CCD.adxpstate objstate = new global::CCD.adxpstate();
             global::CCD.adxppostalCode objpost = new global::CCD.adxppostalCode();
-            global::CCD.adxpcountry objcoutry = new global::CCD.adxpcountry();
+            global::CCD.adxpcountry objcountry = new global::CCD.adxpcountry();
             global::CCD.adxpcounty objcounty = new global::CCD.adxpcounty();
             // An empty or null value marks the part with null flavor "UNK" instead of text. Only
             // the street line is trimmed, and only at its end.
@@ -376,7 +376,7 @@ namespace CCD
             if (!string.IsNullOrEmpty(strCity)) { objcity.Text = new string[] {strCity}; } else { objcity.nullFlavor = "UNK"; }
             if (!string.IsNullOrEmpty(strState)) { objstate.Text = new string[] { strState }; } else { objstate.nullFlavor = "UNK"; }
             if (!string.IsNullOrEmpty(strPostCode)) { objpost.Text = new string[] { strPostCode }; } else { objpost.nullFlavor = "UNK"; }
-            if (!string.IsNullOrEmpty(strCountry)) { objcoutry.Text = new string[] { strCountry }; } else { objcoutry.nullFlavor = "UNK"; }
+            if (!string.IsNullOrEmpty(strCountry)) { objcountry.Text = new string[] { strCountry }; } else { objcountry.nullFlavor = "UNK"; }
             ADXP[] ADXPObj = null;
             // The country part is left out entirely when no country is given, so the result has
             // four parts without a country and five with one. A county part is built but never
@@ -385,7 +385,7 @@ namespace CCD
             {
             ADXPObj = new ADXP[] { obj,objcity, objstate, objpost };
             }else{
-                 ADXPObj = new ADXP[] { obj, objcity, objstate, objpost, objcoutry};
+                 ADXPObj = new ADXP[] { obj, objcity, objstate, objpost, objcountry};
             }        
             
 
@@ -463,7 +463,7 @@ namespace CCD
             global::CCD.adxpcity objcity = new global::CCD.adxpcity();
             global::CCD.adxpstate objstate = new global::CCD.adxpstate();
             global::CCD.adxppostalCode objpost = new global::CCD.adxppostalCode();
-            global::CCD.adxpcountry objcoutry = new global::CCD.adxpcountry();
+            global::CCD.adxpcountry objcountry = new global::CCD.adxpcountry();
             global::CCD.adxpcounty objcounty = new global::CCD.adxpcounty();
 
             global::CCD.adxpdelimiter objdelimiter = new global::CCD.adxpdelimiter();
@@ -478,12 +478,12 @@ namespace CCD
             global::CCD.adxpunitType objtype = new global::CCD.adxpunitType();
             global::CCD.adxpcareOf objcareof = new global::CCD.adxpcareOf();
             global::CCD.adxpcensusTract objcensustract = new global::CCD.adxpcensusTract();
-            global::CCD.adxpdeliveryAddressLine objdelieveryaddressline = new global::CCD.adxpdeliveryAddressLine();
+            global::CCD.adxpdeliveryAddressLine objdeliveryaddressline = new global::CCD.adxpdeliveryAddressLine();
             global::CCD.adxpdeliveryInstallationType objinsttype = new global::CCD.adxpdeliveryInstallationType();
             global::CCD.adxpdeliveryInstallationArea objinstallarea = new global::CCD.adxpdeliveryInstallationArea();
             global::CCD.adxpdeliveryInstallationQualifier objinstallquali = new global::CCD.adxpdeliveryInstallationQualifier();
-            global::CCD.adxpdeliveryMode objdelieverymode = new global::CCD.adxpdeliveryMode();
-            global::CCD.adxpdeliveryModeIdentifier objdmoadeidentifier = new global::CCD.adxpdeliveryModeIdentifier();
+            global::CCD.adxpdeliveryMode objdeliverymode = new global::CCD.adxpdeliveryMode();
+            global::CCD.adxpdeliveryModeIdentifier objdeliverymodeidentifier = new global::CCD.adxpdeliveryModeIdentifier();
             global::CCD.adxpbuildingNumberSuffix objbsuffix = new global::CCD.adxpbuildingNumberSuffix();
             global::CCD.adxppostBox objpostbox = new global::CCD.adxppostBox();
             global::CCD.adxpprecinct objprecinct = new global::CCD.adxpprecinct();
@@ -492,7 +492,7 @@ namespace CCD
             objcity.Text = new string[] { strCity };
             objstate.Text = new string[] { strState };
             objpost.Text = new string[] { strPostCode };
-            objcoutry.Text = new string[] { strCountry };
+            objcountry.Text = new string[] { strCountry };
             objcounty.Text = new string[] { strCounty };
             
             objdelimiter.Text = new string[] { strDelimiter };
@@ -507,22 +507,22 @@ namespace CCD
             objtype.Text = new string[] { strUnitType };
             objcareof.Text = new string[] { strCareOf };
             objcensustract.Text = new string[] { strCensusTract };
-            objdelieveryaddressline.Text = new string[] { strDeliveryAddressLine };
+            objdeliveryaddressline.Text = new string[] { strDeliveryAddressLine };
             objinsttype.Text = new string[] { strDeliveryInstallationType };
             objinstallarea.Text = new string[] { strDeliveryInstallationArea };
             objinstallquali.Text = new string[] { strDeliveryInstallationQualifier };
-            objdelieverymode.Text = new string[] { strDeliveryMode };
-            objdmoadeidentifier.Text = new string[] { strDeliveryModeIdentifier };
+            objdeliverymode.Text = new string[] { strDeliveryMode };
+            objdeliverymodeidentifier.Text = new string[] { strDeliveryModeIdentifier };
             objbsuffix.Text = new string[] { strBuildingNumberSuffix };
             objpostbox.Text = new string[] { strPostBox };
             objprecinct.Text = new string[] { strPrecinct };
 
             // Order of parts: street, city, state, postal code, country, county, then the detailed
             // street and delivery parts.
-            ADXP[] ADXPObj = new ADXP[] { obj, objcity, objstate, objpost, objcoutry, objcounty
+            ADXP[] ADXPObj = new ADXP[] { obj, objcity, objstate, objpost, objcountry, objcounty
             , objdelimiter, objhouseno, objhousenumeric, objdirection, objstreetname, objstreetbase, objstreettype, objadditionallocator, 
-            objunitid, objtype , objcareof, objcensustract, objdelieveryaddressline, objinsttype , objinstallarea, objinstallquali, 
-            objdelieverymode, objdmoadeidentifier, objbsuffix, objpostbox, objprecinct };
+            objunitid, objtype , objcareof, objcensustract, objdeliveryaddressline, objinsttype , objinstallarea, objinstallquali, 
+            objdeliverymode, objdeliverymodeidentifier, objbsuffix, objpostbox, objprecinct };
 
             return ADXPObj;
         }
@@ -559,59 +559,59 @@ namespace CCD
         public ENXP[] CreateName(string scSuffix, string scPrefix, string sSuffix, string sPrefix, string sGiven, string sFamily, string sMiddle)
         {
 
-            string[] List1 = new string[1];
+            string[] suffixText = new string[1];
             ensuffix objxmlsuffix = null;
             if (!string.IsNullOrEmpty(sSuffix))
             {
                 objxmlsuffix = new ensuffix();
-                List1[0] = sSuffix;
+                suffixText[0] = sSuffix;
                 if (!string.IsNullOrEmpty(scSuffix)) objxmlsuffix.partType = scSuffix;
             }
 
 
-            string[] List2 = new string[1];
+            string[] prefixText = new string[1];
             enprefix objxmlprx = null;
             if (!string.IsNullOrEmpty(sPrefix))
             {
-                List2[0] = sPrefix;
+                prefixText[0] = sPrefix;
                 objxmlprx = new enprefix();
                 if (!string.IsNullOrEmpty(scPrefix)) objxmlprx.partType = scPrefix;
             }
 
             // The given list has two slots, but only the first is ever filled, so the second stays
             // null inside the emitted text.
-            string[] List4 = new string[2];
+            string[] givenText = new string[2];
             engiven objxmlgvlst1 = null; engiven objxmlgvlst2 = null;
             if (!string.IsNullOrEmpty(sGiven))
             {
                 objxmlgvlst1 = new engiven();
-                List4[0] = sGiven;
+                givenText[0] = sGiven;
             }
 
 
             // The middle name becomes a second given part rather than its own element type.
-            string[] List5 = new string[1];
+            string[] middleText = new string[1];
             if (!string.IsNullOrEmpty(sMiddle))
             {
                 objxmlgvlst2 = new engiven();
-                List5[0] = sMiddle;
+                middleText[0] = sMiddle;
             }
 
 
-            string[] List3 = new string[1];
+            string[] familyText = new string[1];
             enfamily objxmlfmlst = null;
             if (!string.IsNullOrEmpty(sFamily))
             {
                  objxmlfmlst = new enfamily();
-                List3[0] = sFamily;
+                familyText[0] = sFamily;
             }
             // Each text array is attached only when its value was set above, so a part object is
             // never left with an empty text.
-            if (List1[0] != null) objxmlsuffix.Text = List1;
-            if (List2[0] != null) objxmlprx.Text = List2;
-            if (List4[0] != null) objxmlgvlst1.Text = List4;
-            if (List5[0] != null) objxmlgvlst2.Text = List5;
-            if (List3[0] != null) objxmlfmlst.Text = List3;
+            if (suffixText[0] != null) objxmlsuffix.Text = suffixText;
+            if (prefixText[0] != null) objxmlprx.Text = prefixText;
+            if (givenText[0] != null) objxmlgvlst1.Text = givenText;
+            if (middleText[0] != null) objxmlgvlst2.Text = middleText;
+            if (familyText[0] != null) objxmlfmlst.Text = familyText;
 
             ENXP[] ENXPObjArr = null;
             // Only the combinations listed below produce an array; any other mix of present parts
@@ -658,64 +658,63 @@ namespace CCD
         public ENXP[] CreateNameWithQual(string scSuffix, string scPrefix, string sSuffix, string sPrefix, string sGiven, string sFamily, string sMiddle,string Qual)
         {
 
-            string[] List1 = new string[1];
+            string[] suffixText = new string[1];
             ensuffix objxmlsuffix = null;
             if (!string.IsNullOrEmpty(sSuffix))
             {
                 objxmlsuffix = new ensuffix();
-                List1[0] = sSuffix;
+                suffixText[0] = sSuffix;
                 if (!string.IsNullOrEmpty(scSuffix)) objxmlsuffix.partType = scSuffix;
             }
             
            
-            string[] List2 = new string[1];
+            string[] prefixText = new string[1];
             enprefix objxmlprx = null;
             if (!string.IsNullOrEmpty(sPrefix))
             {
-                List2[0] = sPrefix;
+                prefixText[0] = sPrefix;
                 objxmlprx = new enprefix();
                 if (!string.IsNullOrEmpty(scPrefix)) objxmlprx.partType = scPrefix;
             }
 
 
-            string[] List4 = new string[2];
+            string[] givenText = new string[2];
             engiven objxmlgvlst1 = null;
             if (!string.IsNullOrEmpty(sGiven))
             {   
                 objxmlgvlst1 = new engiven();         
-               List4[0] = sGiven;
+               givenText[0] = sGiven;
             }
             
-            string[] List5 = new string[1];
+            string[] middleText = new string[1];
             engiven objxmlgvlst2 = null;
             if (!string.IsNullOrEmpty(sMiddle))
             {
                 objxmlgvlst2 = new engiven();                 
-                List5[0] = sMiddle;
+                middleText[0] = sMiddle;
             }
 
 
-            string[] List3 = new string[1];
+            string[] familyText = new string[1];
             enfamily objxmlfmlst = null ;
             if (!string.IsNullOrEmpty(sFamily))
             {
                 objxmlfmlst = new enfamily();
-                List3[0] = sFamily;
+                familyText[0] = sFamily;
                 
                 
             }
 
-            if (objxmlsuffix != null) objxmlsuffix.Text = List1;
-            if (objxmlprx != null) objxmlprx.Text = List2;
+            if (objxmlsuffix != null) objxmlsuffix.Text = suffixText;
+            if (objxmlprx != null) objxmlprx.Text = prefixText;
             // The qualifier is attached only to the first given part, so a given name passed here
             // always carries it, while the middle name does not.
-            if (List4[0] != null) {
-                objxmlgvlst1.Text = List4;
-                string[] ListGiven = new string[] { Qual };
-                objxmlgvlst1.qualifier =ListGiven ;
+            if (givenText[0] != null) {
+                objxmlgvlst1.Text = givenText;
+                objxmlgvlst1.qualifier = new string[] { Qual };
             }
-            if (objxmlgvlst2 != null) objxmlgvlst2.Text = List5;
-            if (objxmlfmlst != null) objxmlfmlst.Text = List3;
+            if (objxmlgvlst2 != null) objxmlgvlst2.Text = middleText;
+            if (objxmlfmlst != null) objxmlfmlst.Text = familyText;
             ENXP[] ENXPObjArr = null;
             // The same combination table as in CreateName, checked in a different order; every
             // branch is mutually exclusive with the others, so the order does not change the
@@ -761,10 +760,10 @@ namespace CCD
         /// </summary>
         public PN[] CreatePatientName(string scSuffix, string scPrefix, string sSuffix, string sPrefix, string sGiven, string sFamily, string sUse,DataTable dtPrescriber,string Mode)
         {
-            string[] List4 = null;
+            string[] useList = null;
             if (!string.IsNullOrEmpty(sUse))
             {
-               List4 = new string[] { sUse };
+               useList = new string[] { sUse };
                 
             }
 
@@ -791,7 +790,7 @@ namespace CCD
                             sFamily = dtPrescriber.Rows[i]["ProviderLastName"].ToString();
                         }
                         PNObj[i].Items = CreateName(scSuffix, scPrefix, sSuffix, sPrefix, sGiven, sFamily, string.Empty);
-                        if (List4 != null) PNObj[i].use = List4;
+                        if (useList != null) PNObj[i].use = useList;
                     }
                 }
             }
@@ -803,10 +802,10 @@ namespace CCD
         /// </summary>
         public PN[] CreatePatientName(string scSuffix, string scPrefix, string sSuffix, string sPrefix, string sGiven, string sFamily, string sUse,string SMiddle)
         {
-            string[] List4 = null;
+            string[] useList = null;
             if (!string.IsNullOrEmpty(sUse))
             {
-                List4 = new string[] { sUse };
+                useList = new string[] { sUse };
 
             }
 
@@ -816,7 +815,7 @@ namespace CCD
            
                 PNObj[0] = new PN();
                 PNObj[0].Items = CreateName(scSuffix, scPrefix, sSuffix, sPrefix, sGiven, sFamily,SMiddle);
-                if (List4 != null) PNObj[0].use = List4;
+                if (useList != null) PNObj[0].use = useList;
             
             return PNObj;
         }
@@ -827,11 +826,11 @@ namespace CCD
         public PN[] CreatePatientPREVName(string scSuffix, string scPrefix, string sSuffix, string sPrefix, string sGiven, string sFamily, string sUse, string SMiddle,string PrevName)
         {
 
-            string[] List4 = null;
-            string[] List5 = null;
+            string[] useList = null;
+            string[] prevNameUseList = null;
             if (!string.IsNullOrEmpty(sUse))
             {
-                List4 = new string[] { sUse };
+                useList = new string[] { sUse };
             }
 
             
@@ -849,15 +848,15 @@ namespace CCD
                 PNObj[1].Items = CreateNameWithQual(scSuffix, scPrefix, sSuffix, sPrefix, PrevName, sFamily, SMiddle,"BR");
                 // The second name takes use "L", but only when a use was also supplied for the
                 // current name; without sUse neither name gets a use.
-                List5 = new string[] { "L" };
-                if (List4 != null) { PNObj[1].use = List5; }
+                prevNameUseList = new string[] { "L" };
+                if (useList != null) { PNObj[1].use = prevNameUseList; }
             }
-            if (List4 != null)
+            if (useList != null)
             {
-                PNObj[0].use = List4;
+                PNObj[0].use = useList;
                 if (!string.IsNullOrEmpty(PrevName))
                 {
-                    PNObj[1].use = List5;
+                    PNObj[1].use = prevNameUseList;
                 }
             }
 

@@ -28,8 +28,6 @@ namespace CCD
             {
                 #region  "Code to Add PatientRole Information"
 
-                CDAFillingInformation objFillingInfo = new CDAFillingInformation(prt_ConnectionString, null);
-
                 // CPID is split into two three-character parts, so it must be at least six
                 // characters long or Substring throws and the catch logs the error.
                 DataTable dtbl = objAPI.FetchPatientInformation(PATID, CPID.Substring(0, 3), CPID.Substring(3,3));
@@ -179,7 +177,7 @@ namespace CCD
                     }
                 }
 
-                AD[] AdressArr = null;
+                AD[] AddressArr = null;
                 if (CDACommon.CheckDataTable(dtbl))
                 {
                     ADXP[] patientAddress = new ADXP[6];
@@ -191,7 +189,7 @@ namespace CCD
 
                         // A complete current address gets two slots up front, so index 1 stays
                         // free for the previous address below.
-                        AdressArr = new AD[2];
+                        AddressArr = new AD[2];
 
                         patientAddress = CreateCoreAddress(dtbl.Rows[0]["mdl_add1"].ToString().TrimEnd()
                                                               + " "
@@ -199,24 +197,24 @@ namespace CCD
                         dtbl.Rows[0]["city_name"].ToString(), dtbl.Rows[0]["state_code"].ToString(),
                            dtbl.Rows[0]["zip_code"].ToString(), "US");
 
-                        AdressArr[0] = new AD();
-                        AdressArr[0].use = new string[] { CDACommon.CCDCDAAddressType.HP.ToString() };
+                        AddressArr[0] = new AD();
+                        AddressArr[0].use = new string[] { CDACommon.CCDCDAAddressType.HP.ToString() };
                         
-                        AdressArr[0].Items = patientAddress;
+                        AddressArr[0].Items = patientAddress;
                     }
                     else
                     {
                         // With any of street, city, state or zip missing, the address is still
                         // built without a country code and with a single empty use entry.
-                        AdressArr = new AD[1];
-                        AdressArr[0] = new AD();
+                        AddressArr = new AD[1];
+                        AddressArr[0] = new AD();
 
                         patientAddress = CreateCoreAddress(dtbl.Rows[0]["mdl_add1"].ToString().TrimEnd(),
                                                                dtbl.Rows[0]["city_name"].ToString(),
                                                                     dtbl.Rows[0]["state_code"].ToString(),
                                                                         dtbl.Rows[0]["zip_code"].ToString(), "");
-                        AdressArr[0].use = new string[1];
-                        AdressArr[0].Items = patientAddress;
+                        AddressArr[0].use = new string[1];
+                        AddressArr[0].Items = patientAddress;
                     }
 
            
@@ -233,12 +231,12 @@ namespace CCD
 
                         // The array has one slot when the current address was incomplete; it grows
                         // to two so the previous address always sits at index 1.
-                        if (AdressArr.Length < 2)
-                            Array.Resize(ref AdressArr, 2);
+                        if (AddressArr.Length < 2)
+                            Array.Resize(ref AddressArr, 2);
 
-                        AdressArr[1] = new AD();
-                        AdressArr[1].use = new string[] { CDACommon.CCDCDAAddressType.H.ToString() };
-                        AdressArr[1].Items = patientAddress;
+                        AddressArr[1] = new AD();
+                        AddressArr[1].use = new string[] { CDACommon.CCDCDAAddressType.H.ToString() };
+                        AddressArr[1].Items = patientAddress;
                     }
 
                 }
@@ -320,7 +318,6 @@ namespace CCD
                 CE objRace = null;
 
                 CE[] RaceCode1 = null;
-                DataTable dt2 = new DataTable();
                 string Race = string.Empty;
 
                 if (CDACommon.CheckDataTable(dtbl))
@@ -337,7 +334,7 @@ namespace CCD
                     objRace = CreateCodeCE(null, null, null, null, null, null, null);
                 }
 
-                CE ethinicity = null;
+                CE ethnicity = null;
 
                 string ethnicityText = string.Empty;
                 if (CDACommon.CheckDataTable(dtbl))
@@ -353,22 +350,22 @@ namespace CCD
 
                 if (dtEth != null && dtEth.Rows.Count > 0)
                 {
-                    ethinicity = new CE();
+                    ethnicity = new CE();
 
                     // An "Unknown" ethnicity name is sent as a null-flavoured code instead of a
                     // coded value.
                     if (dtEth.Rows[0]["ECGName"].ToString() != "Unknown")
                     {
-                        ethinicity = CreateCodeCE(dtEth.Rows[0]["ECGCode"].ToString(), "2.16.840.1.113883.6.238", dtEth.Rows[0]["ECGName"].ToString(), "Race & Ethnicity - CDC", null, null, null);
+                        ethnicity = CreateCodeCE(dtEth.Rows[0]["ECGCode"].ToString(), "2.16.840.1.113883.6.238", dtEth.Rows[0]["ECGName"].ToString(), "Race & Ethnicity - CDC", null, null, null);
                     }
                     else
                     {
-                        ethinicity = CreateCodeCE(null, null, null, null, null, null, null);
+                        ethnicity = CreateCodeCE(null, null, null, null, null, null, null);
                     }
                 }
                 else
                 {
-                    ethinicity = CreateCodeCE(null, null, null, null, null, null, null);
+                    ethnicity = CreateCodeCE(null, null, null, null, null, null, null);
                 }
 
 
@@ -398,13 +395,13 @@ namespace CCD
                 if (RaceCode1 != null)
                 patient.raceCode1 = RaceCode1;
 
-                patient.ethnicGroupCode = ethinicity;
+                patient.ethnicGroupCode = ethnicity;
 
                 // Create patientRole
                 POCD_MT000040PatientRole patientRole = new POCD_MT000040PatientRole();
 
-                if (AdressArr != null)
-                patientRole.addr = AdressArr;
+                if (AddressArr != null)
+                patientRole.addr = AddressArr;
 
                 patientRole.id = patID;
                 patientRole.patient = patient;
@@ -546,8 +543,6 @@ namespace CCD
         /// <returns></returns>
         public CE[] CreateMultipleRace(string Race, string strCode, string strCodeSys, string strDispName, string strCodesysName, ED objOriginalText, CR[] objQualifier, CD[] translation, ref CE objRace, CDAApIMethods objAPI)
         {
-            CDAFillingInformation objFillingInfo = new CDAFillingInformation(prt_ConnectionString, null);
-
             string[] arr = null;
             DataTable dt = new DataTable();
 
@@ -878,7 +873,7 @@ namespace CCD
             return assignedEntity;
         }
 
-        public POCD_MT000040AssignedEntity CreateAssignedOficeProvEntity(DataTable dtOfficePrescriber, DataTable dtOrganization)
+        public POCD_MT000040AssignedEntity CreateAssignedOfficeProvEntity(DataTable dtOfficePrescriber, DataTable dtOrganization)
         {
             // assignedEntity.id
             #region "Code to Add Providers AssignedEntity Id Information"
@@ -947,11 +942,9 @@ namespace CCD
         }
         public POCD_MT000040RelatedEntity CreateRelatedEntity(string PatID, CDAApIMethods objAPI)
         {
-                    CDAFillingInformation objFillingInfo = new CDAFillingInformation(prt_ConnectionString);
-
                     DataTable dtNextOFKin = objAPI.FetchNextofKinInformation(PatID, string.Empty, Prt_CPID.Substring(0, 3));
 
-                    CE objCE_ClinicianCode = null;
+                    CE objCE_RelationshipCode = null;
 
                     if (dtNextOFKin != null && dtNextOFKin.Rows.Count > 0)
                     {
@@ -963,12 +956,12 @@ namespace CCD
                             dtNextOFKin = dr.CopyToDataTable();
                         // The relationship code is read from row 0, so with no rows the code stays
                         // null and only the kin person is passed on.
-                        objCE_ClinicianCode = CreateCodeCE(dtNextOFKin.Rows[0]["mrel_Abbr_HL7"].ToString(), "2.16.840.1.113883.1.11.19563", dtNextOFKin.Rows[0]["mrel_description"].ToString(), "Personal Relationship Role Type Value Set", null, null, null);
+                        objCE_RelationshipCode = CreateCodeCE(dtNextOFKin.Rows[0]["mrel_Abbr_HL7"].ToString(), "2.16.840.1.113883.1.11.19563", dtNextOFKin.Rows[0]["mrel_description"].ToString(), "Personal Relationship Role Type Value Set", null, null, null);
                     }
 
                     POCD_MT000040RelatedEntity relatedEntity = new POCD_MT000040RelatedEntity();
 
-                    relatedEntity = CreateRelatedEntity(objCE_ClinicianCode, null, null, null, CreateKinPerson(dtNextOFKin));
+                    relatedEntity = CreateRelatedEntity(objCE_RelationshipCode, null, null, null, CreateKinPerson(dtNextOFKin));
 
 
            return relatedEntity;
@@ -1065,7 +1058,7 @@ namespace CCD
         {
 
             // An empty or null table gives no relationship code.
-            CE objCE_ClinicianCode = CDACommon.CheckDataTable(dtNextOFKin) ? CreateCodeCE(dtNextOFKin.Rows[0]["mrel_Abbr_HL7"].ToString(), "2.16.840.1.113883.1.11.19563", dtNextOFKin.Rows[0]["mrel_description"].ToString(), "Personal Relationship Role Type Value Set", null, null, null) : null;
+            CE objCE_RelationshipCode = CDACommon.CheckDataTable(dtNextOFKin) ? CreateCodeCE(dtNextOFKin.Rows[0]["mrel_Abbr_HL7"].ToString(), "2.16.840.1.113883.1.11.19563", dtNextOFKin.Rows[0]["mrel_description"].ToString(), "Personal Relationship Role Type Value Set", null, null, null) : null;
 
             TEL[] objTEL_AssignedEnt = null;
 
@@ -1094,7 +1087,7 @@ namespace CCD
             }
 
             POCD_MT000040AssociatedEntity assignedEntity = new POCD_MT000040AssociatedEntity();
-            assignedEntity = CreateAssociatedEntity(CreateKinPerson(dtNextOFKin), Address_AssignedEnt, objCE_ClinicianCode, objTEL_AssignedEnt);
+            assignedEntity = CreateAssociatedEntity(CreateKinPerson(dtNextOFKin), Address_AssignedEnt, objCE_RelationshipCode, objTEL_AssignedEnt);
             return assignedEntity;
         }
     #endregion

@@ -17,51 +17,47 @@ namespace CCD
         public POCD_MT000040Component3[] CreateComponent3(DataTable dtOrganization, DataTable dtPrescriber, String PATID, String PROVIDERID, string CPID, string VISITID,
             string SummaryPurpose, DataTable dtFinalData, global::CCD.DAL.CDAApIMethods objAPI)
         {
-            // objFilling and p are assigned here but nothing below reads them.
-            CDAFillingInformation objFilling = new CDAFillingInformation(prt_ConnectionString, null);
+            // p is assigned here but nothing below reads it.
             POCD_MT000040Section p = new POCD_MT000040Section();
             p = CreateProcedureSection();
             String strSecName = string.Empty;
 
-            DataTable dt1 = new DataTable();
-            dt1 = dtFinalData;
-
             // This first pass must finish before the second one starts. It sets every Is* flag
             // from Section_Name and IsTrue, and the second pass reads those flags.
-            if (dt1 != null && dt1.Rows.Count > 0)
+            if (dtFinalData != null && dtFinalData.Rows.Count > 0)
             {
-                for (int j = 0; j < dt1.Rows.Count; j++)
+                for (int j = 0; j < dtFinalData.Rows.Count; j++)
                 {
-                    strSecName = dt1.Rows[j]["Section_Name"].ToString();
+                    strSecName = dtFinalData.Rows[j]["Section_Name"].ToString();
                     // IsTrue is passed as text. How it maps to a flag is decided inside
                     // SetClientRightWiseProp.
-                    SetClientRightWiseProp(strSecName, dt1.Rows[j]["IsTrue"].ToString());
+                    SetClientRightWiseProp(strSecName, dtFinalData.Rows[j]["IsTrue"].ToString());
                 }
             }
 
             // The array starts with 50 slots, and any slot that no section fills stays null.
-            // Slot 0 holds the purpose section. The section for row i of dt1 goes to slot i + 1.
-            // Extra note sections use slots from dt1.Rows.Count + 1 upward, growing the array
+            // Slot 0 holds the purpose section. The section for row i of dtFinalData goes to slot i + 1.
+            // Extra note sections use slots from dtFinalData.Rows.Count + 1 upward, growing the array
             // when they pass its end.
             POCD_MT000040Component3[] o = new POCD_MT000040Component3[50];
-            if (dt1 != null && dt1.Rows.Count > 0)
+            if (dtFinalData != null && dtFinalData.Rows.Count > 0)
             {
-                for (int i = 0; i < dt1.Rows.Count; i++)
+                for (int i = 0; i < dtFinalData.Rows.Count; i++)
                 {
                     // Slot 0 is rebuilt on every pass, so the purpose section from the last pass
                     // is the one returned. It is built from an empty table and carries only
                     // SummaryPurpose.
                     o[0] = new POCD_MT000040Component3();
-                    DataTable AssOrgtable = new DataTable();
+                    DataTable dtPurpose = new DataTable();
                     
                     o[0].section = CreateCommonSection(dtOrganization, dtPrescriber,
-                  AssOrgtable
+                  dtPurpose
                   , null, CDACommon.SectionName.Purpose, CDACommon.EntryChoiseType.Act,
                   CDACommon.EntryChoiseType.Act, CDACommon.TemplateIdentifier.PurposeActivity, SummaryPurpose, objAPI);
                     o[0].contextConductionInd = true;
                     o[0].typeCode = ActRelationshipHasComponent.COMP;
 
-                    if (dt1.Rows[i]["Section_Name"].ToString() == CDADocCreation.CCD.Medication.ToString())
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == CDADocCreation.CCD.Medication.ToString())
                     {
                         if (IsMedication == true)
                         {
@@ -132,7 +128,7 @@ namespace CCD
                     // Some section names are compared through GetccdStringValue and others through
                     // the enum's ToString(). The text in Section_Name must match whichever form
                     // the check uses, or that row produces no section.
-                    if (dt1.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.ProblemList))
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.ProblemList))
                     {
                         if (IsProblemList == true)
                         {
@@ -168,7 +164,7 @@ namespace CCD
                         }
                     }
 
-                    if (dt1.Rows[i]["Section_Name"].ToString() == CDADocCreation.CCD.Allergy.ToString())
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == CDADocCreation.CCD.Allergy.ToString())
                     {
                         if (IsAllergy == true)
                         {
@@ -203,7 +199,7 @@ namespace CCD
                         }
                     }
 
-                    if (dt1.Rows[i]["Section_Name"].ToString() == CDADocCreation.CCD.Results.ToString())
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == CDADocCreation.CCD.Results.ToString())
                     {
                         // IsDiagImgReport is passed to both the results fetch and the lab fetch,
                         // so the diagnostic-imaging setting changes what the results section
@@ -242,7 +238,7 @@ namespace CCD
                         }
                     }
 
-                    if (dt1.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.VitalSign))
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.VitalSign))
                     {
                         if (IsVitalSign == true)
                         {
@@ -264,9 +260,9 @@ namespace CCD
                             if (IsVitalSign == false)
                             {
                                 i++;
-                                DataTable dtEmpProvider = new DataTable();
+                                DataTable dtEmpVital = new DataTable();
                                 o[i] = new POCD_MT000040Component3();
-                                o[i].section = CreateCommonSection(dtOrganization, dtPrescriber, dtEmpProvider,
+                                o[i].section = CreateCommonSection(dtOrganization, dtPrescriber, dtEmpVital,
                                 null, CDACommon.SectionName.Vitals, CDACommon.EntryChoiseType.Organizer,
                                 CDACommon.EntryChoiseType.Observation, CDACommon.TemplateIdentifier.VitalSign, SummaryPurpose, objAPI);
                                 o[i].contextConductionInd = true;
@@ -277,7 +273,7 @@ namespace CCD
                         }
                     }
 
-                    if (dt1.Rows[i]["Section_Name"].ToString() == CDADocCreation.CCD.Immunization.ToString())
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == CDADocCreation.CCD.Immunization.ToString())
                     {
                         if (IsImmunization == true)
                         {
@@ -313,8 +309,8 @@ namespace CCD
 
                     // Social history and smoking status share one section. A row with either name
                     // builds the same SocialHistory section in the same slot.
-                    if (dt1.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.SocialHistory)
-                        || dt1.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.SmokingStatusandTobaccoUse))
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.SocialHistory)
+                        || dtFinalData.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.SmokingStatusandTobaccoUse))
                     {
                         if (IsSocialHistory == true)
                         {
@@ -351,7 +347,7 @@ namespace CCD
                         }
                     }
 
-                    if (dt1.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.FunctionalStatus))
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.FunctionalStatus))
                     {
                         DataTable dtFunc = new DataTable();
 
@@ -395,11 +391,11 @@ namespace CCD
 
                     // Cognitive status and mental status share one MentalStatus section, and it is
                     // always fetched with the CognitiveStatus key.
-                    if (dt1.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.CognitiveStatus)
-                        || dt1.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.MentalStatus))
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.CognitiveStatus)
+                        || dtFinalData.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.MentalStatus))
                     {
                         DataTable dtCognitive = new DataTable();
-                        if (IsCogniotiveStatus == true)
+                        if (IsCognitiveStatus == true)
                         {
                             i++;
                             o[i] = new POCD_MT000040Component3();
@@ -427,7 +423,7 @@ namespace CCD
                         }
                     }
 
-                    if (dt1.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.ChiefComplaint))
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.ChiefComplaint))
                     {
                         DataTable dtChiefComp = new DataTable();
 
@@ -464,15 +460,14 @@ namespace CCD
 
                     // Care plan and plan of treatment rows both produce the Planofcare section,
                     // always fetched with the CarePlan key.
-                    if (dt1.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.CarePlan)
-                        || dt1.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.PlanofTreatment))
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.CarePlan)
+                        || dtFinalData.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.PlanofTreatment))
                     {
                         if (IsPlanofCare == true)
                         {
                             i++;
 
                             o[i] = new POCD_MT000040Component3();
-                            DataTable dtDispo = new DataTable();
                             DataTable dtCareplan = new DataTable();
                             dtCareplan = objAPI.FetchCCDSectionsData(CDADocCreation.CCD.CarePlan,
                                 CPID.Substring(0, 3), PATID, CPID.Substring(3, 3), PROVIDERID, FromDate, ToDate, false, string.Empty);
@@ -488,11 +483,11 @@ namespace CCD
                         {
                             i++;
                             o[i] = new POCD_MT000040Component3();
-                            DataTable dtEmpDispo = new DataTable();
+                            DataTable dtEmpPlanofCare = new DataTable();
                             // The disabled plan-of-care section uses the Act/Act entry types,
                             // while the enabled one uses Observation/None.
                             o[i].section = CreateCommonSection(dtOrganization, dtPrescriber,
-                            dtEmpDispo, null, CDACommon.SectionName.Planofcare, CDACommon.EntryChoiseType.Act,
+                            dtEmpPlanofCare, null, CDACommon.SectionName.Planofcare, CDACommon.EntryChoiseType.Act,
                             CDACommon.EntryChoiseType.Act, CDACommon.TemplateIdentifier.Planofcare, SummaryPurpose, objAPI);
                             o[i].contextConductionInd = true;
                             o[i].typeCode = ActRelationshipHasComponent.COMP;
@@ -501,7 +496,7 @@ namespace CCD
                         }
                     }
 
-                    if (dt1.Rows[i]["Section_Name"].ToString() == CDADocCreation.CCD.Procedures.ToString())
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == CDADocCreation.CCD.Procedures.ToString())
                     {
                         if (IsProcedures == true)
                         {
@@ -540,17 +535,17 @@ namespace CCD
                         }
                     }
 
-                    if (dt1.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.EncounterDiagnosis))
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.EncounterDiagnosis))
                     {
                         if (IsEncounter == true)
                         {
                             i++;
 
                             o[i] = new POCD_MT000040Component3();
-                            DataTable dtDispo = new DataTable();
-                            dtDispo = objAPI.FetchCCDSectionsData(CDADocCreation.CCD.EncounterDiagnosis,
+                            DataTable dtEncounter = new DataTable();
+                            dtEncounter = objAPI.FetchCCDSectionsData(CDADocCreation.CCD.EncounterDiagnosis,
                                 CPID.Substring(0, 3), PATID, CPID.Substring(3, 3), PROVIDERID, FromDate, ToDate, false, string.Empty);
-                            o[i].section = CreateCommonSection(dtOrganization, dtPrescriber, dtDispo,
+                            o[i].section = CreateCommonSection(dtOrganization, dtPrescriber, dtEncounter,
                             null, CDACommon.SectionName.Encounter, CDACommon.EntryChoiseType.Encounter,
                             CDACommon.EntryChoiseType.Encounter, CDACommon.TemplateIdentifier.Encounter, SummaryPurpose, objAPI);
                             o[i].contextConductionInd = true;
@@ -562,9 +557,9 @@ namespace CCD
                         {
                             i++;
                             o[i] = new POCD_MT000040Component3();
-                            DataTable dtDispo = new DataTable();
+                            DataTable dtEncounter = new DataTable();
                             o[i].section = CreateCommonSection(dtOrganization, dtPrescriber,
-                            dtDispo, null, CDACommon.SectionName.Encounter, CDACommon.EntryChoiseType.Encounter,
+                            dtEncounter, null, CDACommon.SectionName.Encounter, CDACommon.EntryChoiseType.Encounter,
                             CDACommon.EntryChoiseType.Encounter, CDACommon.TemplateIdentifier.Encounter, SummaryPurpose, objAPI);
                             o[i].contextConductionInd = true;
                             o[i].typeCode = ActRelationshipHasComponent.COMP;
@@ -573,17 +568,17 @@ namespace CCD
                         }
                     }
 
-                    if (dt1.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.ClinicalInstructions))
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.ClinicalInstructions))
                     {
                         if (IsInstruction == true)
                         {
                             i++;
 
-                            DataTable dtDispo = new DataTable();
+                            DataTable dtInstruction = new DataTable();
                             o[i] = new POCD_MT000040Component3();
-                            dtDispo = objAPI.FetchCCDSectionsData(CDADocCreation.CCD.ClinicalInstructions,
+                            dtInstruction = objAPI.FetchCCDSectionsData(CDADocCreation.CCD.ClinicalInstructions,
                                 CPID.Substring(0, 3), PATID, CPID.Substring(3, 3), PROVIDERID, FromDate, ToDate, false, string.Empty);
-                            o[i].section = CreateCommonSection(dtOrganization, dtPrescriber, dtDispo,
+                            o[i].section = CreateCommonSection(dtOrganization, dtPrescriber, dtInstruction,
                             null, CDACommon.SectionName.Instructions, CDACommon.EntryChoiseType.Act,
                             CDACommon.EntryChoiseType.Act, CDACommon.TemplateIdentifier.Instructions, SummaryPurpose, objAPI);
                             o[i].contextConductionInd = true;
@@ -595,9 +590,9 @@ namespace CCD
                         {
                             i++;
                             o[i] = new POCD_MT000040Component3();
-                            DataTable dtEmpDispo = new DataTable();
+                            DataTable dtEmpInstruction = new DataTable();
                             o[i].section = CreateCommonSection(dtOrganization, dtPrescriber,
-                            dtEmpDispo, null, CDACommon.SectionName.Instructions, CDACommon.EntryChoiseType.Act,
+                            dtEmpInstruction, null, CDACommon.SectionName.Instructions, CDACommon.EntryChoiseType.Act,
                             CDACommon.EntryChoiseType.Act, CDACommon.TemplateIdentifier.Instructions, SummaryPurpose, objAPI);
                             o[i].contextConductionInd = true;
                             o[i].typeCode = ActRelationshipHasComponent.COMP;
@@ -607,24 +602,24 @@ namespace CCD
                     }
 
 
-                    if (dt1.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.ReasonforReferral))
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.ReasonforReferral))
                     {
-                        DataTable dtReasoneforReferral = new DataTable();
+                        DataTable dtReasonforReferral = new DataTable();
 
                         if (IsReasonforReferral == true)
                         {
                             i++;
                             o[i] = new POCD_MT000040Component3();
-                            dtReasoneforReferral = objAPI.FetchCCDSectionsData(CDADocCreation.CCD.ReasonforReferral,
+                            dtReasonforReferral = objAPI.FetchCCDSectionsData(CDADocCreation.CCD.ReasonforReferral,
                                 CPID.Substring(0, 3), PATID, CPID.Substring(3, 3), PROVIDERID, FromDate, ToDate, false, string.Empty);
                             o[i].section = CreateCommonSection(dtOrganization, dtPrescriber,
-                            dtReasoneforReferral, null, CDACommon.SectionName.ReasonforReferral, CDACommon.EntryChoiseType.Act,
+                            dtReasonforReferral, null, CDACommon.SectionName.ReasonforReferral, CDACommon.EntryChoiseType.Act,
                             CDACommon.EntryChoiseType.Act, CDACommon.TemplateIdentifier.ReasonforReferral, SummaryPurpose, objAPI);
 
                             // Referral reasons get "NI" whenever the table is null or empty. In
                             // the disabled branch the table is always the fresh empty one, so that
                             // branch always sets "NI".
-                            if (dtReasoneforReferral == null || dtReasoneforReferral.Rows.Count <= 0)
+                            if (dtReasonforReferral == null || dtReasonforReferral.Rows.Count <= 0)
                             {
                                 o[i].section.nullFlavor = "NI";
                             }
@@ -640,11 +635,11 @@ namespace CCD
                         {
                             i++;
                             o[i] = new POCD_MT000040Component3();
-                            o[i].section = CreateCommonSection(dtOrganization, dtPrescriber, dtReasoneforReferral,
+                            o[i].section = CreateCommonSection(dtOrganization, dtPrescriber, dtReasonforReferral,
                             null, CDACommon.SectionName.ReasonforReferral, CDACommon.EntryChoiseType.Act,
                             CDACommon.EntryChoiseType.None, CDACommon.TemplateIdentifier.ReasonforReferral, SummaryPurpose, objAPI);
 
-                            if (dtReasoneforReferral == null || dtReasoneforReferral.Rows.Count <= 0)
+                            if (dtReasonforReferral == null || dtReasonforReferral.Rows.Count <= 0)
                             {
                                 o[i].section.nullFlavor = "NI";
                             }
@@ -658,7 +653,7 @@ namespace CCD
                         }
                     }
 
-                    if (dt1.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.FutureAppointments))
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.FutureAppointments))
                     {
                         DataTable dtFutureAppoint = new DataTable();
 
@@ -694,7 +689,7 @@ namespace CCD
                     }
 
 
-                    if (dt1.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.PatientDecisionAids))
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.PatientDecisionAids))
                     {
                         DataTable dtDecAids = new DataTable();
 
@@ -727,7 +722,7 @@ namespace CCD
                         }
                     }
 
-                    if (dt1.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.FutureScheduledTests))
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.FutureScheduledTests))
                     {
                         DataTable dtFutureScheduledTest = new DataTable();
 
@@ -756,7 +751,7 @@ namespace CCD
                         i--;
                     }
 
-                    if (dt1.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.DiagnosticTestsPending))
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.DiagnosticTestsPending))
                     {
                         DataTable dtDiagTestPending = new DataTable();
 
@@ -789,7 +784,7 @@ namespace CCD
                         }
                     }
 
-                    if (dt1.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.MedicationsAdministered))
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.MedicationsAdministered))
                     {
                         DataTable dtMedAdm = new DataTable();
 
@@ -812,7 +807,6 @@ namespace CCD
                         {
                             i++;
                             o[i] = new POCD_MT000040Component3();
-                            DataTable dtEmpDispo = new DataTable();
                             o[i].section = CreateCommonSection(dtOrganization, dtPrescriber,
                             dtMedAdm, null, CDACommon.SectionName.MedicationAdministered, CDACommon.EntryChoiseType.SubstanceAdministration,
                             CDACommon.EntryChoiseType.Act, CDACommon.TemplateIdentifier.Instructions, SummaryPurpose, objAPI);
@@ -824,7 +818,7 @@ namespace CCD
                     }
 
 
-                    if (dt1.Rows[i]["Section_Name"].ToString() == CDADocCreation.CCD.Goals.ToString())
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == CDADocCreation.CCD.Goals.ToString())
                     {
                         DataTable dtGoals = new DataTable();
 
@@ -867,7 +861,7 @@ namespace CCD
                         }
                     }
 
-                    if (dt1.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.HealthConcerns))
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.HealthConcerns))
                     {
                         DataTable dtHealthConcerns = new DataTable();
                         DataTable dtHealthObservations = new DataTable();
@@ -921,7 +915,7 @@ namespace CCD
                         }
                     }
 
-                    if (dt1.Rows[i]["Section_Name"].ToString() == CDADocCreation.CCD.Assessments.ToString())
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == CDADocCreation.CCD.Assessments.ToString())
                     {
                         DataTable dtHealthRisk = new DataTable();
 
@@ -965,22 +959,22 @@ namespace CCD
                         }
                     }
 
-                    if (dt1.Rows[i]["Section_Name"].ToString() == CDADocCreation.CCD.UDI.ToString())
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == CDADocCreation.CCD.UDI.ToString())
                     {
-                        DataTable dtProbList = new DataTable();
+                        DataTable dtUDI = new DataTable();
 
                         // The flag checked here is named ISUDI, in that casing.
                         if (ISUDI == true)
                         {
                             i++;
                             o[i] = new POCD_MT000040Component3();
-                            dtProbList = objAPI.FetchCCDSectionsData(CDADocCreation.CCD.UDI,
+                            dtUDI = objAPI.FetchCCDSectionsData(CDADocCreation.CCD.UDI,
                                 CPID.Substring(0, 3), PATID, CPID.Substring(3, 3), PROVIDERID, FromDate, ToDate, false, string.Empty);
-                            o[i].section = CreateCommonSection(dtOrganization, dtPrescriber, dtProbList,
+                            o[i].section = CreateCommonSection(dtOrganization, dtPrescriber, dtUDI,
                             null, CDACommon.SectionName.UDI, CDACommon.EntryChoiseType.Procedure,
                             CDACommon.EntryChoiseType.None, CDACommon.TemplateIdentifier.UDI, SummaryPurpose, objAPI);
 
-                            if (dtProbList == null || dtProbList.Rows.Count <= 0)
+                            if (dtUDI == null || dtUDI.Rows.Count <= 0)
                             {
                                 o[i].section.nullFlavor = "NI";
                             }
@@ -997,12 +991,12 @@ namespace CCD
                             i++;
                             o[i] = new POCD_MT000040Component3();
                             o[i].section = CreateCommonSection(dtOrganization, dtPrescriber,
-                            dtProbList, null, CDACommon.SectionName.UDI, CDACommon.EntryChoiseType.Procedure,
+                            dtUDI, null, CDACommon.SectionName.UDI, CDACommon.EntryChoiseType.Procedure,
                             CDACommon.EntryChoiseType.None, CDACommon.TemplateIdentifier.UDI, SummaryPurpose, objAPI);
                             o[i].contextConductionInd = true;
                             o[i].typeCode = ActRelationshipHasComponent.COMP;
 
-                            if (dtProbList == null || dtProbList.Rows.Count <= 0)
+                            if (dtUDI == null || dtUDI.Rows.Count <= 0)
                             {
                                 o[i].section.nullFlavor = "NI";
                             }
@@ -1011,7 +1005,7 @@ namespace CCD
                         }
                     }
 
-                    if (dt1.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.LaboratoryTests))
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.LaboratoryTests))
                     {
                         DataTable dtLabTest = new DataTable();
                         if (IsLabTest == true)
@@ -1057,7 +1051,7 @@ namespace CCD
                         }
                     }
 
-                    if (dt1.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.DiagnosticImagineReport))
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.DiagnosticImagineReport))
                     {
                         DataTable dtDiagImgReport = new DataTable();
 
@@ -1104,17 +1098,17 @@ namespace CCD
                         }
                     }
 
-                    if (dt1.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.ClinicalNotes))
+                    if (dtFinalData.Rows[i]["Section_Name"].ToString() == global::CCD.DAL.ExtensionClassccd.GetccdStringValue(CDADocCreation.CCD.ClinicalNotes))
                     {
                         DataTable dtClinicalNotes = new DataTable();
 
                         if (IsClinicalNotes == true)
                         {
-                        	// count captures the number of dt1 rows before any note sections are
+                        	// count captures the number of dtFinalData rows before any note sections are
                         	// placed. Every note template after the first goes to o[count + i1].
                         	// For example, with 3 rows and 2 templates, the first template goes to
                         	// o[i + 1] and the second to o[4].
-                        	int count=dt1.Rows.Count;
+                        	int count=dtFinalData.Rows.Count;
                             // Clinical notes are the only section fetched with prt_MultipleChartID
                             // as the last argument. Every other section passes an empty string.
                             dtClinicalNotes = objAPI.FetchCCDSectionsData(CDADocCreation.CCD.ClinicalNotes,
@@ -1176,7 +1170,7 @@ namespace CCD
 									}
 									
 									// The first template takes this row's normal slot, i + 1.
-									// Later templates go beyond the slots for the dt1 rows, so
+									// Later templates go beyond the slots for the dtFinalData rows, so
 									// they do not overwrite another row's section.
 									if(i1==0)
 									{
@@ -1229,7 +1223,6 @@ namespace CCD
                 }
             }
 
-            int cnt = dtcnt.Rows.Count;
 
             return o;
         }

@@ -73,9 +73,7 @@ namespace CCD
             POCD_MT000040AssignedAuthor objAssignAuthor = new POCD_MT000040AssignedAuthor();
             objAssignAuthor.id = objAuthorId;
             objAssignAuthor.addr = objAddr;
-            CE objPPDCode = new CE();
-            objPPDCode = CreateCodeCE(string.Empty, string.Empty, string.Empty, string.Empty, null, null, null);
-            objAssignAuthor.code = objPPDCode;
+            objAssignAuthor.code = CreateCodeCE(string.Empty, string.Empty, string.Empty, string.Empty, null, null, null);
             objAssignAuthor.telecom = objPRTele;
             objAssignAuthor.representedOrganization = CreateRepresentedOrganization(dtOrganization);
             // With no prescriber row the author becomes the authoring device instead of a person.
@@ -141,9 +139,7 @@ namespace CCD
             POCD_MT000040AssignedAuthor objAssignAuthor = new POCD_MT000040AssignedAuthor();
             objAssignAuthor.id = objAuthorId;
             objAssignAuthor.addr = objAddr;
-            CE objPPDCode = new CE();
-            objPPDCode = CreateCodeCE(string.Empty, string.Empty, string.Empty, string.Empty, null, null, null);
-            objAssignAuthor.code = objPPDCode;
+            objAssignAuthor.code = CreateCodeCE(string.Empty, string.Empty, string.Empty, string.Empty, null, null, null);
             objAssignAuthor.telecom = objPRTele;
             // Prt_CPID is split into two three-character parts, so it must be at least six
             // characters long or Substring throws.
@@ -277,9 +273,7 @@ namespace CCD
             POCD_MT000040AssignedAuthor objAssignAuthor = new POCD_MT000040AssignedAuthor();
             objAssignAuthor.id = objAuthorId;
             objAssignAuthor.addr = objAddr;
-            CE objPPDCode = new CE();
-            objPPDCode = CreateCodeCE(string.Empty, string.Empty, string.Empty, string.Empty, null, null, null);
-            objAssignAuthor.code = objPPDCode;
+            objAssignAuthor.code = CreateCodeCE(string.Empty, string.Empty, string.Empty, string.Empty, null, null, null);
             objAssignAuthor.telecom = objPRTele;
             objAssignAuthor.representedOrganization = CreateRepresentedOrganization(dtOrganization);
             objAssignAuthor.Item = CreatePerson(dtPrescriber);
@@ -391,7 +385,7 @@ namespace CCD
             objEffecTime = CreateEffectiveTimeWithHigh(System.Convert.ToString(FromDate), System.Convert.ToString(ToDate), true);
             objEncompassingEncounter.effectiveTime = objEffecTime;
             objEncompassingEncounter.location = CreateLocation(dtOrganization);
-            objEncompassingEncounter.responsibleParty = CretaeResponsibleParty(dtPrescriber, dtOrganization);
+            objEncompassingEncounter.responsibleParty = CreateResponsibleParty(dtPrescriber, dtOrganization);
             objEncompassingEncounter.encounterParticipant = CreateEncounterParticipant(CPID, PatID, FromDate, ToDate, dtOrganization, objAPI);
 
             return objEncompassingEncounter;
@@ -401,7 +395,7 @@ namespace CCD
         /// Returns null instead of an empty wrapper when no assigned entity could be built, so the
         /// responsibleParty element is left out.
         /// </summary>
-        public POCD_MT000040ResponsibleParty CretaeResponsibleParty(DataTable dtPrescriber, DataTable dtOrganization)
+        public POCD_MT000040ResponsibleParty CreateResponsibleParty(DataTable dtPrescriber, DataTable dtOrganization)
         {
             POCD_MT000040ResponsibleParty objResponsibleParty = new POCD_MT000040ResponsibleParty();
             objResponsibleParty.assignedEntity = CreateAssignedEntity(dtPrescriber, dtOrganization);
@@ -520,7 +514,6 @@ namespace CCD
             if (dtOfficeProvider != null && dtOfficeProvider.Rows.Count > 0)
             {
                 objEncounterParticipant[0] = new POCD_MT000040EncounterParticipant();
-                POCD_MT000040AssignedEntity objAssignEntity = new POCD_MT000040AssignedEntity();
 
                 POCD_MT000040AssignedEntity objEntity = new POCD_MT000040AssignedEntity();
                 // No code or telecom is passed, so only the NPI-rooted id, the care team person
@@ -611,7 +604,7 @@ namespace CCD
         /// <param name="objAddr"></param>
         /// <param name="objName"></param>
         /// <returns></returns>
-        public POCD_MT000040Organization CreateOrganigation(II[] objOrganizationID, TEL[] objOrgTel, AD[] objAddr, ON[] objName)
+        public POCD_MT000040Organization CreateOrganization(II[] objOrganizationID, TEL[] objOrgTel, AD[] objAddr, ON[] objName)
         {
             // Arguments that are null are skipped, so the matching elements stay unset instead of
             // being written empty.
@@ -660,11 +653,11 @@ namespace CCD
         /// <param name="objAssignedEntTele"></param>
         /// <param name="objAssignedEntityId"></param>
         /// <param name="objAssignedPerson"></param>
-        /// <param name="objOrganigation"></param>
+        /// <param name="objOrganization"></param>
         /// <param name="objAddress"></param>
         /// <returns></returns>
         public POCD_MT000040AssignedEntity CreateAssignedEntity(CE objAssignedEntCode, TEL[] objAssignedEntTele, II[] objAssignedEntityId,
-                                                                 POCD_MT000040Person objAssignedPerson, POCD_MT000040Organization objOrganigation, AD[] objAddress)
+                                                                 POCD_MT000040Person objAssignedPerson, POCD_MT000040Organization objOrganization, AD[] objAddress)
         {
             // Every part is optional; only the non-null arguments are copied onto the entity.
             POCD_MT000040AssignedEntity obAssignedEnt = new POCD_MT000040AssignedEntity();
@@ -675,7 +668,6 @@ namespace CCD
                 obAssignedEnt.assignedPerson = objAssignedPerson;
             else
             {
-                POCD_MT000040AuthoringDevice objAthDev = new POCD_MT000040AuthoringDevice();
                 CreateAuthoringDevice();
 
             }
@@ -692,8 +684,8 @@ namespace CCD
             // The organization is attached unless IsImmunization and IsVitalSign are both true.
             if (!IsImmunization || !IsVitalSign)
             {
-                if (objOrganigation != null)
-                    obAssignedEnt.representedOrganization = objOrganigation;
+                if (objOrganization != null)
+                    obAssignedEnt.representedOrganization = objOrganization;
             }
             return obAssignedEnt;
         }
@@ -806,7 +798,7 @@ namespace CCD
         /// Function to create information recipient class
         /// </summary>
         /// <returns></returns>
-        public POCD_MT000040Person CreateInFormationRecepient()
+        public POCD_MT000040Person CreateInformationRecipient()
         {
             // The UNK name built here is never assigned; the name always comes from the first row
             // of ProviderDT, which must have at least one row.
@@ -956,9 +948,8 @@ namespace CCD
             POCD_MT000040Performer1[] objServiceEventPerformerArray = new POCD_MT000040Performer1[2];
             if (objPerformerAssignEntPrescriber != null)
             {
-                POCD_MT000040Performer1[] objServiceEventPerformer = null;
                 objServiceEventPerformerArray[0] = new POCD_MT000040Performer1();
-                objServiceEventPerformerArray = (POCD_MT000040Performer1[])CreatePerformer1(objPerformerAssignEntPrescriber, 0, objServiceEventPerformerArray);
+                objServiceEventPerformerArray = CreatePerformer1(objPerformerAssignEntPrescriber, 0, objServiceEventPerformerArray);
             }
 
             #region Multiple Care Team HL7
@@ -984,9 +975,9 @@ namespace CCD
             // check.
             if (dtOfficeProvider != null && dtOfficeProvider.Rows.Count > 0)
             {
-                objPerformerAssignEntOfficeProv = CreateAssignedOficeProvEntity(dtOfficeProvider, dtOrganization);
+                objPerformerAssignEntOfficeProv = CreateAssignedOfficeProvEntity(dtOfficeProvider, dtOrganization);
                 objServiceEventPerformerArray[1] = new POCD_MT000040Performer1();
-                objServiceEventPerformerArray = (POCD_MT000040Performer1[])CreatePerformer1(objPerformerAssignEntOfficeProv, 1, objServiceEventPerformerArray);
+                objServiceEventPerformerArray = CreatePerformer1(objPerformerAssignEntOfficeProv, 1, objServiceEventPerformerArray);
             }
             #endregion
 
