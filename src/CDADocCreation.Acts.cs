@@ -247,7 +247,7 @@ namespace CCD
                         objEntryRelation = new POCD_MT000040EntryRelationship[fulldt.Rows.Count];
                         for (int x = 0; x < fulldt.Rows.Count; x++)
                         {
-                            objEntryRelation[x] = CreateEntryRelationSheep(fulldt.Rows[x],
+                            objEntryRelation[x] = CreateEntryRelationship(fulldt.Rows[x],
                                 null, objSubEntryChoiseType, objx_ActRelationshipEntryRelationship, RowID,
                                 objSectionName, objSequenceNumber);
                         }
@@ -258,7 +258,7 @@ namespace CCD
             else
             {
                 objEntryRelation = new POCD_MT000040EntryRelationship[1];
-                objEntryRelation[0] = CreateEntryRelationSheep(dr,
+                objEntryRelation[0] = CreateEntryRelationship(dr,
                         null, objSubEntryChoiseType, objx_ActRelationshipEntryRelationship, RowID,
                         objSectionName, objSequenceNumber);
             }
@@ -557,7 +557,7 @@ namespace CCD
                     // 5
                     case CDACommon.SectionName.Immunization:
                         objEntryRelation = new POCD_MT000040EntryRelationship[1];
-                        objEntryRelation[0] = CreateEntryRelationSheep
+                        objEntryRelation[0] = CreateEntryRelationship
                             (dr, drFull, CDACommon.EntryChoiseType.Observation,
                             x_ActRelationshipEntryRelationship.SUBJ, string.Empty, CDACommon.SectionName.Immunization, null);
                         break;

@@ -19,7 +19,7 @@ namespace CCD
         /// This method creates an act and other relationship section to be sent as output to the entryRelationship() method called
         /// for appropriateness
         /// </summary>
-        public POCD_MT000040EntryRelationship CreateEntryRelationSheep(DataRow dr, DataRow drFull, CDACommon.EntryChoiseType objEntryChoiseType, x_ActRelationshipEntryRelationship objx_ActRelationshipEntryRelationship, string RowID, CDACommon.SectionName objSectionName, INT objsequenceNumber)
+        public POCD_MT000040EntryRelationship CreateEntryRelationship(DataRow dr, DataRow drFull, CDACommon.EntryChoiseType objEntryChoiseType, x_ActRelationshipEntryRelationship objx_ActRelationshipEntryRelationship, string RowID, CDACommon.SectionName objSectionName, INT objsequenceNumber)
     {
         // Builds one entryRelationship for an entry kind and section pair. dr is the section's
         // row, and null asks for a placeholder where a case handles it. drFull supplies medication

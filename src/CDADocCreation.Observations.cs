@@ -13,7 +13,7 @@ namespace CCD
             POCD_MT000040EntryRelationship[] objActProblemsEntryArr = new POCD_MT000040EntryRelationship[1];
 
             // Problem Status
-            objActProblemsEntryArr[0] = CreateEntryRelationSheep(dr,
+            objActProblemsEntryArr[0] = CreateEntryRelationship(dr,
              null,
              CDACommon.EntryChoiseType.Observation,
              x_ActRelationshipEntryRelationship.REFR,
@@ -29,7 +29,7 @@ namespace CCD
             // Sized for two, but only slot 0 is filled, so callers receive a trailing null entry.
             POCD_MT000040EntryRelationship[] objActAllergyEntryArr = new POCD_MT000040EntryRelationship[2];
             // Allergy Status
-            objActAllergyEntryArr[0] = CreateEntryRelationSheep(dr,
+            objActAllergyEntryArr[0] = CreateEntryRelationship(dr,
             null,
             CDACommon.EntryChoiseType.Observation,
             x_ActRelationshipEntryRelationship.SUBJ, RowID, CDACommon.SectionName.AllergyReaction, null);
@@ -46,17 +46,17 @@ namespace CCD
             POCD_MT000040EntryRelationship[] objActAllergyEntryArr = new POCD_MT000040EntryRelationship[3];
 
             // Allergy Status
-            objActAllergyEntryArr[0] = CreateEntryRelationSheep(dr,
+            objActAllergyEntryArr[0] = CreateEntryRelationship(dr,
             null,
             CDACommon.EntryChoiseType.Observation,
              x_ActRelationshipEntryRelationship.SUBJ, RowID, CDACommon.SectionName.AllergyStatus, null);
             // Severity
-            objActAllergyEntryArr[1] = CreateEntryRelationSheep(dr,
+            objActAllergyEntryArr[1] = CreateEntryRelationship(dr,
                 null,
                 CDACommon.EntryChoiseType.Observation,
                  x_ActRelationshipEntryRelationship.SUBJ, RowID, CDACommon.SectionName.SeverityObservation, null);
             // Reaction
-            objActAllergyEntryArr[2] = CreateEntryRelationSheep(dr,
+            objActAllergyEntryArr[2] = CreateEntryRelationship(dr,
              null,
              CDACommon.EntryChoiseType.Observation,
               x_ActRelationshipEntryRelationship.SUBJ, RowID, CDACommon.SectionName.AllergyReaction, null);
@@ -68,7 +68,7 @@ namespace CCD
         {
             POCD_MT000040EntryRelationship[] objActVitalEntryArr = new POCD_MT000040EntryRelationship[1];
 
-            objActVitalEntryArr[0] = CreateEntryRelationSheep(dr,
+            objActVitalEntryArr[0] = CreateEntryRelationship(dr,
              null,
              CDACommon.EntryChoiseType.Observation,
              x_ActRelationshipEntryRelationship.REFR,
@@ -84,7 +84,7 @@ namespace CCD
             POCD_MT000040EntryRelationship[] objEncounterArr = new POCD_MT000040EntryRelationship[1];
 
             // Encounter Diagnosis
-            objEncounterArr[0] = CreateEntryRelationSheep(dr,
+            objEncounterArr[0] = CreateEntryRelationship(dr,
              null,
              CDACommon.EntryChoiseType.Act,
              x_ActRelationshipEntryRelationship.REFR,
@@ -100,7 +100,7 @@ namespace CCD
             POCD_MT000040EntryRelationship[] objEncounterArr = new POCD_MT000040EntryRelationship[1];
 
             // Encounter Diagnosis
-            objEncounterArr[0] = CreateEntryRelationSheep(dr,
+            objEncounterArr[0] = CreateEntryRelationship(dr,
              null,
              CDACommon.EntryChoiseType.Observation,
              x_ActRelationshipEntryRelationship.REFR,
@@ -113,7 +113,7 @@ namespace CCD
         public POCD_MT000040EntryRelationship[] CreateObservationPlanEncounterEntryRelationship(DataRow dr, string RowID)
         {
             POCD_MT000040EntryRelationship[] arrEntryRelationship = new POCD_MT000040EntryRelationship[1];
-            arrEntryRelationship[0] = CreateEntryRelationSheep(dr, null, CDACommon.EntryChoiseType.Observation, x_ActRelationshipEntryRelationship.REFR, RowID, CDACommon.SectionName.Planofcare, null);
+            arrEntryRelationship[0] = CreateEntryRelationship(dr, null, CDACommon.EntryChoiseType.Observation, x_ActRelationshipEntryRelationship.REFR, RowID, CDACommon.SectionName.Planofcare, null);
             return arrEntryRelationship;
         }
 
@@ -592,7 +592,7 @@ namespace CCD
                             {
                                 // Severity
                                 POCD_MT000040EntryRelationship[] objSeverityArr = new POCD_MT000040EntryRelationship[2];
-                                objSeverityArr[0] = CreateEntryRelationSheep(dr,
+                                objSeverityArr[0] = CreateEntryRelationship(dr,
                                     null,
                                     CDACommon.EntryChoiseType.Observation,
                                     x_ActRelationshipEntryRelationship.SUBJ, RowID, CDACommon.SectionName.SeverityObservation, null);

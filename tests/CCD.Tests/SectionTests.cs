@@ -152,7 +152,7 @@ namespace CCD.Tests
                 CDACommon.EntryChoiseType.Act, CDACommon.TemplateIdentifier.HealthConcerns)[1].Item).code.displayName);
             // A functional status row (no Reaction column) keeps its own observation.
             DataTable func = CdaDocumentTests.Rows(new[] { "ICD9", "Functional Status", "Date", "Status" }, new[] { "", "Walks with a cane", "01/08/2024", "Active" });
-            POCD_MT000040Observation status = (POCD_MT000040Observation)c.CreateEntryRelationSheep(func.Rows[0], null, CDACommon.EntryChoiseType.Observation, x_ActRelationshipEntryRelationship.SUBJ, "#func1", CDACommon.SectionName.Functional, null).Item;
+            POCD_MT000040Observation status = (POCD_MT000040Observation)c.CreateEntryRelationship(func.Rows[0], null, CDACommon.EntryChoiseType.Observation, x_ActRelationshipEntryRelationship.SUBJ, "#func1", CDACommon.SectionName.Functional, null).Item;
             Assert.Equal("Walks with a cane", ((CD)status.value[0]).translation[0].displayName);
             // A vital sign without an interpretation gets a null flavor, not the code "NULL".
             Assert.Equal("UNK", ((POCD_MT000040Observation)c.CreateActVitalEntryRelationshipObservation(null, "#vit0")[0].Item).interpretationCode[0].nullFlavor);
