@@ -95,28 +95,23 @@ namespace CCD
                                 switch (objSectionName)
                                 {
                                     case CDACommon.SectionName.FutureScheduledTest:
-                                        POCD_MT000040Act testAct = CreateActOnType(dt.Rows[i], string.Empty, objSectionName, objEntryChoiseType, objsubEntryChoiseType, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, "NA", CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), dt.Rows[i]["Test Name"].ToString(), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, null, x_ActRelationshipEntryRelationship.SUBJ, false, dt.Rows[i]["Order Date"].ToString(), string.Empty, null, null, author);
-                                        item = testAct;
+                                        item = CreateActOnType(dt.Rows[i], string.Empty, objSectionName, objEntryChoiseType, objsubEntryChoiseType, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, "NA", CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), dt.Rows[i]["Test Name"].ToString(), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, null, x_ActRelationshipEntryRelationship.SUBJ, false, dt.Rows[i]["Order Date"].ToString(), string.Empty, null, null, author);
                                         break;
                                     case CDACommon.SectionName.Instructions:
-                                        POCD_MT000040Act instAct = CreateActOnType(dt.Rows[i], string.Empty, objSectionName, objEntryChoiseType, objsubEntryChoiseType, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, "NA", CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), dt.Rows[i]["Clinical Instructions"].ToString(), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, null, x_ActRelationshipEntryRelationship.SUBJ, false, dt.Rows[i]["Date"].ToString(), string.Empty, null, null, author);
-                                        item = instAct;
+                                        item = CreateActOnType(dt.Rows[i], string.Empty, objSectionName, objEntryChoiseType, objsubEntryChoiseType, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, "NA", CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), dt.Rows[i]["Clinical Instructions"].ToString(), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, null, x_ActRelationshipEntryRelationship.SUBJ, false, dt.Rows[i]["Date"].ToString(), string.Empty, null, null, author);
                                         break;
                                     case CDACommon.SectionName.PatDecAids:
-                                        POCD_MT000040Act patdecAct = CreateActOnType(dt.Rows[i], string.Empty, objSectionName, objEntryChoiseType, objsubEntryChoiseType, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, "NA", CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), dt.Rows[i]["PatientDecAids"].ToString(), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, null, x_ActRelationshipEntryRelationship.SUBJ, false, dt.Rows[i]["Date"].ToString(), string.Empty, null, null, author);
-                                        item = patdecAct;
+                                        item = CreateActOnType(dt.Rows[i], string.Empty, objSectionName, objEntryChoiseType, objsubEntryChoiseType, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, "NA", CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), dt.Rows[i]["PatientDecAids"].ToString(), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, null, x_ActRelationshipEntryRelationship.SUBJ, false, dt.Rows[i]["Date"].ToString(), string.Empty, null, null, author);
                                         break;
                                     case CDACommon.SectionName.ReasonforReferral:
                                         // Reference ids are "#" + ReferenceidName + a 1-based row
                                         // number. The first row gets suffix 1. They must line up
                                         // with the ids written into the section narrative for the
                                         // same row order.
-                                        POCD_MT000040Act reasonAct = CreateActOnType(dt.Rows[i], "#" + ReferenceidName + System.Convert.ToString(i + 1), objSectionName, objEntryChoiseType, objsubEntryChoiseType, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, x_ActRelationshipEntryRelationship.SUBJ, false, System.Convert.ToString(dt.Rows[i]["RefDate"]), string.Empty, null, null, author);
-                                        item = reasonAct;
+                                        item = CreateActOnType(dt.Rows[i], "#" + ReferenceidName + System.Convert.ToString(i + 1), objSectionName, objEntryChoiseType, objsubEntryChoiseType, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, x_ActRelationshipEntryRelationship.SUBJ, false, System.Convert.ToString(dt.Rows[i]["RefDate"]), string.Empty, null, null, author);
                                         break;
                                     case CDACommon.SectionName.Planofcare:
-                                        POCD_MT000040Act poc = CreateActOnType(dt.Rows[i], string.Empty, objSectionName, objEntryChoiseType, objsubEntryChoiseType, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, "NA", CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), dt.Rows[i]["Planned Activity"].ToString(), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, null, x_ActRelationshipEntryRelationship.SUBJ, false, dt.Rows[i]["Planned Date"].ToString(), string.Empty, null, null, author);
-                                        item = poc;
+                                        item = CreateActOnType(dt.Rows[i], string.Empty, objSectionName, objEntryChoiseType, objsubEntryChoiseType, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, "NA", CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), dt.Rows[i]["Planned Activity"].ToString(), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, null, x_ActRelationshipEntryRelationship.SUBJ, false, dt.Rows[i]["Planned Date"].ToString(), string.Empty, null, null, author);
                                         break;
                                     case CDACommon.SectionName.HealthConcerns:
                                         // HealthConcerns acts take their concern text and date
@@ -124,8 +119,7 @@ namespace CCD
                                         // i. A row that dtAllInfo lacks is read from dt, which has
                                         // the same columns.
                                         DataRow drConcern = dtAllInfo != null && i < dtAllInfo.Rows.Count ? dtAllInfo.Rows[i] : dt.Rows[i];
-                                        POCD_MT000040Act healConcern = CreateActOnType(drConcern, string.Empty, objSectionName, objEntryChoiseType, objsubEntryChoiseType, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, CDACommon.TemplateIdentifier.HealthAct, CDACommon.FetchCommonNameCode(CDACommon.CommonNameCode.HealthConcerns), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.LOINC), drConcern["Concern"].ToString(), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.LOINC), null, null, null, x_ActRelationshipEntryRelationship.SUBJ, false, drConcern["Date"].ToString(), string.Empty, null, null, author);
-                                        item = healConcern;
+                                        item = CreateActOnType(drConcern, string.Empty, objSectionName, objEntryChoiseType, objsubEntryChoiseType, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, CDACommon.TemplateIdentifier.HealthAct, CDACommon.FetchCommonNameCode(CDACommon.CommonNameCode.HealthConcerns), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.LOINC), drConcern["Concern"].ToString(), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.LOINC), null, null, null, x_ActRelationshipEntryRelationship.SUBJ, false, drConcern["Date"].ToString(), string.Empty, null, null, author);
                                         break;
 
 
@@ -140,13 +134,11 @@ namespace CCD
                                             // Both allergy acts pass a null author, unlike most
                                             // other Act sections, and take their status code from
                                             // the row's Status value.
-                                            POCD_MT000040Act nkpAllergy = CreateActOnType(dt.Rows[i], "#" + ReferenceidName + System.Convert.ToString(i + 1), objSectionName, objEntryChoiseType, objsubEntryChoiseType, CDACommon.FetchAllergyStatusCodeonStatus(dt.Rows[i]["Status"].ToString()), string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, CDACommon.FetchCommonNameCode(CDACommon.CommonNameCode.CONC), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.CONC), "Allergies and Adverse Reactions", string.Empty, null, null, null, x_ActRelationshipEntryRelationship.SUBJ, false, dt.Rows[i]["Adverse Event Date"].ToString(), string.Empty, null, null, null);
-                                            item = nkpAllergy;
+                                            item = CreateActOnType(dt.Rows[i], "#" + ReferenceidName + System.Convert.ToString(i + 1), objSectionName, objEntryChoiseType, objsubEntryChoiseType, CDACommon.FetchAllergyStatusCodeonStatus(dt.Rows[i]["Status"].ToString()), string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, CDACommon.FetchCommonNameCode(CDACommon.CommonNameCode.CONC), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.CONC), "Allergies and Adverse Reactions", string.Empty, null, null, null, x_ActRelationshipEntryRelationship.SUBJ, false, dt.Rows[i]["Adverse Event Date"].ToString(), string.Empty, null, null, null);
                                         }
                                         else
                                         {
-                                            POCD_MT000040Act allergy = CreateActOnType(dt.Rows[i], "#" + ReferenceidName + System.Convert.ToString(i + 1), objSectionName, objEntryChoiseType, objsubEntryChoiseType, CDACommon.FetchAllergyStatusCodeonStatus(dt.Rows[i]["Status"].ToString()), string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, CDACommon.FetchCommonNameCode(CDACommon.CommonNameCode.CONC), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.CONC), "Allergies and Adverse Reactions", string.Empty, null, null, null, x_ActRelationshipEntryRelationship.SUBJ, false, dt.Rows[i]["Adverse Event Date"].ToString(), string.Empty, null, null, null);
-                                            item = allergy;
+                                            item = CreateActOnType(dt.Rows[i], "#" + ReferenceidName + System.Convert.ToString(i + 1), objSectionName, objEntryChoiseType, objsubEntryChoiseType, CDACommon.FetchAllergyStatusCodeonStatus(dt.Rows[i]["Status"].ToString()), string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, CDACommon.FetchCommonNameCode(CDACommon.CommonNameCode.CONC), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.CONC), "Allergies and Adverse Reactions", string.Empty, null, null, null, x_ActRelationshipEntryRelationship.SUBJ, false, dt.Rows[i]["Adverse Event Date"].ToString(), string.Empty, null, null, null);
                                         }
                                         break;
                                     case CDACommon.SectionName.Problems:
@@ -160,25 +152,21 @@ namespace CCD
                                             // uses the literal text "No known Problem" in the
                                             // reference position instead of a "#" reference id.
                                             pnkore.value = "0";
-                                            POCD_MT000040Act nkp = CreateActOnType(dt.Rows[i], "No known Problem", objSectionName, objEntryChoiseType, objsubEntryChoiseType, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, x_ActRelationshipEntryRelationship.SUBJ, false, string.Empty, string.Empty, pnkore, null, author);
-                                            item = nkp;
+                                            item = CreateActOnType(dt.Rows[i], "No known Problem", objSectionName, objEntryChoiseType, objsubEntryChoiseType, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, x_ActRelationshipEntryRelationship.SUBJ, false, string.Empty, string.Empty, pnkore, null, author);
                                         }
                                         else
                                         {
                                             // Problem acts carry both Start Date and End Date from
                                             // the row. Both columns must exist in dt.
-                                            POCD_MT000040Act problem = CreateActOnType(dt.Rows[i], "#" + ReferenceidName + System.Convert.ToString(i + 1), objSectionName, objEntryChoiseType, objsubEntryChoiseType, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, CDACommon.FetchCommonNameCode(CDACommon.CommonNameCode.CONC), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.CONC), "Concern", CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.CONC), null, null, null, x_ActRelationshipEntryRelationship.SUBJ, false, dt.Rows[i]["Start Date"].ToString(), dt.Rows[i]["End Date"].ToString(), null, null, author);
-                                            item = problem;
+                                            item = CreateActOnType(dt.Rows[i], "#" + ReferenceidName + System.Convert.ToString(i + 1), objSectionName, objEntryChoiseType, objsubEntryChoiseType, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, CDACommon.FetchCommonNameCode(CDACommon.CommonNameCode.CONC), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.CONC), "Concern", CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.CONC), null, null, null, x_ActRelationshipEntryRelationship.SUBJ, false, dt.Rows[i]["Start Date"].ToString(), dt.Rows[i]["End Date"].ToString(), null, null, author);
                                         }
 
                                         break;
                                     case CDACommon.SectionName.Vitals:
-                                        POCD_MT000040Act vital = CreateActOnType(dt.Rows[i], "#" + ReferenceidName + System.Convert.ToString(i + 1), objSectionName, objEntryChoiseType, objsubEntryChoiseType, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, x_ActRelationshipEntryRelationship.SUBJ, false, string.Empty, string.Empty, null, null, author);
-                                        item = vital;
+                                        item = CreateActOnType(dt.Rows[i], "#" + ReferenceidName + System.Convert.ToString(i + 1), objSectionName, objEntryChoiseType, objsubEntryChoiseType, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, x_ActRelationshipEntryRelationship.SUBJ, false, string.Empty, string.Empty, null, null, author);
                                         break;
                                     case CDACommon.SectionName.ChiefComplaint:
-                                        POCD_MT000040Act chiefcomplaint = CreateActOnType(dt.Rows[i], "#" + ReferenceidName + System.Convert.ToString(i + 1), objSectionName, objEntryChoiseType, objsubEntryChoiseType, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, x_ActRelationshipEntryRelationship.SUBJ, false, string.Empty, string.Empty, null, null, author);
-                                        item = chiefcomplaint;
+                                        item = CreateActOnType(dt.Rows[i], "#" + ReferenceidName + System.Convert.ToString(i + 1), objSectionName, objEntryChoiseType, objsubEntryChoiseType, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, x_ActRelationshipEntryRelationship.SUBJ, false, string.Empty, string.Empty, null, null, author);
                                         break;
                                     case CDACommon.SectionName.Procedures:
                                         if (objSectionName == CDACommon.SectionName.UDI)
@@ -196,8 +184,7 @@ namespace CCD
                                             II[] UDIID = CreateArrID(string.Empty, string.Empty);
                                             POCD_MT000040Performer2[] PerformerArray = CreatePerformer2(null);
                                             POCD_MT000040Participant2[] UdiParticipant = CreateUDI(dt);
-                                            POCD_MT000040Procedure materialconsumed = CreateProcedure(Udiid, UdiCode, UdiCS, Ureference, EffectiveTime, UDIID, null, UdiParticipant);
-                                            item = materialconsumed;
+                                            item = CreateProcedure(Udiid, UdiCode, UdiCS, Ureference, EffectiveTime, UDIID, null, UdiParticipant);
                                         }
 
                                         // Procedure entries carry two template ids for the
@@ -227,17 +214,14 @@ namespace CCD
                                             // dtAllInfo table, so every procedure row in one call
                                             // gets the same participant set.
                                             POCD_MT000040Participant2[] Participant = CreateUDI(dtAllInfo);
-                                            POCD_MT000040Procedure procedure = CreateProcedure(Pocid, CODE, proccedureActivity, references, EffectiveTime, PocidId, null, Participant);
-                                            item = procedure;
+                                            item = CreateProcedure(Pocid, CODE, proccedureActivity, references, EffectiveTime, PocidId, null, Participant);
                                         }
                                         break;
                                     case CDACommon.SectionName.FutureApp:
-                                        POCD_MT000040Act fut = CreateActOnType(dt.Rows[i], "#" + ReferenceidName + System.Convert.ToString(i + 1), objSectionName, objEntryChoiseType, objsubEntryChoiseType, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, x_ActRelationshipEntryRelationship.SUBJ, false, string.Empty, string.Empty, null, null, author);
-                                        item = fut;
+                                        item = CreateActOnType(dt.Rows[i], "#" + ReferenceidName + System.Convert.ToString(i + 1), objSectionName, objEntryChoiseType, objsubEntryChoiseType, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, x_ActRelationshipEntryRelationship.SUBJ, false, string.Empty, string.Empty, null, null, author);
                                         break;
                                     case CDACommon.SectionName.DiagnosticTest:
-                                        POCD_MT000040Act diag = CreateActOnType(dt.Rows[i], string.Empty, objSectionName, objEntryChoiseType, objsubEntryChoiseType, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, "NA", CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), dt.Rows[i]["Test Name"].ToString(), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, null, x_ActRelationshipEntryRelationship.SUBJ, false, dt.Rows[i]["Date"].ToString(), string.Empty, null, null, author);
-                                        item = diag;
+                                        item = CreateActOnType(dt.Rows[i], string.Empty, objSectionName, objEntryChoiseType, objsubEntryChoiseType, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, "NA", CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), dt.Rows[i]["Test Name"].ToString(), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, null, x_ActRelationshipEntryRelationship.SUBJ, false, dt.Rows[i]["Date"].ToString(), string.Empty, null, null, author);
                                         break;
                                     #region Notes
                                     case CDACommon.SectionName.Notes:
@@ -250,8 +234,7 @@ namespace CCD
                                         // objTemplateIdentifier. They take their time from
                                         // ChartDatetime in the second date position, leaving the
                                         // first date empty.
-                                        POCD_MT000040Act EcD = CreateActOnType(dt.Rows[i], "#" + ReferenceidName + System.Convert.ToString(i + 1), objSectionName, objEntryChoiseType, objsubEntryChoiseType, "completed", string.Empty, string.Empty, string.Empty, null, null, null, CDACommon.TemplateIdentifier.NoteActivity, CDACommon.FetchCommonNameCode(CDACommon.CommonNameCode.NoteSubPart), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.LOINC), "Note", CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.LOINC), null, null, qc, x_ActRelationshipEntryRelationship.SUBJ, false, string.Empty, dt.Rows[i]["ChartDatetime"].ToString(), null, null, author);
-                                        item = EcD;
+                                        item = CreateActOnType(dt.Rows[i], "#" + ReferenceidName + System.Convert.ToString(i + 1), objSectionName, objEntryChoiseType, objsubEntryChoiseType, "completed", string.Empty, string.Empty, string.Empty, null, null, null, CDACommon.TemplateIdentifier.NoteActivity, CDACommon.FetchCommonNameCode(CDACommon.CommonNameCode.NoteSubPart), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.LOINC), "Note", CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.LOINC), null, null, qc, x_ActRelationshipEntryRelationship.SUBJ, false, string.Empty, dt.Rows[i]["ChartDatetime"].ToString(), null, null, author);
                                         break;
                                     case CDACommon.SectionName.DiagImgReport:
                                         CD[] DCD = null;
@@ -260,8 +243,7 @@ namespace CCD
                                         // from DP_PanelName where other sections pass a reference
                                         // id.
                                         DCD = CreateCDArr("18748-4", CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.LOINC), "Diagnostic Imagine Report", CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.LOINC), null, null, null);
-                                        POCD_MT000040Act DCImgod = CreateActOnType(dt.Rows[i], dt.Rows[i]["DP_PanelName"].ToString(), objSectionName, objEntryChoiseType, objsubEntryChoiseType, "completed", string.Empty, string.Empty, string.Empty, null, null, null, CDACommon.TemplateIdentifier.NoteActivity, CDACommon.FetchCommonNameCode(CDACommon.CommonNameCode.NoteSubPart), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.LOINC), "Note", CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.LOINC), null, null, DCD, x_ActRelationshipEntryRelationship.SUBJ, false, string.Empty, dt.Rows[i]["ChartDate"].ToString(), null, null, author);
-                                        item = DCImgod;
+                                        item = CreateActOnType(dt.Rows[i], dt.Rows[i]["DP_PanelName"].ToString(), objSectionName, objEntryChoiseType, objsubEntryChoiseType, "completed", string.Empty, string.Empty, string.Empty, null, null, null, CDACommon.TemplateIdentifier.NoteActivity, CDACommon.FetchCommonNameCode(CDACommon.CommonNameCode.NoteSubPart), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.LOINC), "Note", CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.LOINC), null, null, DCD, x_ActRelationshipEntryRelationship.SUBJ, false, string.Empty, dt.Rows[i]["ChartDate"].ToString(), null, null, author);
                                         break;
                                     #endregion
                                 }
@@ -289,8 +271,7 @@ namespace CCD
                                     effTime = CreateEffectiveTime(dt.Rows[i]["Date"].ToString());
                                     // The full row is passed along so CreateEncounteronType can
                                     // read further encounter columns from it.
-                                    POCD_MT000040Encounter mlocati = CreateEncounteronType(encounterId, AendInd, code, null, enreference, effTime, objSectionName, dt.Rows[i]);
-                                    item = mlocati;
+                                    item = CreateEncounteronType(encounterId, AendInd, code, null, enreference, effTime, objSectionName, dt.Rows[i]);
                                 }
 
                                 break;
@@ -317,8 +298,7 @@ namespace CCD
                                             // Planned medications are built with section
                                             // PlanMedication and status "active". No dtAllInfo row
                                             // is supplied.
-                                            POCD_MT000040SubstanceAdministration NewSubstance = CreateSubstanceAdministrationOnType(dt.Rows[i], null, "#" + ReferenceidName + System.Convert.ToString(i + 1), CDACommon.SectionName.PlanMedication, "active", string.Empty, string.Empty, string.Empty, null, null, null, author);
-                                            item = NewSubstance;
+                                            item = CreateSubstanceAdministrationOnType(dt.Rows[i], null, "#" + ReferenceidName + System.Convert.ToString(i + 1), CDACommon.SectionName.PlanMedication, "active", string.Empty, string.Empty, string.Empty, null, null, null, author);
                                         }
                                         if (dt.Rows[i]["Planned Title"].ToString() == "Appointment")
                                         {
@@ -339,9 +319,7 @@ namespace CCD
                                             // CreateEffectiveTime with true as the last flag.
                                             // Completed encounters use the one-argument form.
                                             effTime = CreateEffectiveTime(dt.Rows[i]["Planned Date"].ToString(),string.Empty,true);
-                                            POCD_MT000040Encounter enc = CreateEncounteronType(encounterId, AendInd, code, stcode, null, effTime, objSectionName, dt.Rows[i]);
-                                            item = new object();
-                                            item = enc;
+                                            item = CreateEncounteronType(encounterId, AendInd, code, stcode, null, effTime, objSectionName, dt.Rows[i]);
                                         }
 
                                         break;
@@ -424,8 +402,7 @@ namespace CCD
                                         // tValue stays null only if CreateCD returns null. In that
                                         // case the observation is created without a value.
                                         if (transl != null) tValue = new ANY[] { transl };
-                                        POCD_MT000040Observation SocialObservation = CreateObservation(Sid, ATYwe, stode, Sref, SeffTime, tValue, null, null, MSNULLII, null, null, author, null, string.Empty);
-                                        item = SocialObservation;
+                                        item = CreateObservation(Sid, ATYwe, stode, Sref, SeffTime, tValue, null, null, MSNULLII, null, null, author, null, string.Empty);
                                         break;
                                     case CDACommon.SectionName.SeverityObservation:
                                         break;
@@ -454,8 +431,7 @@ namespace CCD
                                         // review dates, units, value, CPT code, abnormal flags,
                                         // value type and procedure class. All of them must exist
                                         // in that table.
-                                        POCD_MT000040Organizer resultorganizer = CreateorganizerOnSectionName(null, dtAllInfo.Rows[i], "#" + ReferenceidName + System.Convert.ToString(i + 1), objSectionName, objEntryChoiseType, objsubEntryChoiseType, "completed", string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, dtAllInfo.Rows[i]["LoincCode"].ToString(), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.LOINC), dtAllInfo.Rows[i]["cobr_universal_service_identifier_text"].ToString(), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.LOINC), null, null, null, false, dtAllInfo.Rows[i]["order_date"].ToString(), dtAllInfo.Rows[i]["cltm_res_rev_datetime"].ToString(), normalval, comments, dtAllInfo.Rows[i]["cobx_units_text"].ToString(), dtAllInfo.Rows[i]["cobx_observation_value"].ToString(), dtPrescriber, dtOrganization, dtAllInfo.Rows[i]["ResultCPTCode"].ToString(), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.CPT4), dtAllInfo.Rows[i]["cobr_universal_service_identifier_text"].ToString(), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.CPT4), null, null, null, dtAllInfo.Rows[i]["cobx_abnormal_flags"].ToString(), dtAllInfo.Rows[i]["cobx_observation_value_type"].ToString(), dtAllInfo.Rows[i]["ProcClass"].ToString());
-                                        item = resultorganizer;
+                                        item = CreateorganizerOnSectionName(null, dtAllInfo.Rows[i], "#" + ReferenceidName + System.Convert.ToString(i + 1), objSectionName, objEntryChoiseType, objsubEntryChoiseType, "completed", string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, dtAllInfo.Rows[i]["LoincCode"].ToString(), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.LOINC), dtAllInfo.Rows[i]["cobr_universal_service_identifier_text"].ToString(), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.LOINC), null, null, null, false, dtAllInfo.Rows[i]["order_date"].ToString(), dtAllInfo.Rows[i]["cltm_res_rev_datetime"].ToString(), normalval, comments, dtAllInfo.Rows[i]["cobx_units_text"].ToString(), dtAllInfo.Rows[i]["cobx_observation_value"].ToString(), dtPrescriber, dtOrganization, dtAllInfo.Rows[i]["ResultCPTCode"].ToString(), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.CPT4), dtAllInfo.Rows[i]["cobr_universal_service_identifier_text"].ToString(), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.CPT4), null, null, null, dtAllInfo.Rows[i]["cobx_abnormal_flags"].ToString(), dtAllInfo.Rows[i]["cobx_observation_value_type"].ToString(), dtAllInfo.Rows[i]["ProcClass"].ToString());
                                     }
                                 }
                                 else
@@ -469,20 +445,17 @@ namespace CCD
                                         // so the first row is "#vit0". This differs from the
                                         // 1-based suffixes used elsewhere, and the narrative must
                                         // use the same numbering.
-                                        POCD_MT000040Organizer Vitorganizer = CreateorganizerOnSectionName(dt.Rows[i], null, "#vit" + System.Convert.ToString(i), objSectionName, objEntryChoiseType, objsubEntryChoiseType, "completed", string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, CDACommon.FetchResultTYpeCode(CDACommon.ResultTypeCode.VitalSign), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), string.Empty, CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, GetMDC, false, string.Empty, dt.Rows[i]["Vitals"].ToString(), normalval, comments, string.Empty, string.Empty, dtPrescriber, dtOrganization, string.Empty, CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), string.Empty, CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, null, string.Empty, string.Empty, string.Empty);
-                                        item = Vitorganizer;
+                                        item = CreateorganizerOnSectionName(dt.Rows[i], null, "#vit" + System.Convert.ToString(i), objSectionName, objEntryChoiseType, objsubEntryChoiseType, "completed", string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, CDACommon.FetchResultTYpeCode(CDACommon.ResultTypeCode.VitalSign), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), string.Empty, CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, GetMDC, false, string.Empty, dt.Rows[i]["Vitals"].ToString(), normalval, comments, string.Empty, string.Empty, dtPrescriber, dtOrganization, string.Empty, CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), string.Empty, CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, null, string.Empty, string.Empty, string.Empty);
                                     }
                                     else if (objSectionName == CDACommon.SectionName.Allergies)
                                     {
                                         // Allergy organizers are coded with the row's RxNorm code
                                         // from cptal_Rxcui.
-                                        POCD_MT000040Organizer Allorganizer = CreateorganizerOnSectionName(dt.Rows[i], null, "#" + ReferenceidName + System.Convert.ToString(i + 1), objSectionName, objEntryChoiseType, objsubEntryChoiseType, "completed", string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, dt.Rows[i]["cptal_Rxcui"].ToString(), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.RxNorm), string.Empty, CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.RxNorm), null, null, null, false, string.Empty, string.Empty, normalval, comments, string.Empty, string.Empty, dtPrescriber, dtOrganization, string.Empty, CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.CPT4), string.Empty, CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.CPT4), null, null, null, string.Empty, string.Empty, string.Empty);
-                                        item = Allorganizer;
+                                        item = CreateorganizerOnSectionName(dt.Rows[i], null, "#" + ReferenceidName + System.Convert.ToString(i + 1), objSectionName, objEntryChoiseType, objsubEntryChoiseType, "completed", string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, dt.Rows[i]["cptal_Rxcui"].ToString(), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.RxNorm), string.Empty, CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.RxNorm), null, null, null, false, string.Empty, string.Empty, normalval, comments, string.Empty, string.Empty, dtPrescriber, dtOrganization, string.Empty, CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.CPT4), string.Empty, CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.CPT4), null, null, null, string.Empty, string.Empty, string.Empty);
                                     }
                                     else
                                     {
-                                        POCD_MT000040Organizer Normalorganizer = CreateorganizerOnSectionName(dt.Rows[i], null, "#" + ReferenceidName + System.Convert.ToString(i + 1), objSectionName, objEntryChoiseType, objsubEntryChoiseType, "completed", string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, string.Empty, CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.LOINC), string.Empty, CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.LOINC), null, null, null, false, string.Empty, string.Empty, normalval, comments, string.Empty, string.Empty, dtPrescriber, dtOrganization, string.Empty, CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.CPT4), string.Empty, CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.CPT4), null, null, null, string.Empty, string.Empty, string.Empty);
-                                        item = Normalorganizer;
+                                        item = CreateorganizerOnSectionName(dt.Rows[i], null, "#" + ReferenceidName + System.Convert.ToString(i + 1), objSectionName, objEntryChoiseType, objsubEntryChoiseType, "completed", string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, string.Empty, CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.LOINC), string.Empty, CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.LOINC), null, null, null, false, string.Empty, string.Empty, normalval, comments, string.Empty, string.Empty, dtPrescriber, dtOrganization, string.Empty, CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.CPT4), string.Empty, CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.CPT4), null, null, null, string.Empty, string.Empty, string.Empty);
                                     }
                                 }
 
@@ -512,8 +485,7 @@ namespace CCD
                                     // UDI device participants are built from dt itself, once per
                                     // row. Each row gets the same set built from the whole table.
                                     POCD_MT000040Participant2[] UdiParticipant = CreateUDI(dt);
-                                    POCD_MT000040Procedure materialconsumed = CreateProcedure(Udiid, UdiCode, UdiCS, UdiReference, EffectiveTime, UDIID, null, UdiParticipant);
-                                    item = materialconsumed;
+                                    item = CreateProcedure(Udiid, UdiCode, UdiCS, UdiReference, EffectiveTime, UDIID, null, UdiParticipant);
                                 }
 
                                 break;
@@ -529,13 +501,11 @@ namespace CCD
                                         // Only MEdication takes its status from dtAllInfo's Status
                                         // column. Other substance administration sections are
                                         // always "completed".
-                                        POCD_MT000040SubstanceAdministration medication = CreateSubstanceAdministrationOnType(dt.Rows[i], dtAllInfo.Rows[i], "#" + ReferenceidName + System.Convert.ToString(i + 1), objSectionName, dtAllInfo.Rows[i]["Status"].ToString(), string.Empty, string.Empty, string.Empty, null, null, null, author);
-                                        item = medication;
+                                        item = CreateSubstanceAdministrationOnType(dt.Rows[i], dtAllInfo.Rows[i], "#" + ReferenceidName + System.Convert.ToString(i + 1), objSectionName, dtAllInfo.Rows[i]["Status"].ToString(), string.Empty, string.Empty, string.Empty, null, null, null, author);
                                     }
                                     else
                                     {
-                                        POCD_MT000040SubstanceAdministration medication = CreateSubstanceAdministrationOnType(dt.Rows[i], dtAllInfo.Rows[i], "#" + ReferenceidName + System.Convert.ToString(i + 1), objSectionName, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, author);
-                                        item = medication;
+                                        item = CreateSubstanceAdministrationOnType(dt.Rows[i], dtAllInfo.Rows[i], "#" + ReferenceidName + System.Convert.ToString(i + 1), objSectionName, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, author);
                                     }
                                 }
                                 else
@@ -545,8 +515,7 @@ namespace CCD
                                     // 1-based number, without "#" or ReferenceidName. The entry
                                     // reference alongside it keeps the full "#" form.
                                     enreference = CreateOriginalText(string.Empty, System.Convert.ToString(i + 1));
-                                    POCD_MT000040SubstanceAdministration medication = CreateSubstanceAdministrationOnType(dt.Rows[i], null, "#" + ReferenceidName + System.Convert.ToString(i + 1), objSectionName, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, enreference, null, null, author);
-                                    item = medication;
+                                    item = CreateSubstanceAdministrationOnType(dt.Rows[i], null, "#" + ReferenceidName + System.Convert.ToString(i + 1), objSectionName, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, enreference, null, null, author);
                                 }
 
                                 break;
@@ -692,30 +661,22 @@ namespace CCD
                                 case CDACommon.SectionName.Allergies:
                                     // The no-allergies placeholder uses the literal "noallergies"
                                     // as its reference and the CONC code, with no author.
-                                    POCD_MT000040Act noallergies = CreateActOnType(null, "noallergies", objSectionName, objEntryChoiseType, objsubEntryChoiseType, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, "CONC", CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.CONC), string.Empty, CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.CONC), null, null, null, x_ActRelationshipEntryRelationship.SUBJ, false, string.Empty, string.Empty, null, null, null);
-                                    item = new object();
-                                    item = noallergies;
+                                    item = CreateActOnType(null, "noallergies", objSectionName, objEntryChoiseType, objsubEntryChoiseType, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, "CONC", CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.CONC), string.Empty, CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.CONC), null, null, null, x_ActRelationshipEntryRelationship.SUBJ, false, string.Empty, string.Empty, null, null, null);
                                     break;
                                 case CDACommon.SectionName.Problems:
                                     INT nknoProb = new INT();
                                     // The no-problems placeholder sets the INT value to "0" and
                                     // uses the literal reference "noproblems".
                                     nknoProb.value = "0";
-                                    POCD_MT000040Act noproblems = CreateActOnType(null, "noproblems", objSectionName, objEntryChoiseType, objsubEntryChoiseType, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, x_ActRelationshipEntryRelationship.SUBJ, false, string.Empty, string.Empty, nknoProb, null, null);
-                                    item = new object();
-                                    item = noproblems;
+                                    item = CreateActOnType(null, "noproblems", objSectionName, objEntryChoiseType, objsubEntryChoiseType, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, x_ActRelationshipEntryRelationship.SUBJ, false, string.Empty, string.Empty, nknoProb, null, null);
                                     break;
                                 case CDACommon.SectionName.Purpose:
                                     // The Purpose placeholder uses the documentation procedure
                                     // SNOMED CT code and the RSON relationship instead of SUBJ.
-                                    POCD_MT000040Act region = CreateActOnType(null, string.Empty, objSectionName, objEntryChoiseType, objsubEntryChoiseType, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, CDACommon.FetchCommonNameCode(CDACommon.CommonNameCode.DocumentationProcedure), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), CDACommon.FetchCommonName(CDACommon.CommonNameCode.DocumentationProcedure), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, null, x_ActRelationshipEntryRelationship.RSON, false, string.Empty, string.Empty, null, null, null);
-                                    item = new object();
-                                    item = region;
+                                    item = CreateActOnType(null, string.Empty, objSectionName, objEntryChoiseType, objsubEntryChoiseType, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, CDACommon.FetchCommonNameCode(CDACommon.CommonNameCode.DocumentationProcedure), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), CDACommon.FetchCommonName(CDACommon.CommonNameCode.DocumentationProcedure), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, null, x_ActRelationshipEntryRelationship.RSON, false, string.Empty, string.Empty, null, null, null);
                                     break;
                                 case CDACommon.SectionName.Planofcare:
-                                    POCD_MT000040Act poc = CreateActOnType(null, string.Empty, objSectionName, objEntryChoiseType, objsubEntryChoiseType, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, x_ActRelationshipEntryRelationship.RSON, false, string.Empty, string.Empty, null, null, null);
-                                    item = new object();
-                                    item = poc;
+                                    item = CreateActOnType(null, string.Empty, objSectionName, objEntryChoiseType, objsubEntryChoiseType, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, x_ActRelationshipEntryRelationship.RSON, false, string.Empty, string.Empty, null, null, null);
                                     break;
                                 case CDACommon.SectionName.Functional:
                                     // Functional, ReasonforReferral and Notes with no rows return
@@ -730,9 +691,7 @@ namespace CCD
                                 case CDACommon.SectionName.HealthConcerns:
                                     // The empty HealthConcerns placeholder always uses the
                                     // HealthAct template with reference "No HealthConcerns".
-                                    POCD_MT000040Act healConcern = CreateActOnType(null, "No HealthConcerns", objSectionName, objEntryChoiseType, objsubEntryChoiseType, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, CDACommon.TemplateIdentifier.HealthAct, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, x_ActRelationshipEntryRelationship.SUBJ, false, string.Empty, string.Empty, null, null, null);
-                                    item = new object();
-                                    item = healConcern;
+                                    item = CreateActOnType(null, "No HealthConcerns", objSectionName, objEntryChoiseType, objsubEntryChoiseType, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, CDACommon.TemplateIdentifier.HealthAct, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, x_ActRelationshipEntryRelationship.SUBJ, false, string.Empty, string.Empty, null, null, null);
                                     break;
                                 case CDACommon.SectionName.Notes:
                                     item = null;
@@ -770,9 +729,7 @@ namespace CCD
                                         Entity.id = CreateArrID("2.16.840.1.113883.3.3719", string.Empty);
                                         Masterrole = CreateParticipantRole("MANU", ID, manufactureModelName, null, null, device, null, Entity, null, null);
                                         POCD_MT000040Participant2[] Participant = CreateParticipant2("DEV", Masterrole, null, null, null, null, null, null);
-                                        POCD_MT000040Procedure materialconsumed = new POCD_MT000040Procedure();
-                                        materialconsumed = CreateProcedure(Udiid, UdiCode, UdiCS, null, manufactureModelName, Participant, EffectiveTime);
-                                        item = materialconsumed;
+                                        item = CreateProcedure(Udiid, UdiCode, UdiCS, null, manufactureModelName, Participant, EffectiveTime);
                                     }
                                     if (objSectionName == CDACommon.SectionName.Procedures)
                                     {
@@ -803,45 +760,31 @@ namespace CCD
                                         Entity.id = CreateArrID("2.16.840.1.113883.3.3719", string.Empty);
                                         Masterrole = CreateParticipantRole("MANU", ID, manufactureModelName, null, null, device, null, Entity, null, null);
                                         POCD_MT000040Participant2[] Participant = CreateParticipant2("DEV", Masterrole, null, null, null, null, null, null);
-                                        POCD_MT000040Procedure materialconsumed = new POCD_MT000040Procedure();
                                         // This seven-argument CreateProcedure overload receives
                                         // the manufacturer model ids and the device participant
                                         // rather than the performer array built above.
-                                        materialconsumed = CreateProcedure(Pocid, CODE, proccedureActivity, null, manufactureModelName, Participant, EffectiveTime);
-                                        item = materialconsumed;
+                                        item = CreateProcedure(Pocid, CODE, proccedureActivity, null, manufactureModelName, Participant, EffectiveTime);
                                     }
                                     break;
                                 case CDACommon.SectionName.Instructions:
                                     // The Instructions placeholder references "#No Instructions"
                                     // and uses RSON. Other placeholders use SUBJ.
-                                    POCD_MT000040Act Instruction = CreateActOnType(null, "#No Instructions", objSectionName, objEntryChoiseType, objsubEntryChoiseType, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, x_ActRelationshipEntryRelationship.RSON, false, string.Empty, string.Empty, null, null, null);
-                                    item = new object();
-                                    item = Instruction;
+                                    item = CreateActOnType(null, "#No Instructions", objSectionName, objEntryChoiseType, objsubEntryChoiseType, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, x_ActRelationshipEntryRelationship.RSON, false, string.Empty, string.Empty, null, null, null);
                                     break;
                                 case CDACommon.SectionName.PatDecAids:
-                                    POCD_MT000040Act decaid = CreateActOnType(null, "#No Aids", objSectionName, objEntryChoiseType, objsubEntryChoiseType, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, x_ActRelationshipEntryRelationship.SUBJ, false, string.Empty, string.Empty, null, null, null);
-                                    item = new object();
-                                    item = decaid;
+                                    item = CreateActOnType(null, "#No Aids", objSectionName, objEntryChoiseType, objsubEntryChoiseType, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, x_ActRelationshipEntryRelationship.SUBJ, false, string.Empty, string.Empty, null, null, null);
                                     break;
                                 case CDACommon.SectionName.FutureApp:
-                                    POCD_MT000040Act future = CreateActOnType(null, "#No Future Appointment", objSectionName, objEntryChoiseType, objsubEntryChoiseType, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, x_ActRelationshipEntryRelationship.SUBJ, false, string.Empty, string.Empty, null, null, null);
-                                    item = new object();
-                                    item = future;
+                                    item = CreateActOnType(null, "#No Future Appointment", objSectionName, objEntryChoiseType, objsubEntryChoiseType, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, x_ActRelationshipEntryRelationship.SUBJ, false, string.Empty, string.Empty, null, null, null);
                                     break;
                                 case CDACommon.SectionName.FutureScheduledTest:
-                                    POCD_MT000040Act fsnect = CreateActOnType(null, string.Empty, objSectionName, objEntryChoiseType, objsubEntryChoiseType, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, x_ActRelationshipEntryRelationship.SUBJ, false, string.Empty, string.Empty, null, null, null);
-                                    item = new object();
-                                    item = fsnect;
+                                    item = CreateActOnType(null, string.Empty, objSectionName, objEntryChoiseType, objsubEntryChoiseType, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, x_ActRelationshipEntryRelationship.SUBJ, false, string.Empty, string.Empty, null, null, null);
                                     break;
                                 case CDACommon.SectionName.DiagnosticTest:
-                                    POCD_MT000040Act diagnostic = CreateActOnType(null, string.Empty, objSectionName, objEntryChoiseType, objsubEntryChoiseType, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, x_ActRelationshipEntryRelationship.SUBJ, false, string.Empty, string.Empty, null, null, null);
-                                    item = new object();
-                                    item = diagnostic;
+                                    item = CreateActOnType(null, string.Empty, objSectionName, objEntryChoiseType, objsubEntryChoiseType, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, x_ActRelationshipEntryRelationship.SUBJ, false, string.Empty, string.Empty, null, null, null);
                                     break;
                                 case CDACommon.SectionName.ChiefComplaint:
-                                    POCD_MT000040Act chieco = CreateActOnType(null, string.Empty, objSectionName, objEntryChoiseType, objsubEntryChoiseType, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, x_ActRelationshipEntryRelationship.SUBJ, false, string.Empty, string.Empty, null, null, null);
-                                    item = new object();
-                                    item = chieco;
+                                    item = CreateActOnType(null, string.Empty, objSectionName, objEntryChoiseType, objsubEntryChoiseType, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, x_ActRelationshipEntryRelationship.SUBJ, false, string.Empty, string.Empty, null, null, null);
                                     break;
 
                                 // These sections build no placeholder item. They still return the
@@ -886,9 +829,7 @@ namespace CCD
                                 // three-argument effective time with true. Its reference stays
                                 // null.
                                 effTime = CreateEffectiveTime(string.Empty, string.Empty, true);
-                                POCD_MT000040Encounter encounter = CreateEncounteronType(encounterId, AendInd, code, null, enreference, effTime, objSectionName, null);
-                                item = new object();
-                                item = encounter;
+                                item = CreateEncounteronType(encounterId, AendInd, code, null, enreference, effTime, objSectionName, null);
                             }
                             break;
                         case CDACommon.EntryChoiseType.Observation:
@@ -966,9 +907,7 @@ namespace CCD
                                 // The empty Results organizer points its original text at
                                 // "#NoResults" and uses code "UNK" with display "No Information".
                                 eetd = CreateOriginalText(string.Empty, "#NoResults");
-                                POCD_MT000040Organizer Norresultorganizer = CreateorganizerOnSectionName(null, null, string.Empty, objSectionName, objEntryChoiseType, objsubEntryChoiseType, "completed", string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, string.Empty, string.Empty, string.Empty, string.Empty, eetd, null, null, false, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, dtPrescriber, dtOrganization, "UNK", CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.CPT4), "No Information", CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.CPT4), null, null, null, string.Empty, string.Empty, string.Empty);
-                                item = new object();
-                                item = Norresultorganizer;
+                                item = CreateorganizerOnSectionName(null, null, string.Empty, objSectionName, objEntryChoiseType, objsubEntryChoiseType, "completed", string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, string.Empty, string.Empty, string.Empty, string.Empty, eetd, null, null, false, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, dtPrescriber, dtOrganization, "UNK", CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.CPT4), "No Information", CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.CPT4), null, null, null, string.Empty, string.Empty, string.Empty);
                             }
                             if (objSectionName == CDACommon.SectionName.Vitals)
                             {
@@ -977,9 +916,7 @@ namespace CCD
                                 // passes null in its place, so only the "UNK" code marks it as
                                 // empty.
                                 eetd = CreateOriginalText(string.Empty, "#No Vital Sign");
-                                POCD_MT000040Organizer Norresultorganizer = CreateorganizerOnSectionName(null, null, string.Empty, objSectionName, objEntryChoiseType, objsubEntryChoiseType, "completed", string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, false, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, dtPrescriber, dtOrganization, "UNK", CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.CPT4), "No Information", CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.CPT4), null, null, null, string.Empty, string.Empty, string.Empty);
-                                item = new object();
-                                item = Norresultorganizer;
+                                item = CreateorganizerOnSectionName(null, null, string.Empty, objSectionName, objEntryChoiseType, objsubEntryChoiseType, "completed", string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, false, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, dtPrescriber, dtOrganization, "UNK", CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.CPT4), "No Information", CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.CPT4), null, null, null, string.Empty, string.Empty, string.Empty);
                             }
 
                             break;
@@ -1000,8 +937,7 @@ namespace CCD
                                 ED UdiReference = null;
                                 // With no rows, CreateUDI still receives dt, which is empty here.
                                 POCD_MT000040Participant2[] UdiParticipant = CreateUDI(dt);
-                                POCD_MT000040Procedure materialconsumed = CreateProcedure(Udiid, UdiCode, UdiCS, UdiReference, EffectiveTime, UDIID, null, UdiParticipant);
-                                item = materialconsumed;
+                                item = CreateProcedure(Udiid, UdiCode, UdiCS, UdiReference, EffectiveTime, UDIID, null, UdiParticipant);
                             }
                             break;
                         case CDACommon.EntryChoiseType.RegionOfInterest:
@@ -1013,15 +949,11 @@ namespace CCD
                                 // With no immunizations the placeholder references
                                 // "#noImmunization". Every other substance administration section
                                 // uses the literal "nomeds" without "#".
-                                POCD_MT000040SubstanceAdministration noImmiunization = CreateSubstanceAdministrationOnType(null, null, "#noImmunization", objSectionName, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, author);
-                                item = new object();
-                                item = noImmiunization;
+                                item = CreateSubstanceAdministrationOnType(null, null, "#noImmunization", objSectionName, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, author);
                             }
                             else
                             {
-                                POCD_MT000040SubstanceAdministration nomeds = CreateSubstanceAdministrationOnType(null, null, "nomeds", objSectionName, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, author);
-                                item = new object();
-                                item = nomeds;
+                                item = CreateSubstanceAdministrationOnType(null, null, "nomeds", objSectionName, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, author);
                             }
                             break;
                         case CDACommon.EntryChoiseType.Supply:
