@@ -579,7 +579,6 @@ namespace CCD
                         if (objSectionName == CDACommon.SectionName.SocialHistory)
                         {
 
-                            object SItem = new object();
                             II[] ApiId = new II[1];
                             ApiId[0] = new II();
                             // The sex-at-birth observation uses a fixed template OID with version
@@ -611,25 +610,20 @@ namespace CCD
                             CD transl = CreateCD(dtAllInfo.Rows[0]["Birth Sex"].ToString(), "2.16.840.1.113883.5.1", CDACommon.FetchGenderName(dtAllInfo.Rows[0]["Birth Sex"].ToString()), "", null, null, null);
                             if (transl != null) tValue = new ANY[] { transl };
                             POCD_MT000040Observation hxsocialHistoryObservation = CreateObservation(ApiId, StCode, stcode, cref, seffTime, tValue, null, null, null, null, null, null, null, string.Empty);
-                            SItem = hxsocialHistoryObservation;
                             // The birth sex entry goes in the extra slot reserved after the dt
                             // rows, at index dt.Rows.Count. This entry gets no typeCode assignment.
                             entry[dt.Rows.Count] = new POCD_MT000040Entry();
-                            entry[dt.Rows.Count].Item = SItem;
+                            entry[dt.Rows.Count].Item = hxsocialHistoryObservation;
                         }
 
                         if (objSectionName == CDACommon.SectionName.HealthConcerns)
                         {
-                            object hstconitem = new object();
-
                             // HealthConcerns replaces slot 0 with a new entry whose single act
                             // receives the whole dtAllInfo table. The per-row act built for row 0
                             // in the loop is discarded, and the new entry keeps the default
                             // typeCode.
                             entry[0] = new POCD_MT000040Entry();
-                            POCD_MT000040Act hCconcern = CreateActOnType(null, string.Empty, CDACommon.SectionName.HealthAct, objEntryChoiseType, objsubEntryChoiseType, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, CDACommon.TemplateIdentifier.HealthAct, CDACommon.FetchCommonNameCode(CDACommon.CommonNameCode.HealthConcerns), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.LOINC), string.Empty, CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.LOINC), null, null, null, x_ActRelationshipEntryRelationship.SUBJ, false, string.Empty, string.Empty, null, dtAllInfo, author);
-                            hstconitem = hCconcern;
-                            entry[0].Item = hstconitem;
+                            entry[0].Item = CreateActOnType(null, string.Empty, CDACommon.SectionName.HealthAct, objEntryChoiseType, objsubEntryChoiseType, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, CDACommon.TemplateIdentifier.HealthAct, CDACommon.FetchCommonNameCode(CDACommon.CommonNameCode.HealthConcerns), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.LOINC), string.Empty, CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.LOINC), null, null, null, x_ActRelationshipEntryRelationship.SUBJ, false, string.Empty, string.Empty, null, dtAllInfo, author);
                         }
                     }
                 }
@@ -835,8 +829,6 @@ namespace CCD
                         case CDACommon.EntryChoiseType.Observation:
                             if (objSectionName == CDACommon.SectionName.SocialHistory)
                             {
-                                object SItem = new object();
-
                                 II[] Sid = new II[1];
                                 Sid[0] = new II();
                                 // With no social history rows, a sex-at-birth observation is still
@@ -857,15 +849,13 @@ namespace CCD
                                 CD transl = CreateCD(PatientDT.Rows[0]["mpt_pat_sex"].ToString(), "2.16.840.1.113883.5.1", CDACommon.FetchGenderName(PatientDT.Rows[0]["mpt_pat_sex"].ToString()), "", null, null, null);
                                 if (transl != null) tValue = new ANY[] { transl };
                                 POCD_MT000040Observation hxsocialHistoryObservation = CreateObservation(Sid, ATYwe, stode, Sref, SeffTime, tValue, null, null, null, null, null, null, null, string.Empty);
-                                SItem = hxsocialHistoryObservation;    
                                 // entry[0] is filled here directly. Setting item to the same
                                 // object makes the shared step below store it again, with no
                                 // further change.
                                 entry[0] = new POCD_MT000040Entry();
-                                entry[0].Item = SItem;
+                                entry[0].Item = hxsocialHistoryObservation;
 
-                                item = new object();
-                                item = SItem;
+                                item = hxsocialHistoryObservation;
                             }
                             else if (objSectionName == CDACommon.SectionName.MentalStatus)
                             {
