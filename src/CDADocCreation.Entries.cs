@@ -145,14 +145,14 @@ namespace CCD
                                         // The INT value is passed to CreateActOnType only for
                                         // no-known-problem rows. Ordinary problem rows pass null
                                         // instead.
-                                        INT pnkore = new INT();
+                                        INT sequenceNumber = new INT();
                                         if (System.Convert.ToBoolean(dt.Rows[i]["isNKP"]))
                                         {
                                             // A no-known-problem row sets the INT value to "0". It
                                             // uses the literal text "No known Problem" in the
                                             // reference position instead of a "#" reference id.
-                                            pnkore.value = "0";
-                                            item = CreateActOnType(dt.Rows[i], "No known Problem", objSectionName, objEntryChoiseType, objsubEntryChoiseType, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, x_ActRelationshipEntryRelationship.SUBJ, false, string.Empty, string.Empty, pnkore, null, author);
+                                            sequenceNumber.value = "0";
+                                            item = CreateActOnType(dt.Rows[i], "No known Problem", objSectionName, objEntryChoiseType, objsubEntryChoiseType, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, x_ActRelationshipEntryRelationship.SUBJ, false, string.Empty, string.Empty, sequenceNumber, null, author);
                                         }
                                         else
                                         {
@@ -225,16 +225,16 @@ namespace CCD
                                         break;
                                     #region Notes
                                     case CDACommon.SectionName.Notes:
-                                        CD[] qc = null;
+                                        CD[] noteTypeCode = null;
                                         // The note type code comes from ClinicalNoteID with its
                                         // display from TemplateName, coded in LOINC, and is passed
                                         // as the act's additional CD array.
-                                        qc = CreateCDArr(dt.Rows[i]["ClinicalNoteID"].ToString(), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.LOINC), dt.Rows[i]["TemplateName"].ToString(), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.LOINC), null, null, null);
+                                        noteTypeCode = CreateCDArr(dt.Rows[i]["ClinicalNoteID"].ToString(), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.LOINC), dt.Rows[i]["TemplateName"].ToString(), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.LOINC), null, null, null);
                                         // Note acts use the NoteActivity template regardless of
                                         // objTemplateIdentifier. They take their time from
                                         // ChartDatetime in the second date position, leaving the
                                         // first date empty.
-                                        item = CreateActOnType(dt.Rows[i], "#" + ReferenceidName + System.Convert.ToString(i + 1), objSectionName, objEntryChoiseType, objsubEntryChoiseType, "completed", string.Empty, string.Empty, string.Empty, null, null, null, CDACommon.TemplateIdentifier.NoteActivity, CDACommon.FetchCommonNameCode(CDACommon.CommonNameCode.NoteSubPart), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.LOINC), "Note", CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.LOINC), null, null, qc, x_ActRelationshipEntryRelationship.SUBJ, false, string.Empty, dt.Rows[i]["ChartDatetime"].ToString(), null, null, author);
+                                        item = CreateActOnType(dt.Rows[i], "#" + ReferenceidName + System.Convert.ToString(i + 1), objSectionName, objEntryChoiseType, objsubEntryChoiseType, "completed", string.Empty, string.Empty, string.Empty, null, null, null, CDACommon.TemplateIdentifier.NoteActivity, CDACommon.FetchCommonNameCode(CDACommon.CommonNameCode.NoteSubPart), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.LOINC), "Note", CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.LOINC), null, null, noteTypeCode, x_ActRelationshipEntryRelationship.SUBJ, false, string.Empty, dt.Rows[i]["ChartDatetime"].ToString(), null, null, author);
                                         break;
                                     case CDACommon.SectionName.DiagImgReport:
                                         CD[] DCD = null;
@@ -259,7 +259,7 @@ namespace CCD
                                     encounterId[0] = CreateArrID(CDACommon.FetchTemplateIdentifier(CDACommon.TemplateIdentifier.EncounterAct), Aug2015, string.Empty);
                                     encounterId[1] = new II();
                                     encounterId[1] = CreateArrID(CDACommon.FetchTemplateIdentifier(CDACommon.TemplateIdentifier.EncounterAct), string.Empty, string.Empty);
-                                    II[] AendInd = CreateArrID(string.Empty, string.Empty);
+                                    II[] ids = CreateArrID(string.Empty, string.Empty);
                                     ED enreference = null;
                                     // The encounter's original text points at the 1-based row
                                     // reference "#" + ReferenceidName + (i + 1).
@@ -271,7 +271,7 @@ namespace CCD
                                     effTime = CreateEffectiveTime(dt.Rows[i]["Date"].ToString());
                                     // The full row is passed along so CreateEncounteronType can
                                     // read further encounter columns from it.
-                                    item = CreateEncounteronType(encounterId, AendInd, code, null, enreference, effTime, objSectionName, dt.Rows[i]);
+                                    item = CreateEncounteronType(encounterId, ids, code, null, enreference, effTime, objSectionName, dt.Rows[i]);
                                 }
 
                                 break;
@@ -307,7 +307,7 @@ namespace CCD
                                             encounterId[0] = CreateArrID(CDACommon.FetchTemplateIdentifier(CDACommon.TemplateIdentifier.PlanEncounter), June2014, string.Empty);
                                             encounterId[1] = new II();
                                             encounterId[1] = CreateArrID(CDACommon.FetchTemplateIdentifier(CDACommon.TemplateIdentifier.PlanEncounter), string.Empty, string.Empty);
-                                            II[] AendInd = CreateArrID(string.Empty, string.Empty);
+                                            II[] ids = CreateArrID(string.Empty, string.Empty);
                                             // The appointment code is looked up from Planned Type
                                             // and coded as SNOMED CT. Planned Type also becomes
                                             // the display text.
@@ -319,7 +319,7 @@ namespace CCD
                                             // CreateEffectiveTime with true as the last flag.
                                             // Completed encounters use the one-argument form.
                                             effTime = CreateEffectiveTime(dt.Rows[i]["Planned Date"].ToString(),string.Empty,true);
-                                            item = CreateEncounteronType(encounterId, AendInd, code, stcode, null, effTime, objSectionName, dt.Rows[i]);
+                                            item = CreateEncounteronType(encounterId, ids, code, stcode, null, effTime, objSectionName, dt.Rows[i]);
                                         }
 
                                         break;
@@ -327,21 +327,21 @@ namespace CCD
                                         // The functional status text goes in as a SNOMED CT
                                         // translation with a null code. The main code is the fixed
                                         // complaint code.
-                                        CD[] translGHM = CreateCDArr(null, CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), dt.Rows[i]["Functional Status"].ToString(), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, null);
+                                        CD[] functionalStatus = CreateCDArr(null, CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), dt.Rows[i]["Functional Status"].ToString(), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, null);
                                         // Functional observations all share the reference "#" +
                                         // ReferenceidName with no row number. Every row therefore
                                         // points at the same narrative id.
-                                        item = CreateCommonObservation(CDACommon.FetchTemplateIdentifier(CDACommon.TemplateIdentifier.ProblemObservation), string.Empty, CDACommon.FetchCommonNameCode(CDACommon.CommonNameCode.Complaint), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), CDACommon.FetchCommonName(CDACommon.CommonNameCode.Complaint), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, null, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, string.Empty, string.Empty, string.Empty, string.Empty, null, null, translGHM, "#" + ReferenceidName, dt.Rows[i]["Date"].ToString(), string.Empty, objSectionName, null, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
+                                        item = CreateCommonObservation(CDACommon.FetchTemplateIdentifier(CDACommon.TemplateIdentifier.ProblemObservation), string.Empty, CDACommon.FetchCommonNameCode(CDACommon.CommonNameCode.Complaint), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), CDACommon.FetchCommonName(CDACommon.CommonNameCode.Complaint), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, null, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, string.Empty, string.Empty, string.Empty, string.Empty, null, null, functionalStatus, "#" + ReferenceidName, dt.Rows[i]["Date"].ToString(), string.Empty, objSectionName, null, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
                                         break;
                                     case CDACommon.SectionName.MentalStatus:
-                                        CD[] MSCDs = CreateCDArr(null, CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), dt.Rows[i]["CognitiveStatus"].ToString(), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, null);
+                                        CD[] cognitiveStatus = CreateCDArr(null, CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), dt.Rows[i]["CognitiveStatus"].ToString(), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, null);
                                         // Mental status observations carry LOINC 75275-8
                                         // "Cognitive function" as a translation of the SNOMED CT
                                         // cognitive function finding code.
-                                        CD[] translMS = CreateCDArr("75275-8", CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.LOINC), "Cognitive function", CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.LOINC), null, null, null);
+                                        CD[] cognitiveFunction = CreateCDArr("75275-8", CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.LOINC), "Cognitive function", CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.LOINC), null, null, null);
                                         // Mental status references are "#" + (i + 1) without
                                         // ReferenceidName. The first row's reference is "#1".
-                                        item = CreateCommonObservation(CDACommon.FetchTemplateIdentifier(CDACommon.TemplateIdentifier.MentalStatusObservation), string.Empty, CDACommon.FetchCommonNameCode(CDACommon.CommonNameCode.Cognitivefunctionfinding), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), CDACommon.FetchCommonName(CDACommon.CommonNameCode.Cognitivefunctionfinding), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, translMS, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, string.Empty, string.Empty, string.Empty, string.Empty, null, null, MSCDs, "#" + (i + 1).ToString(), dt.Rows[i]["Date"].ToString(), string.Empty, CDACommon.SectionName.MentalStatusObservation, null, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
+                                        item = CreateCommonObservation(CDACommon.FetchTemplateIdentifier(CDACommon.TemplateIdentifier.MentalStatusObservation), string.Empty, CDACommon.FetchCommonNameCode(CDACommon.CommonNameCode.Cognitivefunctionfinding), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), CDACommon.FetchCommonName(CDACommon.CommonNameCode.Cognitivefunctionfinding), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, cognitiveFunction, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, string.Empty, string.Empty, string.Empty, string.Empty, null, null, cognitiveStatus, "#" + (i + 1).ToString(), dt.Rows[i]["Date"].ToString(), string.Empty, CDACommon.SectionName.MentalStatusObservation, null, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
                                         break;
                                     case CDACommon.SectionName.Goals:
                                         // Goal observations put the row's Goal text in the value
@@ -365,20 +365,20 @@ namespace CCD
                                         Sid[0] = CreateArrID("2.16.840.1.113883.10.20.22.4.78", June2014, string.Empty);
                                         Sid[1] = new II();
                                         Sid[1] = CreateArrID("2.16.840.1.113883.10.20.22.4.78", string.Empty, string.Empty);
-                                        II[] MSNULLII = new II[1];
-                                        MSNULLII[0] = new II();
+                                        II[] nullFlavorId = new II[1];
+                                        nullFlavorId[0] = new II();
                                         // The observation id is a single II with nullFlavor NI
                                         // rather than a real identifier.
-                                        MSNULLII[0].nullFlavor = "NI";
+                                        nullFlavorId[0].nullFlavor = "NI";
 
                                         ED Sref = null;
                                         Sref = CreateOriginalText(string.Empty, "#" + ReferenceidName + System.Convert.ToString(i + 1));
                                         // Every social history row is coded as LOINC 72166-2
                                         // (tobacco smoking status). Rows for other social history
                                         // items are still emitted under that code.
-                                        CD ATYwe = CreateCD("72166-2", CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.LOINC), "Tobacco smoking status NHIS", CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.LOINC), null, null, null);
-                                        CS stode = new CS();
-                                        stode = CreateCodeCS(CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null);
+                                        CD smokingStatusCode = CreateCD("72166-2", CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.LOINC), "Tobacco smoking status NHIS", CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.LOINC), null, null, null);
+                                        CS statusCode = new CS();
+                                        statusCode = CreateCodeCS(CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null);
                                         IVL_TS SeffTime = null;
                                         // An empty Date goes to CreateEffectiveTime as an empty
                                         // string. A non-empty Date is passed as is.
@@ -402,7 +402,7 @@ namespace CCD
                                         // tValue stays null only if CreateCD returns null. In that
                                         // case the observation is created without a value.
                                         if (transl != null) tValue = new ANY[] { transl };
-                                        item = CreateObservation(Sid, ATYwe, stode, Sref, SeffTime, tValue, null, null, MSNULLII, null, null, author, null, string.Empty);
+                                        item = CreateObservation(Sid, smokingStatusCode, statusCode, Sref, SeffTime, tValue, null, null, nullFlavorId, null, null, author, null, string.Empty);
                                         break;
                                     case CDACommon.SectionName.SeverityObservation:
                                         break;
@@ -440,12 +440,12 @@ namespace CCD
                                     {
                                         // Vital sign organizers carry LOINC 74728-7 "Condition" as
                                         // an extra code array.
-                                        CD[] GetMDC = CreateCDArr("74728-7", CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.LOINC), "Condition", CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.LOINC), null, null, null);
+                                        CD[] translation = CreateCDArr("74728-7", CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.LOINC), "Condition", CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.LOINC), null, null, null);
                                         // Vital sign references are "#vit" plus a 0-based index,
                                         // so the first row is "#vit0". This differs from the
                                         // 1-based suffixes used elsewhere, and the narrative must
                                         // use the same numbering.
-                                        item = CreateorganizerOnSectionName(dt.Rows[i], null, "#vit" + System.Convert.ToString(i), objSectionName, objEntryChoiseType, objsubEntryChoiseType, "completed", string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, CDACommon.FetchResultTYpeCode(CDACommon.ResultTypeCode.VitalSign), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), string.Empty, CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, GetMDC, false, string.Empty, dt.Rows[i]["Vitals"].ToString(), normalval, comments, string.Empty, string.Empty, dtPrescriber, dtOrganization, string.Empty, CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), string.Empty, CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, null, string.Empty, string.Empty, string.Empty);
+                                        item = CreateorganizerOnSectionName(dt.Rows[i], null, "#vit" + System.Convert.ToString(i), objSectionName, objEntryChoiseType, objsubEntryChoiseType, "completed", string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, CDACommon.FetchResultTYpeCode(CDACommon.ResultTypeCode.VitalSign), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), string.Empty, CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, translation, false, string.Empty, dt.Rows[i]["Vitals"].ToString(), normalval, comments, string.Empty, string.Empty, dtPrescriber, dtOrganization, string.Empty, CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), string.Empty, CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, null, string.Empty, string.Empty, string.Empty);
                                     }
                                     else if (objSectionName == CDACommon.SectionName.Allergies)
                                     {
@@ -579,11 +579,11 @@ namespace CCD
                         if (objSectionName == CDACommon.SectionName.SocialHistory)
                         {
 
-                            II[] ApiId = new II[1];
-                            ApiId[0] = new II();
+                            II[] templateId = new II[1];
+                            templateId[0] = new II();
                             // The sex-at-birth observation uses a fixed template OID with version
                             // "2016-06-01" and a single id.
-                            ApiId[0] = CreateArrID("2.16.840.1.113883.10.20.22.4.200", "2016-06-01", string.Empty);
+                            templateId[0] = CreateArrID("2.16.840.1.113883.10.20.22.4.200", "2016-06-01", string.Empty);
                             ED cref = null;
                             // The birth sex text reference is the fixed "#BirthSexInfo". The
                             // narrative must carry that id.
@@ -609,7 +609,7 @@ namespace CCD
                             // its display looked up from the code.
                             CD transl = CreateCD(dtAllInfo.Rows[0]["Birth Sex"].ToString(), "2.16.840.1.113883.5.1", CDACommon.FetchGenderName(dtAllInfo.Rows[0]["Birth Sex"].ToString()), "", null, null, null);
                             if (transl != null) tValue = new ANY[] { transl };
-                            POCD_MT000040Observation hxsocialHistoryObservation = CreateObservation(ApiId, StCode, stcode, cref, seffTime, tValue, null, null, null, null, null, null, null, string.Empty);
+                            POCD_MT000040Observation hxsocialHistoryObservation = CreateObservation(templateId, StCode, stcode, cref, seffTime, tValue, null, null, null, null, null, null, null, string.Empty);
                             // The birth sex entry goes in the extra slot reserved after the dt
                             // rows, at index dt.Rows.Count. This entry gets no typeCode assignment.
                             entry[dt.Rows.Count] = new POCD_MT000040Entry();
@@ -813,7 +813,7 @@ namespace CCD
                                 encounterId[0] = CreateArrID(CDACommon.FetchTemplateIdentifier(CDACommon.TemplateIdentifier.EncounterAct), Aug2015, string.Empty);
                                 encounterId[1] = new II();
                                 encounterId[1] = CreateArrID(CDACommon.FetchTemplateIdentifier(CDACommon.TemplateIdentifier.EncounterAct), string.Empty, string.Empty);
-                                II[] AendInd = CreateArrID(string.Empty, string.Empty);
+                                II[] ids = CreateArrID(string.Empty, string.Empty);
                                 ED enreference = null;
                                 CD code = CreateCD(CDACommon.FetchCommonNameCode(CDACommon.CommonNameCode.CPT4), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.CPT4), "Encounter", CDACommon.FetchCommonName(CDACommon.CommonNameCode.CPT4), enreference, null, null);
                                 CS stcode = new CS();
@@ -823,7 +823,7 @@ namespace CCD
                                 // three-argument effective time with true. Its reference stays
                                 // null.
                                 effTime = CreateEffectiveTime(string.Empty, string.Empty, true);
-                                item = CreateEncounteronType(encounterId, AendInd, code, null, enreference, effTime, objSectionName, null);
+                                item = CreateEncounteronType(encounterId, ids, code, null, enreference, effTime, objSectionName, null);
                             }
                             break;
                         case CDACommon.EntryChoiseType.Observation:
@@ -838,9 +838,9 @@ namespace CCD
                                 Sid[0] = CreateArrID("2.16.840.1.113883.10.20.22.4.200", "2016-06-01", string.Empty);
                                 ED Sref = null;
                                 Sref = CreateOriginalText("#BirthSexInfo", string.Empty);
-                                CD ATYwe = CreateCD("76689-9", CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.LOINC), "Sex Assigned At Birth", CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.LOINC), Sref, null, null);
-                                CS stode = new CS();
-                                stode = CreateCodeCS(CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null);
+                                CD birthSexCode = CreateCD("76689-9", CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.LOINC), "Sex Assigned At Birth", CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.LOINC), Sref, null, null);
+                                CS statusCode = new CS();
+                                statusCode = CreateCodeCS(CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null);
                                 IVL_TS SeffTime = null;
                                 SeffTime = CreateEffectiveTime(ToDate.ToString());
                                 ANY[] tValue = null;
@@ -848,7 +848,7 @@ namespace CCD
                                 translArray = CreateCDArr(string.Empty, CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), "", CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, null);
                                 CD transl = CreateCD(PatientDT.Rows[0]["mpt_pat_sex"].ToString(), "2.16.840.1.113883.5.1", CDACommon.FetchGenderName(PatientDT.Rows[0]["mpt_pat_sex"].ToString()), "", null, null, null);
                                 if (transl != null) tValue = new ANY[] { transl };
-                                POCD_MT000040Observation hxsocialHistoryObservation = CreateObservation(Sid, ATYwe, stode, Sref, SeffTime, tValue, null, null, null, null, null, null, null, string.Empty);
+                                POCD_MT000040Observation hxsocialHistoryObservation = CreateObservation(Sid, birthSexCode, statusCode, Sref, SeffTime, tValue, null, null, null, null, null, null, null, string.Empty);
                                 // entry[0] is filled here directly. Setting item to the same
                                 // object makes the shared step below store it again, with no
                                 // further change.
@@ -881,10 +881,10 @@ namespace CCD
                             }
                             else if (objSectionName == CDACommon.SectionName.Allergies)
                             {
-                                CD[] translGHM = CreateCDArr(null, CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), string.Empty, CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, null);
+                                CD[] valueTranslation = CreateCDArr(null, CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), string.Empty, CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, null);
                                 // The empty Allergies observation uses the medication allergy
                                 // template and passes ReferenceidName without a leading "#".
-                                item = CreateCommonObservation(CDACommon.FetchTemplateIdentifier(CDACommon.TemplateIdentifier.MedicationAllergy), string.Empty, CDACommon.FetchCommonNameCode(CDACommon.CommonNameCode.Allergies), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), CDACommon.FetchCommonName(CDACommon.CommonNameCode.Diagnosis), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, null, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, string.Empty, string.Empty, string.Empty, string.Empty, null, null, translGHM, ReferenceidName, string.Empty, string.Empty, objSectionName, null, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
+                                item = CreateCommonObservation(CDACommon.FetchTemplateIdentifier(CDACommon.TemplateIdentifier.MedicationAllergy), string.Empty, CDACommon.FetchCommonNameCode(CDACommon.CommonNameCode.Allergies), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), CDACommon.FetchCommonName(CDACommon.CommonNameCode.Diagnosis), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, null, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, string.Empty, string.Empty, string.Empty, string.Empty, null, null, valueTranslation, ReferenceidName, string.Empty, string.Empty, objSectionName, null, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
                             }
                             break;
                         case CDACommon.EntryChoiseType.ObservationMedia:
@@ -893,19 +893,19 @@ namespace CCD
 
                             if (objSectionName == CDACommon.SectionName.Results)
                             {
-                                ED eetd = new ED();
+                                ED originalText = new ED();
                                 // The empty Results organizer points its original text at
                                 // "#NoResults" and uses code "UNK" with display "No Information".
-                                eetd = CreateOriginalText(string.Empty, "#NoResults");
-                                item = CreateorganizerOnSectionName(null, null, string.Empty, objSectionName, objEntryChoiseType, objsubEntryChoiseType, "completed", string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, string.Empty, string.Empty, string.Empty, string.Empty, eetd, null, null, false, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, dtPrescriber, dtOrganization, "UNK", CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.CPT4), "No Information", CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.CPT4), null, null, null, string.Empty, string.Empty, string.Empty);
+                                originalText = CreateOriginalText(string.Empty, "#NoResults");
+                                item = CreateorganizerOnSectionName(null, null, string.Empty, objSectionName, objEntryChoiseType, objsubEntryChoiseType, "completed", string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, string.Empty, string.Empty, string.Empty, string.Empty, originalText, null, null, false, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, dtPrescriber, dtOrganization, "UNK", CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.CPT4), "No Information", CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.CPT4), null, null, null, string.Empty, string.Empty, string.Empty);
                             }
                             if (objSectionName == CDACommon.SectionName.Vitals)
                             {
-                                ED eetd = new ED();
+                                ED originalText = new ED();
                                 // The empty Vitals organizer builds a "#No Vital Sign" text, but
                                 // passes null in its place, so only the "UNK" code marks it as
                                 // empty.
-                                eetd = CreateOriginalText(string.Empty, "#No Vital Sign");
+                                originalText = CreateOriginalText(string.Empty, "#No Vital Sign");
                                 item = CreateorganizerOnSectionName(null, null, string.Empty, objSectionName, objEntryChoiseType, objsubEntryChoiseType, "completed", string.Empty, string.Empty, string.Empty, null, null, null, objTemplateIdentifier, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, false, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, dtPrescriber, dtOrganization, "UNK", CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.CPT4), "No Information", CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.CPT4), null, null, null, string.Empty, string.Empty, string.Empty);
                             }
 
