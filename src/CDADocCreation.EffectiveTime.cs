@@ -13,7 +13,7 @@ namespace CCD
         /// end time)
         /// </summary>
         /// <returns>EFFECTIVE_TIME element for C-CDA document</returns>
-        public IVL_TS CreateEffectiveTime(string LowValue, string HighValue,bool isUseDateFunction,string StrStstusCode,string SectionName)
+        public IVL_TS CreateEffectiveTime(string LowValue, string HighValue,bool isUseDateFunction,string StrStatusCode,string SectionName)
         {
             // "N/A" is treated the same as an empty value, so the low bound becomes nullFlavor UNK
             // instead of carrying the literal text.
@@ -48,16 +48,16 @@ namespace CCD
                    effentryOrder = new QTY[] { low, high };
 
                }
-               else if (!string.IsNullOrEmpty(StrStstusCode))
+               else if (!string.IsNullOrEmpty(StrStatusCode))
                {
                    // A "completed" entry with no end date still gets a high element, flagged UNK,
                    // so the interval reads as closed at an unknown time.
-                   if (StrStstusCode == "completed")
+                   if (StrStatusCode == "completed")
                    {
                        effentryOrder = new QTY[] { low, high };
                        high.nullFlavor = "UNK";
                    }
-                   else if (StrStstusCode == "55561003")
+                   else if (StrStatusCode == "55561003")
                    {
                        // Status code "55561003" is handled like "completed": the high bound is
                        // emitted as UNK.
@@ -89,7 +89,7 @@ namespace CCD
         /// Same as the overload above, but without the medication-section rule: only "completed"
         /// gets an UNK high bound.
         /// </summary>
-        public IVL_TS CreateEffectiveTime(string LowValue, string HighValue, bool isUseDateFunction, string StrStstusCode)
+        public IVL_TS CreateEffectiveTime(string LowValue, string HighValue, bool isUseDateFunction, string StrStatusCode)
         {
             if (LowValue == "N/A")
                 LowValue = string.Empty;
@@ -118,9 +118,9 @@ namespace CCD
                 effentryOrder = new QTY[] { low, high };
 
             }
-            else if (!string.IsNullOrEmpty(StrStstusCode))
+            else if (!string.IsNullOrEmpty(StrStatusCode))
             {
-                if (StrStstusCode == "completed")
+                if (StrStatusCode == "completed")
                 {
                     effentryOrder = new QTY[] { low, high };
                     high.nullFlavor = "UNK";
