@@ -825,7 +825,6 @@ namespace CCD
                 {
                     originalText = CreateOriginalText(dr["Brand Name"].ToString(), string.Empty);
 
-                    CDAFillingInformation ab = new CDAFillingInformation(prt_ConnectionString, null);
                     // The first column of the row, not a named column, is read as the RxNorm code;
                     // reordering the source columns changes what is coded.
                     string NCD = dr[0].ToString();
@@ -882,7 +881,6 @@ namespace CCD
                         {
                             originalText = CreateOriginalText(Convert.ToString(dr["Vaccine"]), RowID);
 
-                            CDAFillingInformation ab = new CDAFillingInformation(prt_ConnectionString, null);
                             tranCode = CreateCodeCE(Convert.ToString(dr["CVX code"]),
                                 CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.CVX), Convert.ToString(dr["Vaccine"]),
                                 CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.CVX), originalText, null, translation);
@@ -902,7 +900,6 @@ namespace CCD
                     else
                     {
                         originalText = CreateOriginalText(string.Empty, RowID);
-                        CDAFillingInformation ab = new CDAFillingInformation(prt_ConnectionString, null);
                         // With no immunization row the material is coded as "NO Immunization",
                         // with no code value, and a translation under the CVX code system, and the
                         // lot number is nullFlavor "NA".
@@ -919,7 +916,6 @@ namespace CCD
                     {
                         originalText = CreateOriginalText(dr["Planned Text"].ToString(), RowID);
 
-                        CDAFillingInformation ab = new CDAFillingInformation(prt_ConnectionString, null);
                         string NCD = dr["Planned Code"].ToString();
 
                         if (!string.IsNullOrEmpty(NCD))
@@ -941,7 +937,6 @@ namespace CCD
                     {
                         originalText = CreateOriginalText(dr["Medication"].ToString(), RowID);
 
-                        CDAFillingInformation ab = new CDAFillingInformation(prt_ConnectionString, null);
                         string NCD = dr["RxNorm Code"].ToString();
 
 
