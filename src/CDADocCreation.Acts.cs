@@ -332,7 +332,7 @@ namespace CCD
 
             POCD_MT000040AssignedEntity objAssignedEntity = new POCD_MT000040AssignedEntity();
 
-            objAssignedEntity = CreateAssignedEntity((DataTable)null, (DataTable)null, objSectionName);
+            objAssignedEntity = CreateAssignedEntity(null, null, objSectionName);
             // objPerformer is built but not used; the performer set below comes from a second call
             // with the same assigned entity.
             POCD_MT000040Performer2[] objPerformer = CreatePerformer2(objAssignedEntity);
@@ -389,7 +389,7 @@ namespace CCD
                     // 5
                     case CDACommon.SectionName.Immunization:
                         objCode = CreateCD("IMMUNIZ", CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.ActCode),
-                        Convert.ToString(strStatusDispName), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.ActCode));
+                        strStatusDispName, CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.ActCode));
                         break;
                     default:
                         objCode = CreateCD(string.Empty, string.Empty, string.Empty, string.Empty);
@@ -570,7 +570,7 @@ namespace CCD
 
             objSubstanceAdministration = CreateSubstanceAdministration(objTempID, objSubstanceAdministrationID,
                 objCode, objStatusCode, objEffectiveTime, objEntryRelation, objConsumable, objDoseQty, objRouteCode,
-                objRate, (POCD_MT000040Performer2[])null, (POCD_MT000040Participant2[])null, (POCD_MT000040Precondition[])null, objStatusOriginalText, objAuthor);
+                objRate, null, null, null, objStatusOriginalText, objAuthor);
 
             // Negation is written explicitly only for immunization (false) and medication (true only
             // with no row or for a row flagged "isNKP"); negationIndSpecified must be set as well,
@@ -920,7 +920,7 @@ namespace CCD
 
                         if (!string.IsNullOrEmpty(NCD))
                         {
-                            tranCode = CreateCodeCE(Convert.ToString(NCD),
+                            tranCode = CreateCodeCE(NCD,
                                 CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.RxNorm), Convert.ToString(dr["Planned Activity"]),
                                 CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.RxNorm), originalText, null, null);
                         }
@@ -943,7 +943,7 @@ namespace CCD
                         if (!string.IsNullOrEmpty(NCD))
                         {
                             translation = CreateCDArr(NCD, CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.RxNorm), Convert.ToString(dr["Medication"]), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.RxNorm));
-                            tranCode = CreateCodeCE(Convert.ToString(NCD),
+                            tranCode = CreateCodeCE(NCD,
                                 CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.RxNorm), Convert.ToString(dr["Medication"]),
                                 CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.RxNorm), originalText, null, translation);
                         }
