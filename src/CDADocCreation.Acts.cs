@@ -827,18 +827,18 @@ namespace CCD
 
                     // The first column of the row, not a named column, is read as the RxNorm code;
                     // reordering the source columns changes what is coded.
-                    string NCD = dr[0].ToString();
+                    string rxNormCode = dr[0].ToString();
 
-                    if (!string.IsNullOrEmpty(NCD))
+                    if (!string.IsNullOrEmpty(rxNormCode))
                     {
-                        translation = CreateCDArr(NCD, CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.RxNorm), Convert.ToString(dr["Brand Name"]), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.RxNorm));
-                        tranCode = CreateCodeCE(NCD, CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.RxNorm), Convert.ToString(dr["Brand Name"]), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.RxNorm));
+                        translation = CreateCDArr(rxNormCode, CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.RxNorm), Convert.ToString(dr["Brand Name"]), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.RxNorm));
+                        tranCode = CreateCodeCE(rxNormCode, CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.RxNorm), Convert.ToString(dr["Brand Name"]), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.RxNorm));
                         if (dr["isNKP"].ToString() == "True")
                         {
                             // When the row is flagged "isNKP" the RxNorm translation and code set
                             // just above are replaced: the translation becomes the SNOMED CT "drug
                             // or medication" concept and the material code carries only nullFlavor
-                            // "OTH", so the NCD value is dropped from the output.
+                            // "OTH", so the rxNormCode value is dropped from the output.
                             translation = CreateCDArr("410942007", CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), "drug or medication", CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT));
                             CE codeNKP = new CE();
                             codeNKP.nullFlavor = "OTH";
@@ -873,9 +873,9 @@ namespace CCD
                         if (dr["isNKP"].ToString() == "True")
                         {
                             tranCode = CreateCodeCE(string.Empty, string.Empty, string.Empty, string.Empty, null, null, null);
-                            ST nstest = new ST();
-                            nstest.nullFlavor = "NA";
-                            objMaterial.lotNumberText = nstest;
+                            ST lotID = new ST();
+                            lotID.nullFlavor = "NA";
+                            objMaterial.lotNumberText = lotID;
                         }
                         else
                         {
@@ -916,11 +916,11 @@ namespace CCD
                     {
                         originalText = CreateOriginalText(dr["Planned Text"].ToString(), RowID);
 
-                        string NCD = dr["Planned Code"].ToString();
+                        string rxNormCode = dr["Planned Code"].ToString();
 
-                        if (!string.IsNullOrEmpty(NCD))
+                        if (!string.IsNullOrEmpty(rxNormCode))
                         {
-                            tranCode = CreateCodeCE(NCD,
+                            tranCode = CreateCodeCE(rxNormCode,
                                 CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.RxNorm), Convert.ToString(dr["Planned Activity"]),
                                 CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.RxNorm), originalText, null, null);
                         }
@@ -937,13 +937,13 @@ namespace CCD
                     {
                         originalText = CreateOriginalText(dr["Medication"].ToString(), RowID);
 
-                        string NCD = dr["RxNorm Code"].ToString();
+                        string rxNormCode = dr["RxNorm Code"].ToString();
 
 
-                        if (!string.IsNullOrEmpty(NCD))
+                        if (!string.IsNullOrEmpty(rxNormCode))
                         {
-                            translation = CreateCDArr(NCD, CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.RxNorm), Convert.ToString(dr["Medication"]), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.RxNorm));
-                            tranCode = CreateCodeCE(NCD,
+                            translation = CreateCDArr(rxNormCode, CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.RxNorm), Convert.ToString(dr["Medication"]), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.RxNorm));
+                            tranCode = CreateCodeCE(rxNormCode,
                                 CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.RxNorm), Convert.ToString(dr["Medication"]),
                                 CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.RxNorm), originalText, null, translation);
                         }
