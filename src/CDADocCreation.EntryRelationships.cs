@@ -486,7 +486,7 @@ namespace CCD
                             {
                                 // The problem carries no code, only the display text from the
                                 // "Problem" column under the SNOMED CT system.
-                                CD[] al1 = CreateCDArr(string.Empty,
+                                CD[] valueTranslation = CreateCDArr(string.Empty,
                                  CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT)
                                  , dr["Problem"].ToString()
                                  , CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT)
@@ -494,7 +494,7 @@ namespace CCD
                                 // "75323-6" with display "Condition" is passed unchanged under
                                 // LOINC. The same literal appears in all three Problems branches,
                                 // so change them together.
-                                CD[] al2 = CreateCDArr("75323-6",
+                                CD[] codeTranslation = CreateCDArr("75323-6",
                                  CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.LOINC)
                                  , "Condition"
                                  , CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.LOINC)
@@ -503,16 +503,16 @@ namespace CCD
                                 // Start and end dates are passed as the columns' ToString() text.
                                 // For DateTime columns that text depends on the current culture.
                                 // For DBNull it is empty.
-                                objActToRelationShipEntryRelationShip = CreateCommonObservation(CDACommon.FetchTemplateIdentifier(CDACommon.TemplateIdentifier.ProblemObservation), string.Empty, CDACommon.FetchCommonNameCode(CDACommon.CommonNameCode.Condition), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), CDACommon.FetchCommonName(CDACommon.CommonNameCode.Condition), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, al2, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, string.Empty, string.Empty, string.Empty, string.Empty, null, null, al1, RowID, dr["Start Date"].ToString(), dr["End Date"].ToString(), objSectionName, dr, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
+                                objActToRelationShipEntryRelationShip = CreateCommonObservation(CDACommon.FetchTemplateIdentifier(CDACommon.TemplateIdentifier.ProblemObservation), string.Empty, CDACommon.FetchCommonNameCode(CDACommon.CommonNameCode.Condition), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), CDACommon.FetchCommonName(CDACommon.CommonNameCode.Condition), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, codeTranslation, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, string.Empty, string.Empty, string.Empty, string.Empty, null, null, valueTranslation, RowID, dr["Start Date"].ToString(), dr["End Date"].ToString(), objSectionName, dr, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
                             }
                             else
                             {
-                                CD[] al1 = CreateCDArr(string.Empty,
+                                CD[] valueTranslation = CreateCDArr(string.Empty,
                                 CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT)
                                 , string.Empty
                                 , CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT)
                                 , null, null, null);
-                                CD[] al2 = CreateCDArr("75323-6",
+                                CD[] codeTranslation = CreateCDArr("75323-6",
                                  CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.LOINC)
                                  , "Condition"
                                  , CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.LOINC)
@@ -524,17 +524,17 @@ namespace CCD
                                 textED = CreateOriginalText(string.Empty, "#no known problem");
                                 // The no-known branch sends empty code and display, and no RowID
                                 // or dates. It still passes dr along.
-                                objActToRelationShipEntryRelationShip = CreateCommonObservation(CDACommon.FetchTemplateIdentifier(CDACommon.TemplateIdentifier.ProblemObservation), string.Empty, string.Empty, CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), string.Empty, CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), textED, null, al2, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, string.Empty, string.Empty, string.Empty, string.Empty, null, null, al1, string.Empty, string.Empty, string.Empty, objSectionName, dr, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
+                                objActToRelationShipEntryRelationShip = CreateCommonObservation(CDACommon.FetchTemplateIdentifier(CDACommon.TemplateIdentifier.ProblemObservation), string.Empty, string.Empty, CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), string.Empty, CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), textED, null, codeTranslation, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, string.Empty, string.Empty, string.Empty, string.Empty, null, null, valueTranslation, string.Empty, string.Empty, string.Empty, objSectionName, dr, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
                             }
                         }
                         else
                         {
-                            CD[] al1 = CreateCDArr(string.Empty,
+                            CD[] valueTranslation = CreateCDArr(string.Empty,
                             CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT)
                             , string.Empty
                             , CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT)
                             , null, null, null);
-                            CD[] al2 = CreateCDArr("75323-6",
+                            CD[] codeTranslation = CreateCDArr("75323-6",
                              CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.LOINC)
                              , "Condition"
                              , CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.LOINC)
@@ -543,7 +543,7 @@ namespace CCD
                             textED = CreateOriginalText(string.Empty, string.Empty);
                             // Without a row, the original-text reference is empty and null is
                             // passed in place of the row.
-                            objActToRelationShipEntryRelationShip = CreateCommonObservation(CDACommon.FetchTemplateIdentifier(CDACommon.TemplateIdentifier.ProblemObservation), string.Empty, CDACommon.FetchProblemStatusCode(CDACommon.ProblemStatusCode.Active), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), string.Empty, CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), textED, null, al2, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, string.Empty, string.Empty, string.Empty, string.Empty, null, null, al1, string.Empty, string.Empty, string.Empty, objSectionName, null, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
+                            objActToRelationShipEntryRelationShip = CreateCommonObservation(CDACommon.FetchTemplateIdentifier(CDACommon.TemplateIdentifier.ProblemObservation), string.Empty, CDACommon.FetchProblemStatusCode(CDACommon.ProblemStatusCode.Active), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), string.Empty, CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), textED, null, codeTranslation, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, string.Empty, string.Empty, string.Empty, string.Empty, null, null, valueTranslation, string.Empty, string.Empty, string.Empty, objSectionName, null, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
                         }
                         break;
                     case CDACommon.SectionName.Allergies:
@@ -652,14 +652,14 @@ namespace CCD
                         {
                             // The "ICD9" column's value is used as the code under the SNOMED CT
                             // system, and "Functional Status" supplies the display name.
-                            CD[] al1 = CreateCDArr(dr["ICD9"].ToString(),
+                            CD[] valueTranslation = CreateCDArr(dr["ICD9"].ToString(),
                                     CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT)
                                     , dr["Functional Status"].ToString()
                                     , CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT)
                                     , null, null, null);
                             // The "Date" column supplies the effective date, and RowID the
                             // narrative reference.
-                            objActToRelationShipEntryRelationShip = CreateCommonObservation(CDACommon.FetchTemplateIdentifier(CDACommon.TemplateIdentifier.ProblemObservation), string.Empty, CDACommon.FetchCommonNameCode(CDACommon.CommonNameCode.Diagnosis), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), CDACommon.FetchCommonName(CDACommon.CommonNameCode.Diagnosis), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, null, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, string.Empty, string.Empty, string.Empty, string.Empty, null, null, al1, RowID, dr["Date"].ToString(), string.Empty, objSectionName, dr, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
+                            objActToRelationShipEntryRelationShip = CreateCommonObservation(CDACommon.FetchTemplateIdentifier(CDACommon.TemplateIdentifier.ProblemObservation), string.Empty, CDACommon.FetchCommonNameCode(CDACommon.CommonNameCode.Diagnosis), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), CDACommon.FetchCommonName(CDACommon.CommonNameCode.Diagnosis), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, null, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, string.Empty, string.Empty, string.Empty, string.Empty, null, null, valueTranslation, RowID, dr["Date"].ToString(), string.Empty, objSectionName, dr, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
                         }
                         break;
                     case CDACommon.SectionName.Encounter:
