@@ -43,7 +43,6 @@ namespace CCD
                     // EntryReference template. It sets no code.
                     case CDACommon.SectionName.HealthAct:
 
-                        objActToRelationShipEntryRelationShip = new object();
                         objActToRelationShipEntryRelationShip =
                                     CreateActOnType(dr
                                    , string.Empty
@@ -76,7 +75,6 @@ namespace CCD
                     case CDACommon.SectionName.Purpose:
                         // Purpose ignores dr and always codes the act as transfer of care under
                         // SNOMED CT.
-                        objActToRelationShipEntryRelationShip = new object();
                         objActToRelationShipEntryRelationShip =
                                     CreateActOnType(null, string.Empty
                                    , objSectionName
@@ -107,7 +105,6 @@ namespace CCD
                         break;
 
                     case CDACommon.SectionName.Immunization:
-                        objActToRelationShipEntryRelationShip = new object();
                         // Both branches build the same act with RowID as the reference. A row adds
                         // only the Immunization code and display name; without a row every code
                         // field is empty.
@@ -176,7 +173,6 @@ namespace CCD
                         }
                         break;
                     case CDACommon.SectionName.Instructions:
-                        objActToRelationShipEntryRelationShip = new object();
                         // This follows the same pattern as Immunization. Only the presence of a
                         // row decides whether the Instructions code is filled.
                         if (dr != null)
@@ -244,7 +240,6 @@ namespace CCD
                         }
                         break;
                     case CDACommon.SectionName.PatDecAids:
-                        objActToRelationShipEntryRelationShip = new object();
                         // This follows the same pattern as Immunization, with the PatDecAids code
                         // filled only when a row is given.
                         if (dr != null)
@@ -312,7 +307,6 @@ namespace CCD
                         }
                         break;
                     case CDACommon.SectionName.FutureApp:
-                        objActToRelationShipEntryRelationShip = new object();
                         // Even with a row the code stays empty; only the SNOMED CT system and the
                         // AssessmentPlan display name are filled. Without a row, everything is
                         // empty.
@@ -383,7 +377,6 @@ namespace CCD
                         
                         break;
                     case CDACommon.SectionName.Encounter:
-                        objActToRelationShipEntryRelationShip = new object();
                         if (dr!=null)
                         {
                             POCD_MT000040Author[] objAuthorArr = new POCD_MT000040Author[1];
@@ -475,7 +468,6 @@ namespace CCD
                 switch (objSectionName)
                 {
                     case CDACommon.SectionName.Problems:
-                        objActToRelationShipEntryRelationShip = new object();
                         if (dr != null)
                         {
                             // The test is case-sensitive against "True". A boolean column renders
@@ -547,7 +539,6 @@ namespace CCD
                         }
                         break;
                     case CDACommon.SectionName.Allergies:
-                        objActToRelationShipEntryRelationShip = new object();
                         if (dr != null)
                         {
                             // This uses the same case-sensitive "True" test as Problems. A DBNull
@@ -576,7 +567,6 @@ namespace CCD
                         }
                         break;
                     case CDACommon.SectionName.ProblemStatus:
-                        objActToRelationShipEntryRelationShip = new object();
                         if (dr != null)
                         {
                              // Raw "Status" text is mapped to a problem status, then to its SNOMED
@@ -594,26 +584,22 @@ namespace CCD
                         }
                         break;
                     case CDACommon.SectionName.AllergyStatus:
-                        objActToRelationShipEntryRelationShip = new object();
                         // dr must not be null here, because "Status" is read without a check.
                         // Status text maps to both the code and the display name through the
                         // allergy status lookups. The literal second argument is passed unchanged.
                         objActToRelationShipEntryRelationShip = CreateCommonObservation(CDACommon.FetchTemplateIdentifier(CDACommon.TemplateIdentifier.AlertStatusObservation) , "55561003", CDACommon.FetchCommonNameCode(CDACommon.CommonNameCode.Status), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.LOINC), CDACommon.FetchCommonName(CDACommon.CommonNameCode.Status), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.LOINC), null, null, null, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, CDACommon.FetchAllergyStatusCode(dr["Status"].ToString()), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), CDACommon.FetchAllergyStatus(dr["Status"].ToString()), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, null, string.Empty, string.Empty, string.Empty, objSectionName, dr, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
                         break;
                     case CDACommon.SectionName.AllergyReaction:
-                        objActToRelationShipEntryRelationShip = new object();
                         // dr must not be null, because "Reaction" is read without a check. The
                         // reaction is carried only as display text with an empty code.
                         objActToRelationShipEntryRelationShip = CreateCommonObservation(CDACommon.FetchTemplateIdentifier(CDACommon.TemplateIdentifier.ReactionObservation), string.Empty, CDACommon.FetchCommonName(CDACommon.CommonNameCode.ASSERTION), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.ActCode), string.Empty, CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, null, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, string.Empty, CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), dr["Reaction"].ToString(), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, null, string.Empty, string.Empty, string.Empty, objSectionName, dr, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
                         break;
                     case CDACommon.SectionName.SeverityObservation:
-                        objActToRelationShipEntryRelationShip = new object();
                         // dr must not be null. The severity code is looked up from the "Severity"
                         // column.
                         objActToRelationShipEntryRelationShip = CreateCommonObservation(CDACommon.FetchTemplateIdentifier(CDACommon.TemplateIdentifier.SeverityObservation), CDACommon.FetchAllergySeverityTypeCode(dr["Severity"].ToString()), CDACommon.FetchCommonName(CDACommon.CommonNameCode.SEV), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.ActCode), "Severity Observation", CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.ActCode), null, null, null, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, string.Empty, CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), dr["Adverse Event Date"].ToString(), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, null, string.Empty, string.Empty, string.Empty, objSectionName, dr, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
                         break;
                     case CDACommon.SectionName.MedicationType:
-                        objActToRelationShipEntryRelationShip = new object();
                         // drFull, not dr, supplies "mxd_RxOTC", so drFull must be non-null and
                         // hold that column. The same type code and name fill both the code and
                         // value slots. The status slot is empty here, whereas most sections pass
@@ -621,7 +607,6 @@ namespace CCD
                         objActToRelationShipEntryRelationShip = CreateCommonObservation(CDACommon.FetchTemplateIdentifier(CDACommon.TemplateIdentifier.MedicationType), string.Empty, CDACommon.FetchMedicationTypeCode(drFull["mxd_RxOTC"].ToString()), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), CDACommon.FetchMedicationTypeName(drFull["mxd_RxOTC"].ToString()), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, null, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, CDACommon.FetchMedicationTypeCode(drFull["mxd_RxOTC"].ToString()), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), CDACommon.FetchMedicationTypeName(drFull["mxd_RxOTC"].ToString()), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, null, string.Empty, string.Empty, string.Empty, objSectionName, dr, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
                         break;
                     case CDACommon.SectionName.MedicationStatus:
-                        objActToRelationShipEntryRelationShip = new object();
                         // dr must not be null. As with MedicationType, the status slot is empty
                         // rather than completed. The "Status" text maps to both the SNOMED CT code
                         // and its display name.
@@ -630,7 +615,6 @@ namespace CCD
                     case CDACommon.SectionName.Vitals:
                         if (dr != null)
                         {
-                            objActToRelationShipEntryRelationShip = new object();
                             // With a row, the Vitals LOINC code is used. RowID is passed as the
                             // reference, and "N" goes in a late slot that the no-row branch leaves
                             // empty.
@@ -638,7 +622,6 @@ namespace CCD
                         }
                         else
                         {
-                            objActToRelationShipEntryRelationShip = new object();
                             // Without a row, every code slot is empty, but RowID is still passed
                             // as the reference.
                             objActToRelationShipEntryRelationShip = CreateCommonObservation(CDACommon.FetchTemplateIdentifier(CDACommon.TemplateIdentifier.VitalSign), string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, CDACommon.Statuscode.completed.ToString(), string.Empty, string.Empty, string.Empty, null, null, null, string.Empty, string.Empty, string.Empty, string.Empty, null, null, null, RowID, string.Empty, string.Empty, objSectionName, dr, string.Empty, CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.RxNorm), string.Empty, CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.RxNorm), null, null, null, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
@@ -663,7 +646,6 @@ namespace CCD
                         }
                         break;
                     case CDACommon.SectionName.Encounter:
-                        objActToRelationShipEntryRelationShip = new object();
                         if (dr != null)
                         {
                             // The complaint value carries no code, only the "Snomed Desc" text.
@@ -690,7 +672,6 @@ namespace CCD
                         }
                         break;
                     case CDACommon.SectionName.EncounterDiagnosis:
-                        objActToRelationShipEntryRelationShip = new object();
                         if (dr != null)
                         {
                             // With a row, the code comes from "Snomed Code" and the display from
@@ -734,7 +715,6 @@ namespace CCD
                         }
                         break;
                     case CDACommon.SectionName.EncounterStatus:
-                        objActToRelationShipEntryRelationShip = new object();
                         if (dr != null)
                         {
                             // Raw "Status" text goes through FetchProblemStatus and then
@@ -751,7 +731,6 @@ namespace CCD
                         }
                         break;
                     case CDACommon.SectionName.Planofcare:
-                        objActToRelationShipEntryRelationShip = new object();
 
                         if (dr != null)
                         {
@@ -824,7 +803,6 @@ namespace CCD
                 switch (objSectionName)
                 {
                     case CDACommon.SectionName.MedicationSupply:
-                        objActToRelationShipEntryRelationShip = new object();
                         // drFull must be non-null and hold the three columns read here. Refill
                         // count, quantity and package unit size are passed as their raw text, and
                         // dr is passed alongside them.
