@@ -267,9 +267,9 @@ namespace CCD
             }
             else  if (objSectionName == CDACommon.SectionName.HealthConcerns)
             {
-                CD objGoalsString = new CD();
-                objGoalsString.nullFlavor = "NI";
-                objValue = new ANY[] { objGoalsString };
+                CD ValueCode = new CD();
+                ValueCode.nullFlavor = "NI";
+                objValue = new ANY[] { ValueCode };
             }
             else if (objSectionName == CDACommon.SectionName.AllergyStatus)
             {
@@ -281,35 +281,35 @@ namespace CCD
             }
             else if (objSectionName == CDACommon.SectionName.AllergyReaction)
             {
-                CD objGoalsString = null;
+                CD ValueCode = null;
                 if (dr != null)
                 {
-                    objGoalsString = CreateCD(CDACommon.FetchAllergyReactionCode(dr["Reaction"].ToString()).ToString(), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), dr["Reaction"].ToString(), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, null);
-                    if (objGoalsString != null)
-                        objValue = new ANY[] { objGoalsString };
+                    ValueCode = CreateCD(CDACommon.FetchAllergyReactionCode(dr["Reaction"].ToString()).ToString(), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), dr["Reaction"].ToString(), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, null);
+                    if (ValueCode != null)
+                        objValue = new ANY[] { ValueCode };
                 }
                 else
                 {
-                    objGoalsString = CreateCD(string.Empty, string.Empty, string.Empty, string.Empty, null, null, null);
-                    if (objGoalsString != null)
-                        objValue = new ANY[] { objGoalsString };
+                    ValueCode = CreateCD(string.Empty, string.Empty, string.Empty, string.Empty, null, null, null);
+                    if (ValueCode != null)
+                        objValue = new ANY[] { ValueCode };
                 }
             }
             else if (objSectionName == CDACommon.SectionName.SeverityObservation)
             {
                 if (dr != null)
                 {
-                    CD objGoalsString = CreateCD(CDACommon.FetchAllergySeverityTypeCode(dr["Severity"].ToString()), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT),
+                    CD ValueCode = CreateCD(CDACommon.FetchAllergySeverityTypeCode(dr["Severity"].ToString()), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT),
                         dr["Severity"].ToString(), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, null);
 
-                    if (objGoalsString != null)
-                        objValue = new ANY[] { objGoalsString };
+                    if (ValueCode != null)
+                        objValue = new ANY[] { ValueCode };
                 }
                 else
                 {
-                    CD objGoalsString = CreateCD(string.Empty, string.Empty, string.Empty, string.Empty, null, null, null);
-                    if (objGoalsString != null)
-                        objValue = new ANY[] { objGoalsString };
+                    CD ValueCode = CreateCD(string.Empty, string.Empty, string.Empty, string.Empty, null, null, null);
+                    if (ValueCode != null)
+                        objValue = new ANY[] { ValueCode };
                 }
             }
             #region Social History
@@ -501,9 +501,9 @@ namespace CCD
             {
                 if (dr == null)
                 {
-                    CD Gentle1 = CreateCD("419199007", CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), "Allergy to substance (disorder)", CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, null);
-                    if (Gentle1 != null)
-                        objValue = new ANY[] { Gentle1 };
+                    CD ValueCode = CreateCD("419199007", CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), "Allergy to substance (disorder)", CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, null);
+                    if (ValueCode != null)
+                        objValue = new ANY[] { ValueCode };
                     
                 }
                 else
@@ -777,7 +777,7 @@ namespace CCD
             IVL_TS objEffectiveTime,
             ANY[] objValue,
             POCD_MT000040EntryRelationship[] objEntryRelationship,
-            POCD_MT000040Participant2[] oblParticipant,
+            POCD_MT000040Participant2[] objParticipant,
             II[] objID,
             CE[] objInterpretationCode,
             POCD_MT000040ReferenceRange[] objreferenceRange,
@@ -857,8 +857,8 @@ namespace CCD
                 objObservation.entryRelationship = objEntryRelationship;
 
             // if objParticipantArray Exisit, then Assign to objObservation.participant
-            if (oblParticipant != null)
-                objObservation.participant = oblParticipant;
+            if (objParticipant != null)
+                objObservation.participant = objParticipant;
 
             // if IDObj Exisit, then Assign to objObservation.id
             if (objID != null)
