@@ -1056,7 +1056,7 @@ namespace CCD
                     // Adds one to the incoming count, so a blank RepeatNumber gives 1 and "2"
                     // gives 3. int.Parse throws on a non-numeric or overflowing value, and nothing
                     // here catches it.
-                    objRepeatNumber.value = (int.Parse("1") + int.Parse(RepeatNumber)).ToString();
+                    objRepeatNumber.value = (1 + int.Parse(RepeatNumber)).ToString();
                 }
                 else
                 {
