@@ -390,9 +390,9 @@ namespace CCD
                 objComponent4[i].Item = objPOCD_MT000040Observation;
             }
 
-            POCD_MT000040AssignedEntity obeAssignedEntity = new POCD_MT000040AssignedEntity();
+            POCD_MT000040AssignedEntity objAssignedEntity = new POCD_MT000040AssignedEntity();
 
-            obeAssignedEntity = CreateAssignedEntity(dtPrescriber, dtOrganization);
+            objAssignedEntity = CreateAssignedEntity(dtPrescriber, dtOrganization);
 
 
             return objComponent4;
@@ -436,11 +436,11 @@ namespace CCD
                 strRefrenceRange1, strRefrenceRange2, strReferencerangeUnit,strInterpretationCode,
                     strResultValueType,string.Empty);
 
-            POCD_MT000040AssignedEntity obeAssignedEntity = new POCD_MT000040AssignedEntity();
+            POCD_MT000040AssignedEntity objAssignedEntity = new POCD_MT000040AssignedEntity();
 
             // The assigned entity built from the prescriber and organization tables is attached
             // only to the procedure, in the other-section branch.
-            obeAssignedEntity = CreateAssignedEntity(dtPrescriber, dtOrganization);
+            objAssignedEntity = CreateAssignedEntity(dtPrescriber, dtOrganization);
 
             if (objSectionName == CDACommon.SectionName.Vitals){
                 objPOCD_MT000040Component4[0].Item = objPOCD_MT000040Observation;
@@ -462,7 +462,7 @@ namespace CCD
                     strStatusDispName, strStatusCodesysName,
                     objStatusOriginalText, objStatusQualifier, Statustranslation,
                     RowID, EffectiveLow, EffectiveHigh, objSectionName,
-                    obeAssignedEntity);
+                    objAssignedEntity);
 
                 objPOCD_MT000040Component4[0].Item = objPOCD_MT000040Procedure;
                 objPOCD_MT000040Component4[1].Item = objPOCD_MT000040Observation;
