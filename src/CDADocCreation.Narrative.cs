@@ -286,7 +286,6 @@ namespace CCD
             // fill the single table objSDTable. Every other named section fills objSDTable1, which
             // has slot 0 for the data table and slot 1 for an optional free-text table.
             StrucDocText objSDText =new StrucDocText();
-           StrucDocText objSDText1 = new StrucDocText();
             StrucDocTable objSDTable = new StrucDocTable();
 
             // Slot 1 stays null unless a free-text table is added. The item assembly below checks
@@ -348,8 +347,6 @@ namespace CCD
             {
                 // The Health Concerns table comes from dtother, not dtData. Its row count is taken
                 // from dtother itself, so NoofRows has no effect here.
-                DataTable _dt = new DataTable();
-                DataRow _dr = null;
                 DataTable dt = new DataTable();
                 DataRow dr = null;
                 // The columns are fixed as Concern, Status and Date in that order.
@@ -562,15 +559,8 @@ namespace CCD
             else if (IDName == CDACommon.SectionName.Results.ToString())
             {
 
-                // The Results branch builds a single-item array from objSDTable. The paragraph,
-                // line break, string builder and filling object created here are not added to the
-                // output.
+                // The Results branch builds a single-item array from objSDTable.
                 items = new object[1];
-                StrucDocParagraph objparagpragh = new StrucDocParagraph();
-                StrucDocBr obj = new StrucDocBr();
-                StringBuilder strcomments = new StringBuilder();
-
-                CDAFillingInformation objFill = new CDAFillingInformation(prt_ConnectionString);
                 items[0] = objSDTable;
 
             }
@@ -611,8 +601,6 @@ namespace CCD
             // All rows go into one tbody. Row i reads dtData row i, columns 0 to NoOfColumns-1.
             StrucDocTbody[] objSDTbody = new StrucDocTbody[1];
             objSDTbody[0] = new StrucDocTbody();
-            string sidnum = string.Empty;
-            string sidchar = string.Empty;
 
             StrucDocTr[] objTr = null;
             objTr = new StrucDocTr[NoofRows];
@@ -667,12 +655,8 @@ namespace CCD
             // This builds one tbody per distinct Title, in order of first appearance. It returns
             // null when dtData has no rows.
             StrucDocTbody[] objSDTbody = null;
-            string sidnum = string.Empty;
-            string sidchar = string.Empty;
             StrucDocTr[] objTr = null;
-            StrucDocText objSDText = new StrucDocText();
             DataTable dt = new DataTable();
-            int columnCount = NoOfColumns - 1;
             bool TitleCheck = false;
             string[] columnNames = { "Title" };
             // The true flag makes ToTable keep only distinct Title values, which act as the group
@@ -689,7 +673,6 @@ namespace CCD
                 "[Title]='" + newtable.Rows[k]["Title"].ToString().Replace("'", "''") + "'");
 
 
-                    DataTable dt1 = new DataTable();
                     if (dataRow != null && dataRow.Count() > 0)
                     {
                         // CopyToDataTable keeps dtData's column order, so column j here is the
@@ -721,7 +704,6 @@ namespace CCD
                                 {
                                     objSDTd[j].Text = content;
                                 }
-                                var Entity = new[] { IDName};
 
                                 // Cells are attached to a row only when IDName is not empty. With
                                 // an empty prefix the rows are left without cells.

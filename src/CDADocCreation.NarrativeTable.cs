@@ -11,8 +11,6 @@ namespace CCD
         public StrucDocTbody[] CreateStructDocBody_Th(int NoofRows, int NoOfColumns, System.Data.DataTable dtData, string IDName,int Totalcount)
         {
             StrucDocTbody[] objStrucDocTbody = new StrucDocTbody[1];
-            string strfirstItemCell = string.Empty;
-            string strVal = string.Empty;
             StrucDocTr[] objStrucDocTr = null;
             string[] strArrval = new string[1];
 
