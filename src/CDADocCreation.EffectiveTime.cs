@@ -181,27 +181,26 @@ namespace CCD
             }
 
             /// <summary>
-            /// Low and high are taken from the "1" and "2" arguments in turn, despite the names. A
-            /// missing value becomes UNK, and its unit is then ignored.
+            /// A missing value becomes UNK, and its unit is then ignored.
             /// </summary>
-            public IVL_PQ CreateObservationRangeValue(string strLowValue1, string strLowValue2, string strLowUnit1, string strLowUnit2)
+            public IVL_PQ CreateObservationRangeValue(string strLowValue, string strHighValue, string strLowUnit, string strHighUnit)
             {
                 IVL_PQ rngObservation = new IVL_PQ();
                 IVXB_PQ lowOb = new IVXB_PQ();
                 IVXB_PQ highOb = new IVXB_PQ();
-                if (!string.IsNullOrEmpty(strLowValue1))
+                if (!string.IsNullOrEmpty(strLowValue))
                 {
-                    lowOb.value = strLowValue1;
-                    if (!string.IsNullOrEmpty(strLowUnit1))
-                        lowOb.unit =strLowUnit1;
+                    lowOb.value = strLowValue;
+                    if (!string.IsNullOrEmpty(strLowUnit))
+                        lowOb.unit =strLowUnit;
                 }
                 else
                     lowOb.nullFlavor = "UNK";
-                if (!string.IsNullOrEmpty(strLowValue2))
+                if (!string.IsNullOrEmpty(strHighValue))
                 {
-                    highOb.value = strLowValue2;
-                    if (!string.IsNullOrEmpty(strLowUnit2))
-                        highOb.unit = strLowUnit2;
+                    highOb.value = strHighValue;
+                    if (!string.IsNullOrEmpty(strHighUnit))
+                        highOb.unit = strHighUnit;
                 }
                 else
                     highOb.nullFlavor = "UNK";

@@ -744,26 +744,26 @@ namespace CCD
 
         #region Refrence Range
 
-        public POCD_MT000040ReferenceRange[] CreateReferenceRange(ED Text, string strLowValue1, string strLowValue2, string strLowUnit1, string strLowUnit2)
+        public POCD_MT000040ReferenceRange[] CreateReferenceRange(ED Text, string strLowValue, string strHighValue, string strLowUnit, string strHighUnit)
         {
 
-            POCD_MT000040ReferenceRange[] objReferenceRangeUnit = new POCD_MT000040ReferenceRange[1];
+            POCD_MT000040ReferenceRange[] objReferenceRange = new POCD_MT000040ReferenceRange[1];
 
-            POCD_MT000040ObservationRange ObjREferenceRange = new POCD_MT000040ObservationRange();
+            POCD_MT000040ObservationRange objObservationRange = new POCD_MT000040ObservationRange();
             //text
-            ObjREferenceRange.text = Text;
-            if (!string.IsNullOrEmpty(strLowValue1) || !string.IsNullOrEmpty(strLowValue2))
+            objObservationRange.text = Text;
+            if (!string.IsNullOrEmpty(strLowValue) || !string.IsNullOrEmpty(strHighValue))
                 //value
-                ObjREferenceRange.value = CreateObservationRangeValue(strLowValue1,
-                                                                        strLowValue2,
-                                                                        strLowUnit1,
-                                                                        strLowUnit2);
+                objObservationRange.value = CreateObservationRangeValue(strLowValue,
+                                                                        strHighValue,
+                                                                        strLowUnit,
+                                                                        strHighUnit);
 
-            objReferenceRangeUnit[0] = new POCD_MT000040ReferenceRange();
+            objReferenceRange[0] = new POCD_MT000040ReferenceRange();
 
-            objReferenceRangeUnit[0].observationRange = ObjREferenceRange;
+            objReferenceRange[0].observationRange = objObservationRange;
 
-            return objReferenceRangeUnit;
+            return objReferenceRange;
         }
 
 
