@@ -392,10 +392,6 @@ namespace CCD
                                         }
                                         ANY[] tValue = null;
 
-
-                                        CD[] translArray = null;
-                                        translArray = CreateCDArr(string.Empty, CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), "", CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, null);
-
                                         // The observation value is the row's SNOMEDCT code with
                                         // its Description as display.
                                         CD transl = CreateCD(dt.Rows[i]["SNOMEDCT"].ToString(), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), dt.Rows[i]["Description"].ToString(), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, null);
@@ -603,8 +599,6 @@ namespace CCD
                                 seffTime = CreateEffectiveTime(dtAllInfo.Rows[0]["Date"].ToString());
                             }
                             ANY[] tValue = null;
-                            CD[] translArray = null;
-                            translArray = CreateCDArr(string.Empty, CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), "", CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, null);
                             // Birth sex is coded in the code system 2.16.840.1.113883.5.1, with
                             // its display looked up from the code.
                             CD transl = CreateCD(dtAllInfo.Rows[0]["Birth Sex"].ToString(), "2.16.840.1.113883.5.1", CDACommon.FetchGenderName(dtAllInfo.Rows[0]["Birth Sex"].ToString()), "", null, null, null);
@@ -844,8 +838,6 @@ namespace CCD
                                 IVL_TS SeffTime = null;
                                 SeffTime = CreateEffectiveTime(ToDate.ToString());
                                 ANY[] tValue = null;
-                                CD[] translArray = null;
-                                translArray = CreateCDArr(string.Empty, CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), "", CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, null);
                                 CD transl = CreateCD(PatientDT.Rows[0]["mpt_pat_sex"].ToString(), "2.16.840.1.113883.5.1", CDACommon.FetchGenderName(PatientDT.Rows[0]["mpt_pat_sex"].ToString()), "", null, null, null);
                                 if (transl != null) tValue = new ANY[] { transl };
                                 POCD_MT000040Observation hxsocialHistoryObservation = CreateObservation(Sid, birthSexCode, statusCode, Sref, SeffTime, tValue, null, null, null, null, null, null, null, string.Empty);
