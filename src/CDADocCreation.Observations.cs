@@ -410,7 +410,7 @@ namespace CCD
             {
                 if (!string.IsNullOrEmpty(strValueCode))
                 {
-                    PQ ObjectstrValueCode1 = CreatePQ(strValueCode);
+                    PQ objVitalValue = CreatePQ(strValueCode);
                     // The unit is picked by exact, case-sensitive match on the display name.
                     // Unlisted names keep whatever unit CreatePQ set. A Body Height in feet and
                     // inches (5'7") is converted to cm; any other height is sent as it is, in cm.
@@ -418,16 +418,16 @@ namespace CCD
                     {
                         string[] FeetInchCmvalues = new string[2];
                         FeetInchCmvalues = strValueCode.Split('\'');
-                        ObjectstrValueCode1.unit = "cm";
-                        ObjectstrValueCode1.value = strValueCode;
+                        objVitalValue.unit = "cm";
+                        objVitalValue.value = strValueCode;
                         if (FeetInchCmvalues.Length > 1)
-                            ObjectstrValueCode1.value = fn_get_Centimeter_from_FootInch(Convert.ToInt32(FeetInchCmvalues[0]), Convert.ToInt32("0" + FeetInchCmvalues[1].Trim('"', ' '))).Replace(" cm", string.Empty);
+                            objVitalValue.value = fn_get_Centimeter_from_FootInch(Convert.ToInt32(FeetInchCmvalues[0]), Convert.ToInt32("0" + FeetInchCmvalues[1].Trim('"', ' '))).Replace(" cm", string.Empty);
                     }
 
                     else if (strDispName == "Body Weight")
                     {
-                        ObjectstrValueCode1.unit = "kg";
-                        ObjectstrValueCode1.value = strValueCode;
+                        objVitalValue.unit = "kg";
+                        objVitalValue.value = strValueCode;
 
                     }
 
@@ -438,61 +438,61 @@ namespace CCD
                         // integer.
                         if (Convert.ToInt32(CDACommon.Prt_Age) > 20)
                         {
-                            ObjectstrValueCode1.unit = "kg/m2";
+                            objVitalValue.unit = "kg/m2";
                         }
                         else
                         {
-                            ObjectstrValueCode1.unit = "%";
+                            objVitalValue.unit = "%";
                         }
-                        ObjectstrValueCode1.value = strValueCode;
+                        objVitalValue.value = strValueCode;
                     }
 
                     else if (strDispName == "Systolic blood pressure")
                     {
-                        ObjectstrValueCode1.unit = "mm[Hg]";
-                        ObjectstrValueCode1.value = strValueCode;
+                        objVitalValue.unit = "mm[Hg]";
+                        objVitalValue.value = strValueCode;
 
                     }
 
                     else if (strDispName == "Diastolic blood pressure")
                     {
-                        ObjectstrValueCode1.unit = "mm[Hg]";
-                        ObjectstrValueCode1.value = strValueCode;
+                        objVitalValue.unit = "mm[Hg]";
+                        objVitalValue.value = strValueCode;
 
                     }
 
                     else if (strDispName == "Body Temperature")
                     {
-                        ObjectstrValueCode1.unit = "Cel";
-                        ObjectstrValueCode1.value = strValueCode;
+                        objVitalValue.unit = "Cel";
+                        objVitalValue.value = strValueCode;
 
                     }
                     else if (strDispName == "Respiratory Rate" || strDispName == "Heart Rate")
                     {
-                        ObjectstrValueCode1.unit = "/min";
-                        ObjectstrValueCode1.value = strValueCode;
+                        objVitalValue.unit = "/min";
+                        objVitalValue.value = strValueCode;
 
                     }
                     else if (strDispName == "Oxygen Saturation" || strDispName == "Inhaled Oxygen Concentration" || strDispName == "O2" || strDispName == "Weight for Length Percentile"
                         || strDispName == "Head Occipital frontal Circumference Percentile")
                     {
-                        ObjectstrValueCode1.unit = "%";
-                        ObjectstrValueCode1.value = strValueCode;
+                        objVitalValue.unit = "%";
+                        objVitalValue.value = strValueCode;
 
                     }
                     else
                     {
-                        ObjectstrValueCode1.value = strValueCode;
+                        objVitalValue.value = strValueCode;
                     }
-                    if (ObjectstrValueCode1 != null)
-                        objValue = new ANY[] { ObjectstrValueCode1};
+                    if (objVitalValue != null)
+                        objValue = new ANY[] { objVitalValue};
                 }
                 else
                 {
                     // A vital with no value still emits an empty PQ, so the value element is
                     // always present for vitals.
-                    PQ ObjectstrValueCode1 = new PQ();
-                    objValue = new ANY[] { ObjectstrValueCode1};
+                    PQ objVitalValue = new PQ();
+                    objValue = new ANY[] { objVitalValue};
 
                 }
             }
