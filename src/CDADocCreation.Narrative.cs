@@ -264,8 +264,7 @@ namespace CCD
             }
             items[0] = objSDParagraph;
             StrucDocText Text = new StrucDocText();
-            items[0] = objSDParagraph;
-            Text.Items = items.ToArray();
+            Text.Items = items;
 
             return Text;
         }
