@@ -247,7 +247,7 @@ namespace CCD
                         objEntryRelation = new POCD_MT000040EntryRelationship[fulldt.Rows.Count];
                         for (int x = 0; x < fulldt.Rows.Count; x++)
                         {
-                            objEntryRelation[x] = CreateEntryRelationSheep(fulldt.Rows[x],
+                            objEntryRelation[x] = CreateEntryRelationship(fulldt.Rows[x],
                                 null, objSubEntryChoiseType, objx_ActRelationshipEntryRelationship, RowID,
                                 objSectionName, objSequenceNumber);
                         }
@@ -258,7 +258,7 @@ namespace CCD
             else
             {
                 objEntryRelation = new POCD_MT000040EntryRelationship[1];
-                objEntryRelation[0] = CreateEntryRelationSheep(dr,
+                objEntryRelation[0] = CreateEntryRelationship(dr,
                         null, objSubEntryChoiseType, objx_ActRelationshipEntryRelationship, RowID,
                         objSectionName, objSequenceNumber);
             }
@@ -332,7 +332,7 @@ namespace CCD
 
             POCD_MT000040AssignedEntity objAssignedEntity = new POCD_MT000040AssignedEntity();
 
-            objAssignedEntity = CreateAssignedEntity((DataTable)null, (DataTable)null, objSectionName);
+            objAssignedEntity = CreateAssignedEntity(null, null, objSectionName);
             // objPerformer is built but not used; the performer set below comes from a second call
             // with the same assigned entity.
             POCD_MT000040Performer2[] objPerformer = CreatePerformer2(objAssignedEntity);
@@ -389,7 +389,7 @@ namespace CCD
                     // 5
                     case CDACommon.SectionName.Immunization:
                         objCode = CreateCD("IMMUNIZ", CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.ActCode),
-                        Convert.ToString(strStatusDispName), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.ActCode));
+                        strStatusDispName, CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.ActCode));
                         break;
                     default:
                         objCode = CreateCD(string.Empty, string.Empty, string.Empty, string.Empty);
@@ -557,7 +557,7 @@ namespace CCD
                     // 5
                     case CDACommon.SectionName.Immunization:
                         objEntryRelation = new POCD_MT000040EntryRelationship[1];
-                        objEntryRelation[0] = CreateEntryRelationSheep
+                        objEntryRelation[0] = CreateEntryRelationship
                             (dr, drFull, CDACommon.EntryChoiseType.Observation,
                             x_ActRelationshipEntryRelationship.SUBJ, string.Empty, CDACommon.SectionName.Immunization, null);
                         break;
@@ -570,7 +570,7 @@ namespace CCD
 
             objSubstanceAdministration = CreateSubstanceAdministration(objTempID, objSubstanceAdministrationID,
                 objCode, objStatusCode, objEffectiveTime, objEntryRelation, objConsumable, objDoseQty, objRouteCode,
-                objRate, (POCD_MT000040Performer2[])null, (POCD_MT000040Participant2[])null, (POCD_MT000040Precondition[])null, objStatusOriginalText, objAuthor);
+                objRate, null, null, null, objStatusOriginalText, objAuthor);
 
             // Negation is written explicitly only for immunization (false) and medication (true only
             // with no row or for a row flagged "isNKP"); negationIndSpecified must be set as well,
@@ -825,21 +825,20 @@ namespace CCD
                 {
                     originalText = CreateOriginalText(dr["Brand Name"].ToString(), string.Empty);
 
-                    CDAFillingInformation ab = new CDAFillingInformation(prt_ConnectionString, null);
                     // The first column of the row, not a named column, is read as the RxNorm code;
                     // reordering the source columns changes what is coded.
-                    string NCD = dr[0].ToString();
+                    string rxNormCode = dr[0].ToString();
 
-                    if (!string.IsNullOrEmpty(NCD))
+                    if (!string.IsNullOrEmpty(rxNormCode))
                     {
-                        translation = CreateCDArr(NCD, CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.RxNorm), Convert.ToString(dr["Brand Name"]), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.RxNorm));
-                        tranCode = CreateCodeCE(NCD, CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.RxNorm), Convert.ToString(dr["Brand Name"]), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.RxNorm));
+                        translation = CreateCDArr(rxNormCode, CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.RxNorm), Convert.ToString(dr["Brand Name"]), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.RxNorm));
+                        tranCode = CreateCodeCE(rxNormCode, CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.RxNorm), Convert.ToString(dr["Brand Name"]), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.RxNorm));
                         if (dr["isNKP"].ToString() == "True")
                         {
                             // When the row is flagged "isNKP" the RxNorm translation and code set
                             // just above are replaced: the translation becomes the SNOMED CT "drug
                             // or medication" concept and the material code carries only nullFlavor
-                            // "OTH", so the NCD value is dropped from the output.
+                            // "OTH", so the rxNormCode value is dropped from the output.
                             translation = CreateCDArr("410942007", CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), "drug or medication", CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT));
                             CE codeNKP = new CE();
                             codeNKP.nullFlavor = "OTH";
@@ -874,15 +873,14 @@ namespace CCD
                         if (dr["isNKP"].ToString() == "True")
                         {
                             tranCode = CreateCodeCE(string.Empty, string.Empty, string.Empty, string.Empty, null, null, null);
-                            ST nstest = new ST();
-                            nstest.nullFlavor = "NA";
-                            objMaterial.lotNumberText = nstest;
+                            ST lotID = new ST();
+                            lotID.nullFlavor = "NA";
+                            objMaterial.lotNumberText = lotID;
                         }
                         else
                         {
                             originalText = CreateOriginalText(Convert.ToString(dr["Vaccine"]), RowID);
 
-                            CDAFillingInformation ab = new CDAFillingInformation(prt_ConnectionString, null);
                             tranCode = CreateCodeCE(Convert.ToString(dr["CVX code"]),
                                 CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.CVX), Convert.ToString(dr["Vaccine"]),
                                 CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.CVX), originalText, null, translation);
@@ -902,7 +900,6 @@ namespace CCD
                     else
                     {
                         originalText = CreateOriginalText(string.Empty, RowID);
-                        CDAFillingInformation ab = new CDAFillingInformation(prt_ConnectionString, null);
                         // With no immunization row the material is coded as "NO Immunization",
                         // with no code value, and a translation under the CVX code system, and the
                         // lot number is nullFlavor "NA".
@@ -919,12 +916,11 @@ namespace CCD
                     {
                         originalText = CreateOriginalText(dr["Planned Text"].ToString(), RowID);
 
-                        CDAFillingInformation ab = new CDAFillingInformation(prt_ConnectionString, null);
-                        string NCD = dr["Planned Code"].ToString();
+                        string rxNormCode = dr["Planned Code"].ToString();
 
-                        if (!string.IsNullOrEmpty(NCD))
+                        if (!string.IsNullOrEmpty(rxNormCode))
                         {
-                            tranCode = CreateCodeCE(Convert.ToString(NCD),
+                            tranCode = CreateCodeCE(rxNormCode,
                                 CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.RxNorm), Convert.ToString(dr["Planned Activity"]),
                                 CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.RxNorm), originalText, null, null);
                         }
@@ -941,14 +937,13 @@ namespace CCD
                     {
                         originalText = CreateOriginalText(dr["Medication"].ToString(), RowID);
 
-                        CDAFillingInformation ab = new CDAFillingInformation(prt_ConnectionString, null);
-                        string NCD = dr["RxNorm Code"].ToString();
+                        string rxNormCode = dr["RxNorm Code"].ToString();
 
 
-                        if (!string.IsNullOrEmpty(NCD))
+                        if (!string.IsNullOrEmpty(rxNormCode))
                         {
-                            translation = CreateCDArr(NCD, CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.RxNorm), Convert.ToString(dr["Medication"]), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.RxNorm));
-                            tranCode = CreateCodeCE(Convert.ToString(NCD),
+                            translation = CreateCDArr(rxNormCode, CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.RxNorm), Convert.ToString(dr["Medication"]), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.RxNorm));
+                            tranCode = CreateCodeCE(rxNormCode,
                                 CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.RxNorm), Convert.ToString(dr["Medication"]),
                                 CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.RxNorm), originalText, null, translation);
                         }

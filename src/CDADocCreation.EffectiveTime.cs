@@ -13,7 +13,7 @@ namespace CCD
         /// end time)
         /// </summary>
         /// <returns>EFFECTIVE_TIME element for C-CDA document</returns>
-        public IVL_TS CreateEffectiveTime(string LowValue, string HighValue,bool isUseDateFunction,string StrStstusCode,string SectionName)
+        public IVL_TS CreateEffectiveTime(string LowValue, string HighValue,bool isUseDateFunction,string StrStatusCode,string SectionName)
         {
             // "N/A" is treated the same as an empty value, so the low bound becomes nullFlavor UNK
             // instead of carrying the literal text.
@@ -48,16 +48,16 @@ namespace CCD
                    effentryOrder = new QTY[] { low, high };
 
                }
-               else if (!string.IsNullOrEmpty(StrStstusCode))
+               else if (!string.IsNullOrEmpty(StrStatusCode))
                {
                    // A "completed" entry with no end date still gets a high element, flagged UNK,
                    // so the interval reads as closed at an unknown time.
-                   if (StrStstusCode == "completed")
+                   if (StrStatusCode == "completed")
                    {
                        effentryOrder = new QTY[] { low, high };
                        high.nullFlavor = "UNK";
                    }
-                   else if (StrStstusCode == "55561003")
+                   else if (StrStatusCode == "55561003")
                    {
                        // Status code "55561003" is handled like "completed": the high bound is
                        // emitted as UNK.
@@ -89,7 +89,7 @@ namespace CCD
         /// Same as the overload above, but without the medication-section rule: only "completed"
         /// gets an UNK high bound.
         /// </summary>
-        public IVL_TS CreateEffectiveTime(string LowValue, string HighValue, bool isUseDateFunction, string StrStstusCode)
+        public IVL_TS CreateEffectiveTime(string LowValue, string HighValue, bool isUseDateFunction, string StrStatusCode)
         {
             if (LowValue == "N/A")
                 LowValue = string.Empty;
@@ -118,9 +118,9 @@ namespace CCD
                 effentryOrder = new QTY[] { low, high };
 
             }
-            else if (!string.IsNullOrEmpty(StrStstusCode))
+            else if (!string.IsNullOrEmpty(StrStatusCode))
             {
-                if (StrStstusCode == "completed")
+                if (StrStatusCode == "completed")
                 {
                     effentryOrder = new QTY[] { low, high };
                     high.nullFlavor = "UNK";
@@ -181,27 +181,26 @@ namespace CCD
             }
 
             /// <summary>
-            /// Low and high are taken from the "1" and "2" arguments in turn, despite the names. A
-            /// missing value becomes UNK, and its unit is then ignored.
+            /// A missing value becomes UNK, and its unit is then ignored.
             /// </summary>
-            public IVL_PQ CreateObservationRangeValue(string strLowValue1, string strLowValue2, string strLowUnit1, string strLowUnit2)
+            public IVL_PQ CreateObservationRangeValue(string strLowValue, string strHighValue, string strLowUnit, string strHighUnit)
             {
                 IVL_PQ rngObservation = new IVL_PQ();
                 IVXB_PQ lowOb = new IVXB_PQ();
                 IVXB_PQ highOb = new IVXB_PQ();
-                if (!string.IsNullOrEmpty(strLowValue1))
+                if (!string.IsNullOrEmpty(strLowValue))
                 {
-                    lowOb.value = strLowValue1;
-                    if (!string.IsNullOrEmpty(strLowUnit1))
-                        lowOb.unit =strLowUnit1;
+                    lowOb.value = strLowValue;
+                    if (!string.IsNullOrEmpty(strLowUnit))
+                        lowOb.unit =strLowUnit;
                 }
                 else
                     lowOb.nullFlavor = "UNK";
-                if (!string.IsNullOrEmpty(strLowValue2))
+                if (!string.IsNullOrEmpty(strHighValue))
                 {
-                    highOb.value = strLowValue2;
-                    if (!string.IsNullOrEmpty(strLowUnit2))
-                        highOb.unit = strLowUnit2;
+                    highOb.value = strHighValue;
+                    if (!string.IsNullOrEmpty(strHighUnit))
+                        highOb.unit = strHighUnit;
                 }
                 else
                     highOb.nullFlavor = "UNK";

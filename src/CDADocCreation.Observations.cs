@@ -13,7 +13,7 @@ namespace CCD
             POCD_MT000040EntryRelationship[] objActProblemsEntryArr = new POCD_MT000040EntryRelationship[1];
 
             // Problem Status
-            objActProblemsEntryArr[0] = CreateEntryRelationSheep(dr,
+            objActProblemsEntryArr[0] = CreateEntryRelationship(dr,
              null,
              CDACommon.EntryChoiseType.Observation,
              x_ActRelationshipEntryRelationship.REFR,
@@ -29,7 +29,7 @@ namespace CCD
             // Sized for two, but only slot 0 is filled, so callers receive a trailing null entry.
             POCD_MT000040EntryRelationship[] objActAllergyEntryArr = new POCD_MT000040EntryRelationship[2];
             // Allergy Status
-            objActAllergyEntryArr[0] = CreateEntryRelationSheep(dr,
+            objActAllergyEntryArr[0] = CreateEntryRelationship(dr,
             null,
             CDACommon.EntryChoiseType.Observation,
             x_ActRelationshipEntryRelationship.SUBJ, RowID, CDACommon.SectionName.AllergyReaction, null);
@@ -46,17 +46,17 @@ namespace CCD
             POCD_MT000040EntryRelationship[] objActAllergyEntryArr = new POCD_MT000040EntryRelationship[3];
 
             // Allergy Status
-            objActAllergyEntryArr[0] = CreateEntryRelationSheep(dr,
+            objActAllergyEntryArr[0] = CreateEntryRelationship(dr,
             null,
             CDACommon.EntryChoiseType.Observation,
              x_ActRelationshipEntryRelationship.SUBJ, RowID, CDACommon.SectionName.AllergyStatus, null);
             // Severity
-            objActAllergyEntryArr[1] = CreateEntryRelationSheep(dr,
+            objActAllergyEntryArr[1] = CreateEntryRelationship(dr,
                 null,
                 CDACommon.EntryChoiseType.Observation,
                  x_ActRelationshipEntryRelationship.SUBJ, RowID, CDACommon.SectionName.SeverityObservation, null);
             // Reaction
-            objActAllergyEntryArr[2] = CreateEntryRelationSheep(dr,
+            objActAllergyEntryArr[2] = CreateEntryRelationship(dr,
              null,
              CDACommon.EntryChoiseType.Observation,
               x_ActRelationshipEntryRelationship.SUBJ, RowID, CDACommon.SectionName.AllergyReaction, null);
@@ -68,7 +68,7 @@ namespace CCD
         {
             POCD_MT000040EntryRelationship[] objActVitalEntryArr = new POCD_MT000040EntryRelationship[1];
 
-            objActVitalEntryArr[0] = CreateEntryRelationSheep(dr,
+            objActVitalEntryArr[0] = CreateEntryRelationship(dr,
              null,
              CDACommon.EntryChoiseType.Observation,
              x_ActRelationshipEntryRelationship.REFR,
@@ -84,7 +84,7 @@ namespace CCD
             POCD_MT000040EntryRelationship[] objEncounterArr = new POCD_MT000040EntryRelationship[1];
 
             // Encounter Diagnosis
-            objEncounterArr[0] = CreateEntryRelationSheep(dr,
+            objEncounterArr[0] = CreateEntryRelationship(dr,
              null,
              CDACommon.EntryChoiseType.Act,
              x_ActRelationshipEntryRelationship.REFR,
@@ -100,7 +100,7 @@ namespace CCD
             POCD_MT000040EntryRelationship[] objEncounterArr = new POCD_MT000040EntryRelationship[1];
 
             // Encounter Diagnosis
-            objEncounterArr[0] = CreateEntryRelationSheep(dr,
+            objEncounterArr[0] = CreateEntryRelationship(dr,
              null,
              CDACommon.EntryChoiseType.Observation,
              x_ActRelationshipEntryRelationship.REFR,
@@ -113,7 +113,7 @@ namespace CCD
         public POCD_MT000040EntryRelationship[] CreateObservationPlanEncounterEntryRelationship(DataRow dr, string RowID)
         {
             POCD_MT000040EntryRelationship[] arrEntryRelationship = new POCD_MT000040EntryRelationship[1];
-            arrEntryRelationship[0] = CreateEntryRelationSheep(dr, null, CDACommon.EntryChoiseType.Observation, x_ActRelationshipEntryRelationship.REFR, RowID, CDACommon.SectionName.Planofcare, null);
+            arrEntryRelationship[0] = CreateEntryRelationship(dr, null, CDACommon.EntryChoiseType.Observation, x_ActRelationshipEntryRelationship.REFR, RowID, CDACommon.SectionName.Planofcare, null);
             return arrEntryRelationship;
         }
 
@@ -267,9 +267,9 @@ namespace CCD
             }
             else  if (objSectionName == CDACommon.SectionName.HealthConcerns)
             {
-                CD objGoalsString = new CD();
-                objGoalsString.nullFlavor = "NI";
-                objValue = new ANY[] { objGoalsString };
+                CD ValueCode = new CD();
+                ValueCode.nullFlavor = "NI";
+                objValue = new ANY[] { ValueCode };
             }
             else if (objSectionName == CDACommon.SectionName.AllergyStatus)
             {
@@ -281,35 +281,35 @@ namespace CCD
             }
             else if (objSectionName == CDACommon.SectionName.AllergyReaction)
             {
-                CD objGoalsString = null;
+                CD ValueCode = null;
                 if (dr != null)
                 {
-                    objGoalsString = CreateCD(CDACommon.FetchAllergyReactionCode(dr["Reaction"].ToString()).ToString(), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), dr["Reaction"].ToString(), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, null);
-                    if (objGoalsString != null)
-                        objValue = new ANY[] { objGoalsString };
+                    ValueCode = CreateCD(CDACommon.FetchAllergyReactionCode(dr["Reaction"].ToString()).ToString(), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), dr["Reaction"].ToString(), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, null);
+                    if (ValueCode != null)
+                        objValue = new ANY[] { ValueCode };
                 }
                 else
                 {
-                    objGoalsString = CreateCD(string.Empty, string.Empty, string.Empty, string.Empty, null, null, null);
-                    if (objGoalsString != null)
-                        objValue = new ANY[] { objGoalsString };
+                    ValueCode = CreateCD(string.Empty, string.Empty, string.Empty, string.Empty, null, null, null);
+                    if (ValueCode != null)
+                        objValue = new ANY[] { ValueCode };
                 }
             }
             else if (objSectionName == CDACommon.SectionName.SeverityObservation)
             {
                 if (dr != null)
                 {
-                    CD objGoalsString = CreateCD(CDACommon.FetchAllergySeverityTypeCode(dr["Severity"].ToString()), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT),
+                    CD ValueCode = CreateCD(CDACommon.FetchAllergySeverityTypeCode(dr["Severity"].ToString()), CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT),
                         dr["Severity"].ToString(), CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, null);
 
-                    if (objGoalsString != null)
-                        objValue = new ANY[] { objGoalsString };
+                    if (ValueCode != null)
+                        objValue = new ANY[] { ValueCode };
                 }
                 else
                 {
-                    CD objGoalsString = CreateCD(string.Empty, string.Empty, string.Empty, string.Empty, null, null, null);
-                    if (objGoalsString != null)
-                        objValue = new ANY[] { objGoalsString };
+                    CD ValueCode = CreateCD(string.Empty, string.Empty, string.Empty, string.Empty, null, null, null);
+                    if (ValueCode != null)
+                        objValue = new ANY[] { ValueCode };
                 }
             }
             #region Social History
@@ -410,7 +410,7 @@ namespace CCD
             {
                 if (!string.IsNullOrEmpty(strValueCode))
                 {
-                    PQ ObjectstrValueCode1 = CreatePQ(strValueCode);
+                    PQ objVitalValue = CreatePQ(strValueCode);
                     // The unit is picked by exact, case-sensitive match on the display name.
                     // Unlisted names keep whatever unit CreatePQ set. A Body Height in feet and
                     // inches (5'7") is converted to cm; any other height is sent as it is, in cm.
@@ -418,16 +418,16 @@ namespace CCD
                     {
                         string[] FeetInchCmvalues = new string[2];
                         FeetInchCmvalues = strValueCode.Split('\'');
-                        ObjectstrValueCode1.unit = "cm";
-                        ObjectstrValueCode1.value = strValueCode;
+                        objVitalValue.unit = "cm";
+                        objVitalValue.value = strValueCode;
                         if (FeetInchCmvalues.Length > 1)
-                            ObjectstrValueCode1.value = fn_get_Centimeter_from_FootInch(Convert.ToInt32(FeetInchCmvalues[0]), Convert.ToInt32("0" + FeetInchCmvalues[1].Trim('"', ' '))).Replace(" cm", string.Empty);
+                            objVitalValue.value = fn_get_Centimeter_from_FootInch(Convert.ToInt32(FeetInchCmvalues[0]), Convert.ToInt32("0" + FeetInchCmvalues[1].Trim('"', ' '))).Replace(" cm", string.Empty);
                     }
 
                     else if (strDispName == "Body Weight")
                     {
-                        ObjectstrValueCode1.unit = "kg";
-                        ObjectstrValueCode1.value = strValueCode;
+                        objVitalValue.unit = "kg";
+                        objVitalValue.value = strValueCode;
 
                     }
 
@@ -438,61 +438,61 @@ namespace CCD
                         // integer.
                         if (Convert.ToInt32(CDACommon.Prt_Age) > 20)
                         {
-                            ObjectstrValueCode1.unit = "kg/m2";
+                            objVitalValue.unit = "kg/m2";
                         }
                         else
                         {
-                            ObjectstrValueCode1.unit = "%";
+                            objVitalValue.unit = "%";
                         }
-                        ObjectstrValueCode1.value = strValueCode;
+                        objVitalValue.value = strValueCode;
                     }
 
                     else if (strDispName == "Systolic blood pressure")
                     {
-                        ObjectstrValueCode1.unit = "mm[Hg]";
-                        ObjectstrValueCode1.value = strValueCode;
+                        objVitalValue.unit = "mm[Hg]";
+                        objVitalValue.value = strValueCode;
 
                     }
 
                     else if (strDispName == "Diastolic blood pressure")
                     {
-                        ObjectstrValueCode1.unit = "mm[Hg]";
-                        ObjectstrValueCode1.value = strValueCode;
+                        objVitalValue.unit = "mm[Hg]";
+                        objVitalValue.value = strValueCode;
 
                     }
 
                     else if (strDispName == "Body Temperature")
                     {
-                        ObjectstrValueCode1.unit = "Cel";
-                        ObjectstrValueCode1.value = strValueCode;
+                        objVitalValue.unit = "Cel";
+                        objVitalValue.value = strValueCode;
 
                     }
                     else if (strDispName == "Respiratory Rate" || strDispName == "Heart Rate")
                     {
-                        ObjectstrValueCode1.unit = "/min";
-                        ObjectstrValueCode1.value = strValueCode;
+                        objVitalValue.unit = "/min";
+                        objVitalValue.value = strValueCode;
 
                     }
                     else if (strDispName == "Oxygen Saturation" || strDispName == "Inhaled Oxygen Concentration" || strDispName == "O2" || strDispName == "Weight for Length Percentile"
                         || strDispName == "Head Occipital frontal Circumference Percentile")
                     {
-                        ObjectstrValueCode1.unit = "%";
-                        ObjectstrValueCode1.value = strValueCode;
+                        objVitalValue.unit = "%";
+                        objVitalValue.value = strValueCode;
 
                     }
                     else
                     {
-                        ObjectstrValueCode1.value = strValueCode;
+                        objVitalValue.value = strValueCode;
                     }
-                    if (ObjectstrValueCode1 != null)
-                        objValue = new ANY[] { ObjectstrValueCode1};
+                    if (objVitalValue != null)
+                        objValue = new ANY[] { objVitalValue};
                 }
                 else
                 {
                     // A vital with no value still emits an empty PQ, so the value element is
                     // always present for vitals.
-                    PQ ObjectstrValueCode1 = new PQ();
-                    objValue = new ANY[] { ObjectstrValueCode1};
+                    PQ objVitalValue = new PQ();
+                    objValue = new ANY[] { objVitalValue};
 
                 }
             }
@@ -501,9 +501,9 @@ namespace CCD
             {
                 if (dr == null)
                 {
-                    CD Gentle1 = CreateCD("419199007", CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), "Allergy to substance (disorder)", CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, null);
-                    if (Gentle1 != null)
-                        objValue = new ANY[] { Gentle1 };
+                    CD ValueCode = CreateCD("419199007", CDACommon.FetchCodingSystem(CDACommon.CodingSystemName.SNOMEDCT), "Allergy to substance (disorder)", CDACommon.FetchCodingSystemName(CDACommon.CodingSystemName.SNOMEDCT), null, null, null);
+                    if (ValueCode != null)
+                        objValue = new ANY[] { ValueCode };
                     
                 }
                 else
@@ -592,7 +592,7 @@ namespace CCD
                             {
                                 // Severity
                                 POCD_MT000040EntryRelationship[] objSeverityArr = new POCD_MT000040EntryRelationship[2];
-                                objSeverityArr[0] = CreateEntryRelationSheep(dr,
+                                objSeverityArr[0] = CreateEntryRelationship(dr,
                                     null,
                                     CDACommon.EntryChoiseType.Observation,
                                     x_ActRelationshipEntryRelationship.SUBJ, RowID, CDACommon.SectionName.SeverityObservation, null);
@@ -744,26 +744,26 @@ namespace CCD
 
         #region Refrence Range
 
-        public POCD_MT000040ReferenceRange[] CreateReferenceRange(ED Text, string strLowValue1, string strLowValue2, string strLowUnit1, string strLowUnit2)
+        public POCD_MT000040ReferenceRange[] CreateReferenceRange(ED Text, string strLowValue, string strHighValue, string strLowUnit, string strHighUnit)
         {
 
-            POCD_MT000040ReferenceRange[] objReferenceRangeUnit = new POCD_MT000040ReferenceRange[1];
+            POCD_MT000040ReferenceRange[] objReferenceRange = new POCD_MT000040ReferenceRange[1];
 
-            POCD_MT000040ObservationRange ObjREferenceRange = new POCD_MT000040ObservationRange();
+            POCD_MT000040ObservationRange objObservationRange = new POCD_MT000040ObservationRange();
             //text
-            ObjREferenceRange.text = Text;
-            if (!string.IsNullOrEmpty(strLowValue1) || !string.IsNullOrEmpty(strLowValue2))
+            objObservationRange.text = Text;
+            if (!string.IsNullOrEmpty(strLowValue) || !string.IsNullOrEmpty(strHighValue))
                 //value
-                ObjREferenceRange.value = CreateObservationRangeValue(strLowValue1,
-                                                                        strLowValue2,
-                                                                        strLowUnit1,
-                                                                        strLowUnit2);
+                objObservationRange.value = CreateObservationRangeValue(strLowValue,
+                                                                        strHighValue,
+                                                                        strLowUnit,
+                                                                        strHighUnit);
 
-            objReferenceRangeUnit[0] = new POCD_MT000040ReferenceRange();
+            objReferenceRange[0] = new POCD_MT000040ReferenceRange();
 
-            objReferenceRangeUnit[0].observationRange = ObjREferenceRange;
+            objReferenceRange[0].observationRange = objObservationRange;
 
-            return objReferenceRangeUnit;
+            return objReferenceRange;
         }
 
 
@@ -777,7 +777,7 @@ namespace CCD
             IVL_TS objEffectiveTime,
             ANY[] objValue,
             POCD_MT000040EntryRelationship[] objEntryRelationship,
-            POCD_MT000040Participant2[] oblParticipant,
+            POCD_MT000040Participant2[] objParticipant,
             II[] objID,
             CE[] objInterpretationCode,
             POCD_MT000040ReferenceRange[] objreferenceRange,
@@ -857,8 +857,8 @@ namespace CCD
                 objObservation.entryRelationship = objEntryRelationship;
 
             // if objParticipantArray Exisit, then Assign to objObservation.participant
-            if (oblParticipant != null)
-                objObservation.participant = oblParticipant;
+            if (objParticipant != null)
+                objObservation.participant = objParticipant;
 
             // if IDObj Exisit, then Assign to objObservation.id
             if (objID != null)
@@ -1056,7 +1056,7 @@ namespace CCD
                     // Adds one to the incoming count, so a blank RepeatNumber gives 1 and "2"
                     // gives 3. int.Parse throws on a non-numeric or overflowing value, and nothing
                     // here catches it.
-                    objRepeatNumber.value = (int.Parse("1") + int.Parse(RepeatNumber)).ToString();
+                    objRepeatNumber.value = (1 + int.Parse(RepeatNumber)).ToString();
                 }
                 else
                 {
